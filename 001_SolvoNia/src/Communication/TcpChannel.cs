@@ -1,0 +1,111 @@
+/*
+ * TCP implementation of the byte channel, connecting to a fixed address and port. Connect, which
+ * Clear also uses, stops the reader thread, replaces the client if it was connected, and connects
+ * again. It then starts a new reader thread, which reads the stream one byte at a time and raises
+ * DataReceivedEvent for each byte on that thread.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace SolvoNia.Communication
+{
+    public class TcpChannel : IChannel,IDisposable {
+
+        private TcpClient _tcpClient = new TcpClient();
+        private Thread _thread = null;
+        const string IpAddress = "192.168.4.1";
+        const int Port = 1234;
+
+        public void SendPacket(byte[] buffer) {
+            // Goes straight to the client's stream with no error handling, so write errors reach
+            // the caller.
+            _tcpClient.GetStream().Write(buffer, 0, buffer.Length);
+        }
+
+        public event Action<object, IEnumerable<byte>> DataReceivedEvent;
+
+        public void Clear()
+        {
+            Connect();
+        }
+
+        public void Connect() {
+            if (_thread != null) _thread.Abort();
+            // A client that is not connected is kept and used for the new connection attempt.
+            if (_tcpClient != null && (_tcpClient.Connected)) {
+                _tcpClient.Close();
+                _tcpClient = null;
+            }
+
+            if(_tcpClient == null) _tcpClient = new TcpClient();
+            // Connection errors propagate to the caller.
+            _tcpClient.Connect(IpAddress, Port);
+			_thread = new Thread(ThreadMethod);
+            _thread.Start();
+        }
+
+        /// <summary>
+        /// Probes with a separate, short-lived connection, so the current client is not touched.
+        /// </summary>
+        public bool IsAvailable {
+            get {
+                TcpClient tcpClient = null;
+                try {
+                    tcpClient = new TcpClient();
+                    tcpClient.Connect(IpAddress, Port);
+                }
+                catch (Exception){
+                    return false;
+                }
+                finally {
+                    if(tcpClient != null && tcpClient.Connected)
+                        tcpClient.Close();
+                }
+                return true;
+
+            }
+        }
+
+        public void Dispose() {
+            if (_tcpClient == null) return;
+            if (_thread != null && _thread.IsAlive) {
+                _thread.Abort();
+                _thread.Join(); 
+                
+            }
+            if (_tcpClient.Connected)
+                _tcpClient.Close();
+
+        }
+
+        private void ThreadMethod() {
+            // ReadByte blocks until data arrives, and a thread abort from Connect or Dispose ends
+            // the loop.
+            while (true) {
+                try {
+                    var stream = _tcpClient.GetStream();
+                    var c = stream.ReadByte();
+                    // ReadByte returns -1 at the end of the stream, so only real byte values are
+                    // forwarded.
+                    if (c >= 0 &&(c < 256))
+                        InvokeDataReceivedEvent(new List<byte> {(byte) c});
+
+                }
+                catch (TimeoutException) {
+                    continue;
+                }
+				catch (ThreadAbortException) {
+					return;
+				}
+            }
+        }
+
+        private void InvokeDataReceivedEvent(IEnumerable<byte> list) {
+            Action<object, IEnumerable<byte>> handler = DataReceivedEvent;
+            if (handler != null) handler(this, list);
+        }
+    }
+}

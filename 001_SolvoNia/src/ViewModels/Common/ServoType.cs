@@ -1,0 +1,6 @@
+namespace SolvoNia.ViewModels.Common {
+  
+  public enum ServoType {
+    NoServo, Standard, Gyro, TailMotorDriven
+  }
+}

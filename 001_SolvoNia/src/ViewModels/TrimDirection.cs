@@ -1,0 +1,6 @@
+namespace SolvoNia.ViewModels {
+  
+  public enum TrimDirection {
+    Up, Down, Left, Right, PitchUp, PitchDown
+  }
+}

@@ -1,0 +1,27 @@
+/*
+ * Pairs with generated code to form a user control with no members or event handling beyond
+ * construction.
+ */
+namespace SolvoNia.Views.Advanced.Info {
+    using System.Timers;
+
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using SolvoNia.Controllers;
+    using SolvoNia.Common;
+    using SolvoNia.Common.EventArguments;
+    using SolvoNia.Properties;
+
+    /// <summary>
+    /// Interaction logic for GyroView.xaml
+    /// </summary>
+    public partial class GyroView : UserControl {
+        #region Constructors
+        public GyroView() {
+            // Without this call the control would render empty, since no element is added in code.
+            InitializeComponent();
+        }
+        #endregion
+    }
+}
