@@ -1,11 +1,13 @@
 /*
- * TCP implementation of the byte channel, connecting to a fixed address and port. Connect, which
+ * TCP implementation of the byte channel, connecting to the address and port of the tcpAddress and
+ * tcpPort settings (192.168.4.1 and 1234 when they are absent). Connect, which
  * Clear also uses, stops the reader thread, replaces the client if it was connected, and connects
  * again. It then starts a new reader thread, which reads the stream one byte at a time and raises
  * DataReceivedEvent for each byte on that thread.
  */
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
@@ -16,8 +18,8 @@ namespace SolvoNia.Communication
 
         private TcpClient _tcpClient = new TcpClient();
         private Thread _thread = null;
-        const string IpAddress = "192.168.4.1";
-        const int Port = 1234;
+        static readonly string IpAddress = ConfigurationManager.AppSettings["tcpAddress"] ?? "192.168.4.1";
+        static readonly int Port = int.Parse(ConfigurationManager.AppSettings["tcpPort"] ?? "1234");
 
         public void SendPacket(byte[] buffer) {
             // Goes straight to the client's stream with no error handling, so write errors reach

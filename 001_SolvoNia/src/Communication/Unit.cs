@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using System.Threading;
-using SolvoNia.Info;
 
 namespace SolvoNia.Communication
 {
