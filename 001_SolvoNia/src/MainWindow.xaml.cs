@@ -18,16 +18,13 @@ using System.Windows.Media;
 using SolvoNia.BrainService;
 using SolvoNia.BrainService2;
 using SolvoNia.Communication;
-using SolvoNia.Communication.Bootloader;
 using SolvoNia.Communication.Hid;
 using SolvoNia.Models;
 using SolvoNia.ViewModels;
 using SolvoNia.ViewModels.Common;
-using SolvoNia.ViewModels.Rescue;
 using SolvoNia.Views.Logs;
 using Microsoft.Win32;
 using SolvoNia.Resources;
-using Obreria.Controls;
 using System.Xml.Serialization;
 using System.Windows.Threading;
 using System.Windows.Input;
@@ -37,7 +34,6 @@ using System.Xml;
 using System.Security;
 using SolvoNia.Views.Language;
 using System.Xml.Linq;
-using SolvoNia.ViewModels.Banks;
 
 namespace SolvoNia
 {
@@ -154,24 +150,24 @@ namespace SolvoNia
             switch (_configuration.AppSettings.Settings["StartInterface"].Value)
             {
                 case "Basic":
-                    Obreria.Controls.ImgButton.SetLastActiveForItsGroup(imgBasic);
+                    ImgButton.SetLastActiveForItsGroup(imgBasic);
                     return new Views.Basic.BrainView { DataContext = brainViewModel };
                 case "Advanced":
-                    Obreria.Controls.ImgButton.SetLastActiveForItsGroup(imgAdvanced);
+                    ImgButton.SetLastActiveForItsGroup(imgAdvanced);
                     return new Views.Advanced.BrainView { DataContext = brainViewModel };
                 case "Logs":
-                    Obreria.Controls.ImgButton.SetLastActiveForItsGroup(imgLogs);
+                    ImgButton.SetLastActiveForItsGroup(imgLogs);
                     if (LogsStaticViewModel == null)
                         LogsStaticViewModel = new Views.Logs.BrainView { DataContext = brainViewModel };
                     return LogsStaticViewModel;
                 case "Counters":
-                    Obreria.Controls.ImgButton.SetLastActiveForItsGroup(imgCounters);
+                    ImgButton.SetLastActiveForItsGroup(imgCounters);
                     return new Views.Counters.BrainView { DataContext = brainViewModel };
                 case "Manuals":
-                    Obreria.Controls.ImgButton.SetLastActiveForItsGroup(imgManuals);
+                    ImgButton.SetLastActiveForItsGroup(imgManuals);
                     return new Views.Manuals.BrainView { DataContext = brainViewModel };
                 default:
-                    Obreria.Controls.ImgButton.SetLastActiveForItsGroup(imgBasic);
+                    ImgButton.SetLastActiveForItsGroup(imgBasic);
                     return new Views.Basic.BrainView { DataContext = brainViewModel };
             }
         }
@@ -911,7 +907,7 @@ namespace SolvoNia
 
         private void GoToManuals(object sender, RoutedEventArgs e)
         {
-            Obreria.Controls.ImgButton.RemoveActiveForThisGroup("menu");
+            ImgButton.RemoveActiveForThisGroup("menu");
             _configuration.AppSettings.Settings["StartInterface"].Value = "Manuals";
             content.Content = GetView(_brainViewModel);
             _brainViewModel.Info.HighSpeed = false;
@@ -1228,7 +1224,7 @@ namespace SolvoNia
             #endregion
 
             MessageBox.Show(Resource.FirmwareOk, Resource.FirmwareOkCaption);
-            content.Dispatcher.Invoke(new Action(() => Obreria.Controls.ImgButton.RemoveActiveForThisGroup("menu")));
+            content.Dispatcher.Invoke(new Action(() => ImgButton.RemoveActiveForThisGroup("menu")));
             content.Dispatcher.Invoke(new Action(() => content.IsEnabled = true));
 
             fp.Dispatcher.Invoke(new Action(Show));

@@ -36,7 +36,7 @@ namespace SolvoNia
 
             LoadGrid();
 
-            KeyValuePair < string, string> lng = ResourceLanguage.StateData.First( p => p.Value == SelLanguage);
+            KeyValuePair < string, string> lng = Views.Language.ResourceLanguage.StateData.First( p => p.Value == SelLanguage);
 
             DataGrid1.Columns[3].Header = lng.Key;
         }
@@ -101,7 +101,7 @@ namespace SolvoNia
             resx.Generate();
             resx.Close();
 
-            MessageBoxResult result2 = MessageBox.Show(Interface.Resources.Resource.LanguageEditMsgReboot, "Info", MessageBoxButton.OK, MessageBoxImage.Information);
+            MessageBoxResult result2 = MessageBox.Show(SolvoNia.Resources.Resource.LanguageEditMsgReboot, "Info", MessageBoxButton.OK, MessageBoxImage.Information);
             _sporco = false;
 
             //Chiudi applicazione e attivare il riavvio in lingua 
@@ -113,7 +113,7 @@ namespace SolvoNia
         {
             if (_sporco == true)
             {
-                MessageBoxResult resultX = MessageBox.Show(Interface.Resources.Resource.LanguageEditSaveBeforeExport, "Info", MessageBoxButton.OK, MessageBoxImage.Information);
+                MessageBoxResult resultX = MessageBox.Show(SolvoNia.Resources.Resource.LanguageEditSaveBeforeExport, "Info", MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
             
@@ -136,7 +136,7 @@ namespace SolvoNia
                     File.Copy(AppDomain.CurrentDomain.BaseDirectory.ToString() + "Resources\\" + NameFile,
                         dlg.SelectedPath + @"\" + NameFile);
 
-                    MessageBoxResult result2 = MessageBox.Show(string.Format(Interface.Resources.Resource.LanguageEditSaveSuccess, NameFile),"Info",MessageBoxButton.OK, MessageBoxImage.Information);
+                    MessageBoxResult result2 = MessageBox.Show(string.Format(SolvoNia.Resources.Resource.LanguageEditSaveSuccess, NameFile),"Info",MessageBoxButton.OK, MessageBoxImage.Information);
 
                 }
 
@@ -152,7 +152,7 @@ namespace SolvoNia
             //Pagina Principale
             if (_sporco == true)
             {
-                MessageBoxResult result = MessageBox.Show(Interface.Resources.Resource.LanguageEditDoYouWantSave, "Info", MessageBoxButton.YesNo, MessageBoxImage.Information);
+                MessageBoxResult result = MessageBox.Show(SolvoNia.Resources.Resource.LanguageEditDoYouWantSave, "Info", MessageBoxButton.YesNo, MessageBoxImage.Information);
 
                 if (result == MessageBoxResult.Yes)
                 {
@@ -246,7 +246,7 @@ namespace SolvoNia
             if (MainWindow.unitType.Equals("BrainMicro") || MainWindow.unitType.Equals("BrainMini2") ||
                 MainWindow.unitType.Equals("BrainMicro2"))
             {
-                txtBluetooth.Text = Interface.Resources.Resource.TTuBluetooth;
+                txtBluetooth.Text = SolvoNia.Resources.Resource.TTuBluetooth;
             }
         }
 
@@ -255,7 +255,7 @@ namespace SolvoNia
         {
             if (MainWindow._DemoMode)
             {
-                MessageBox.Show(Interface.Resources.Resource.BluetoothDemoMode, Interface.Resources.Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Information);
+                MessageBox.Show(SolvoNia.Resources.Resource.BluetoothDemoMode, SolvoNia.Resources.Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
 
@@ -268,7 +268,7 @@ namespace SolvoNia
                  !char.IsDigit(BTPin[2]) ||
                  !char.IsDigit(BTPin[3]))
 
-                MessageBox.Show(this, Interface.Resources.Resource.BluetoothError, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this, SolvoNia.Resources.Resource.BluetoothError, string.Empty, MessageBoxButton.OK, MessageBoxImage.Error);
             else
                 DialogResult = true;
         }

@@ -684,33 +684,33 @@ namespace SolvoNia.ViewModels
                 switch (value)
                 {
                     case ModelType.CcpmHeli120:
-                        SolvoNia.ViewModels.Presets.H3_120Advanced(this);
+                        Presets.H3_120Advanced(this);
                         break;
                     case ModelType.PureHeli:
-                        SolvoNia.ViewModels.Presets.H1Advanced(this);
+                        Presets.H1Advanced(this);
                         break;
                     case ModelType.CcpmHeli135:
-                        SolvoNia.ViewModels.Presets.H3_135Advanced(this);
+                        Presets.H3_135Advanced(this);
                         break;
                     case ModelType.CcpmHeli140:
-                        SolvoNia.ViewModels.Presets.H3_140Advanced(this);
+                        Presets.H3_140Advanced(this);
                         break;
                     case ModelType.Heli4Servos:
-                        SolvoNia.ViewModels.Presets.H4Advanced(this);
+                        Presets.H4Advanced(this);
                         break;
 
                     case ModelType.CcpmHeliR120:
-                        SolvoNia.ViewModels.Presets.HR3_120Advanced(this);
+                        Presets.HR3_120Advanced(this);
                         break;
                     case ModelType.CcpmHeliR135:
-                        SolvoNia.ViewModels.Presets.HR3_135Advanced(this);
+                        Presets.HR3_135Advanced(this);
                         break;
                     case ModelType.CcpmHeliR140:
-                        SolvoNia.ViewModels.Presets.HR3_140Advanced(this);
+                        Presets.HR3_140Advanced(this);
                         break;
 
                     case ModelType.Tandem:
-                        SolvoNia.ViewModels.Presets.TandemAdvanced(this);
+                        Presets.TandemAdvanced(this);
                         break;
 
                 }

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using SolvoNia.Models;
 using SolvoNia.Models.Common;
 using SolvoNia.Models.Info;
-using SolvoNia.Models.Tuning;
 using SolvoNia.Communication;
 
 

@@ -8,7 +8,6 @@
  * cyclic factor when the per-axis value is zero.
  */
 using SolvoNia.Communication;
-using SolvoNia.Models.Default;
 using System;
 
 namespace SolvoNia.Models.Bank

@@ -7,7 +7,6 @@
  * rescue time use the signed pair. A property's type and its call pair have to change together.
  */
 using SolvoNia.Communication;
-using SolvoNia.Models.Default;
 using System;
 
 namespace SolvoNia.Models.Bank

@@ -7,7 +7,6 @@
  * interface holds cached.
  */
 using SolvoNia.Communication;
-using SolvoNia.Models.Default;
 using System;
 
 namespace SolvoNia.Models.Bank

@@ -6,7 +6,6 @@
  * reflects whatever that cache held at the moment of the call.
  */
 using SolvoNia.Communication;
-using SolvoNia.Models.Default;
 
 namespace SolvoNia.Models.Info
 {

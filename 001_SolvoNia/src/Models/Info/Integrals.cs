@@ -3,7 +3,6 @@
  * fetched from the shared info cache by its InfoTag on every property access.
  */
 using SolvoNia.Communication;
-using SolvoNia.Models.Default;
 
 namespace SolvoNia.Models.Info
 {

@@ -3,7 +3,6 @@
  * read-only properties. Each is a direct lookup in the shared info cache under its own InfoTag.
  */
 using SolvoNia.Communication;
-using SolvoNia.Models.Default;
 
 namespace SolvoNia.Models.Info
 {

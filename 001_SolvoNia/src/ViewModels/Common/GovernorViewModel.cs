@@ -4,14 +4,12 @@ using System.Linq;
 using SolvoNia.Models;
 using SolvoNia.Models.Common;
 using SolvoNia.Resources;
-using SolvoNia.ViewModels.Maths;
 using SolvoNia.ViewModels.Common;
 using SolvoNia.ViewModels.Info;
 using SolvoNia.Views;
 using System.Windows;
 using System.Windows.Media;
 using SolvoNia.Communication;
-using SolvoNia.Models.Tuning;
 
 namespace SolvoNia.ViewModels.Common
 {

@@ -1,6 +1,5 @@
 using SolvoNia.Models;
 using SolvoNia.Models.Common;
-using SolvoNia.ViewModels.Acc;
 using SolvoNia.ViewModels.Common;
 
 namespace SolvoNia.ViewModels.Common

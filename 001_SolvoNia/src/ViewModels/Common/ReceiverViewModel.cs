@@ -5,9 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using SolvoNia.Converters;
 using SolvoNia.Resources;
-using SolvoNia.Services;
 using SolvoNia.ViewModels.Info;
 using System.ComponentModel;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Media;
 using SolvoNia.Models.Common;
 using SolvoNia.Resources;
-using SolvoNia.ViewModels.Model;
 
 #endregion
 

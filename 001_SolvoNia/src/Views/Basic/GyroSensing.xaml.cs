@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows;
 using SolvoNia.ViewModels;
+using SolvoNia.ViewModels.Common;
 using SolvoNia.ViewModels.Info;
 
 namespace SolvoNia.Views.Basic

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using SolvoNia.ViewModels;
-using SolvoNia.MVVM;
 using SolvoNia.Resources;
 using MindFusion.Charting.Wpf;
 using Microsoft.Win32;

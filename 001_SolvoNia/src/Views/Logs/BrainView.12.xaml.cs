@@ -10,9 +10,6 @@ using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using SolvoNia.Resources;
 using SolvoNia.ViewModels;
-using MindFusion.RealTimeCharting.Input;
-using MindFusion.RealTimeCharting.Wpf.Charts;
-using MindFusion.RealTimeCharting.Resources;
 
 namespace SolvoNia.Views.Logs
 {

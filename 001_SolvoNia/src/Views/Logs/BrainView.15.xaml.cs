@@ -10,8 +10,6 @@ using System.Net;
 using System.Net.Mail;
 using SolvoNia.ViewModels;
 using System.Linq;
-using BrainShareLib;
-using Brain.Coding;
 using SolvoNia.Resources;
 using SolvoNia.BrainService2;
 
@@ -19,7 +17,7 @@ namespace SolvoNia.Views.Logs {
 	/// <summary>
 	/// Logica di interazione per BrainView.xaml
 	/// </summary>
-	public partial class BrainView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+	public partial class BrainView : System.Windows.Controls.UserControl {
 		private void ChkEndUserValue_Checked(object sender, RoutedEventArgs e) {
 			SetDelelopersValue(false);
 			cmbLog1_SelectionChanged(null, null);
@@ -316,15 +314,5 @@ namespace SolvoNia.Views.Logs {
 			}
 		}
 		
-		[System.Diagnostics.DebuggerNonUserCode()]
-		[System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent() {
-			if(this._contentLoaded) {
-				return;
-			}
-			this._contentLoaded = true;
-			System.Uri resourceLocater = new System.Uri("/SolvoNia;component/views/logs/brainview.xaml", System.UriKind.Relative);
-			System.Windows.Application.LoadComponent(this, resourceLocater);
-		}
 	}
 }

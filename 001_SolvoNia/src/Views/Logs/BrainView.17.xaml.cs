@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Controls;
-using SolvoNia.Bootloader;
 using MindFusion.RealTimeCharting.Wpf;
 using SolvoNia;
 using System.Timers;
@@ -133,28 +132,15 @@ namespace SolvoNia.Views.Logs
         internal static int[] FlashLogVariable = new int[12];
         internal static Int64 FlashLogLenghtPacket = 0;
         internal static int FlashLogSampleRate = 0;
-        internal static int[] FlashLogsFATFile = new int[14];
         internal static bool AlmostShowLogFAT = false;
 
         internal static int[] EventsNumber = new int[MAX_NUMERO_EVENTI];
         internal static Int64[] EventsTime = new Int64[MAX_NUMERO_EVENTI];
         internal static int[] EventsType = new int[MAX_NUMERO_EVENTI];
         internal static int[] EventsNumberFlight = new int[MAX_NUMERO_EVENTI];
-        internal static int DownloadedFly = 0;
         internal static bool AlReadyDrawing = false;
         internal static string TitleGraph = "";
         internal static string TitleGraphVib = "";
-
-        private static LogDefinition? LogCh1;
-        private static LogDefinition? LogCh2;
-        private static LogDefinition? LogCh3;
-        private static LogDefinition? LogCh4;
-        private static LogDefinition? LogCh5;
-        private static LogDefinition? LogCh6;
-        private static LogDefinition? LogCh7;
-        private static LogDefinition? LogCh8;
-        private static LogDefinition? LogCh9;
-        private static LogDefinition? LogCh10;
 
 
         internal static List<LogDefinition> LogsArrayDefinition = new List<LogDefinition>

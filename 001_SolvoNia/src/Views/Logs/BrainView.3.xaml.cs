@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using SolvoNia.ViewModels;
-using SolvoNia.Views.Settings;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -16,7 +15,6 @@ using MindFusion.Charting.Wpf;
 
 using System.Windows.Automation.Peers;
 using Microsoft.Win32;
-using SolvoNia.Helpers;
 using System.Runtime.CompilerServices;
 
 namespace SolvoNia.Views.Logs

@@ -7,15 +7,13 @@ using System.Windows.Data;
 using System.Windows.Media;
 using SolvoNia.Resources;
 using SolvoNia.ViewModels;
-using SolvoNia.Windows;
 using MindFusion.Charting.Wpf;
 using MindFusion.RealTimeCharting.Wpf;
-using MindFusion.RealTimeCharting.Wpf.ReferenceValues;
 using System.Windows.Threading;
 
 namespace SolvoNia.Views.Logs
 {
-	public partial class BrainView : UserControl, System.Windows.Markup.IComponentConnector
+	public partial class BrainView : UserControl
 	{
 		#region Events
 
@@ -713,20 +711,5 @@ namespace SolvoNia.Views.Logs
       
         #endregion
 
-        #region Setups
-
-        public struct LogDefinition
-        {
-            public int index { get; set; }
-            public double Multiplier { get; set; }
-            public double TypeVariable { get; set; }
-            public double Adder { get; set; }
-            public string Name { get; set; }
-            public double Scale { get; set; }
-            public double MinVal { get; set; }
-            public double MaxVal { get; set; }
-        }
-
-        #endregion
     }
 }

@@ -10,14 +10,9 @@ using SolvoNia.Resources;
 using SolvoNia.ViewModels;
 using System.Windows.Input;
 using SolvoNia.Views.Logs;
-using SolvoNia.Classes;
-using SolvoNia.Wpf.Rendering;
 using Point = System.Windows.Point;
 using System.Globalization;
-using SolvoNia.Common;
 using MindFusion.Charting.Wpf;
-using MindFusion.Common.Wpf.Zooming;
-using SolvoNia.Wpf;
 using MindFusion.RealTimeCharting.Wpf;
 
 namespace SolvoNia.Views.Logs

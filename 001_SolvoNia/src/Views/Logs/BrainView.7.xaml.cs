@@ -3,13 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using SolvoNia.Resources;
-using SolvoNia.Util.Graphics;
 using SolvoNia.ViewModels;
-using MindFusion.Charting.Wpf.Export;
 using MindFusion.RealTimeCharting.Wpf;
 using Microsoft.Win32;
-using SolvoNia.Util.IO.Flash.SimpleEncoding;
-using SolvoNia.Util;
 
 namespace SolvoNia.Views.Logs
 {

@@ -2,10 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using SolvoNia.Core;
-using SolvoNia.Parser;
 using SolvoNia.Resources;
-using MindFusion.Charting.Wpf.Utilities;
 
 namespace SolvoNia.Views.Logs
 {

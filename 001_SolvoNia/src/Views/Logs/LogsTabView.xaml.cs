@@ -4,17 +4,14 @@ using System.Windows.Controls;
 using System.Diagnostics;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using SolvoNia.ViewModels.Logs;
 using MindFusion.Charting.Wpf;
 using MindFusion.RealTimeCharting.Wpf;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Windows.Media.Animation;
-using SolvoNia.Views.CommonControls.Logging;
 using System.Threading;
 using System.ServiceModel.Dispatcher;
-using SolvoNia.Core;
 using System.Windows.Threading;
 using SolvoNia.Resources;
 using System.Net.Mail;
@@ -35,19 +32,9 @@ namespace SolvoNia.Views.Logs
         private static DispatcherTimer TimerVibs2 = null;
         private static DispatcherTimer TimerVibsRead = null;
         private static DispatcherTimer TimerTimeLogs = null;
-        private static int currCountRead = 0;
-        private static double PPS = 0.0;
         private static DispatcherTimer TimerVibrationProtocol = null;
         private static DispatcherTimer TimerRealTimeProtocol = null;
         private static DispatcherTimer Check4Support = null;
-
-        public static bool IsRealTime = false;
-        public static bool IsFlashLogs = false;
-        public static bool IsFlashFATLogs = false;
-        public static bool IsFlashEventsLogs = false;
-        public static bool IsDownloadFlash = false;
-        public static bool IsRealTimeVib = false;
-        public static bool IsRealTimeVib2 = false;
 
         private System.Diagnostics.Stopwatch Tmr = new System.Diagnostics.Stopwatch();
 
@@ -70,7 +57,6 @@ namespace SolvoNia.Views.Logs
         private static byte TmpReadByte = 0x00;
         private static byte TmpReadByte1 = 0x00;
         private static byte TmpReadByte2 = 0x00;
-        private static bool IsStartPacket = false;
 
         private static double RealTimeVal1 = 0.0;
         private static double RealTimeVal2 = 0.0;
@@ -83,128 +69,11 @@ namespace SolvoNia.Views.Logs
         private static double RealTimeVal9 = 0.0;
         private static double RealTimeVal10 = 0.0;
 
-        private static double RealTimeMul1 = 1.0;
-        private static double RealTimeMul2 = 1.0;
-        private static double RealTimeMul3 = 1.0;
-        private static double RealTimeMul4 = 1.0;
-        private static double RealTimeMul5 = 1.0;
-        private static double RealTimeMul6 = 1.0;
-        private static double RealTimeMul7 = 1.0;
-        private static double RealTimeMul8 = 1.0;
-        private static double RealTimeMul9 = 1.0;
-        private static double RealTimeMul10 = 1.0;
-        private static double RealTimeMul12 = 1.0;
-
-        private static double RealTimeAdd1 = 0.0;
-        private static double RealTimeAdd2 = 0.0;
-        private static double RealTimeAdd3 = 0.0;
-        private static double RealTimeAdd4 = 0.0;
-        private static double RealTimeAdd5 = 0.0;
-        private static double RealTimeAdd6 = 0.0;
-        private static double RealTimeAdd7 = 0.0;
-        private static double RealTimeAdd8 = 0.0;
-        private static double RealTimeAdd9 = 0.0;
-        private static double RealTimeAdd10 = 0.0;
-        private static double RealTimeAdd12 = 0.0;
-        
-        private static double RealTimeType1 = 0.0;
-        private static double RealTimeType2 = 0.0;
-        private static double RealTimeType3 = 0.0;
-        private static double RealTimeType4 = 0.0;
-        private static double RealTimeType5 = 0.0;
-        private static double RealTimeType6 = 0.0;
-        private static double RealTimeType7 = 0.0;
-        private static double RealTimeType8 = 0.0;
-        private static double RealTimeType9 = 0.0;
-        private static double RealTimeType10 = 0.0;
-        private static double RealTimeType12 = 0.0;
-
         private const int MAX_BUFFER = 74112;
 
-        private static double[] FlashLogsCount = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal1 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal2 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal3 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal4 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal5 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal6 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal7 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal8 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal9 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal10 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal11 = new double[MAX_BUFFER];
-        private static double[] FlashLogsVal12 = new double[MAX_BUFFER];
-
-        private static double[] RealTimeLogsCount = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal1 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal2 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal3 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal4 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal5 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal6 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal7 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal8 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal9 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal10 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal11 = new double[MAX_BUFFER];
-        private static double[] RealTimeLogsVal12 = new double[MAX_BUFFER];
-
-        private static double FlashMul1 = 1.0;
-        private static double FlashMul2 = 1.0;
-        private static double FlashMul3 = 1.0;
-        private static double FlashMul4 = 1.0;
-        private static double FlashMul5 = 1.0;
-        private static double FlashMul6 = 1.0;
-        private static double FlashMul7 = 1.0;
-        private static double FlashMul8 = 1.0;
-        private static double FlashMul9 = 1.0;
-        private static double FlashMul10 = 1.0;
-        private static double FlashMul11 = 1.0;
-        private static double FlashMul12 = 1.0;
-
-        private static double FlashType1 = 0.0;
-        private static double FlashType2 = 0.0;
-        private static double FlashType3 = 0.0;
-        private static double FlashType4 = 0.0;
-        private static double FlashType5 = 0.0;
-        private static double FlashType6 = 0.0;
-        private static double FlashType7 = 0.0;
-        private static double FlashType8 = 0.0;
-        private static double FlashType9 = 0.0;
-        private static double FlashType10 = 0.0;
-        private static double FlashType11 = 0.0;
-        private static double FlashType12 = 0.0;
-
-        private static double FlashAdd1 = 0.0;
-        private static double FlashAdd2 = 0.0;
-        private static double FlashAdd3 = 0.0;
-        private static double FlashAdd4 = 0.0;
-        private static double FlashAdd5 = 0.0;
-        private static double FlashAdd6 = 0.0;
-        private static double FlashAdd7 = 0.0;
-        private static double FlashAdd8 = 0.0;
-        private static double FlashAdd9 = 0.0;
-        private static double FlashAdd10 = 0.0;
-        private static double FlashAdd11 = 0.0;
-        private static double FlashAdd12 = 0.0;
-
-        private static int FlashLogsLenght = 0;
-        private static long FlashLastReadIndex = 0;
-
-        private static int EndFF = 0;
-
-        private static int[] FlashLogVariable = new int[11];
-        private static long FlashLogLenghtPacket = 0;
-        private static byte FlashLogSampleRate = 0x00;
-
         private static int[] FlashLogsFATFile = new int[8200];
-        private static bool AlmostShowLogFAT = true;
 
         private const int MAX_NUMERO_EVENTI = 200;
-        private static int[] EventsNumber = new int[MAX_NUMERO_EVENTI];
-        private static long[] EventsTime = new long[MAX_NUMERO_EVENTI];
-        private static int[] EventsType = new int[MAX_NUMERO_EVENTI];
-        private static int[] EventsNumberFlight = new int[MAX_NUMERO_EVENTI];
         private readonly System.Collections.Generic.IDictionary<byte, string> _EventsDefinitions = new System.Collections.Generic.Dictionary<byte, string>
         {
             {0x01, "PowerOn"},
@@ -313,11 +182,6 @@ namespace SolvoNia.Views.Logs
 
         private static ushort DownloadedFly = 0x00;
 
-        public static bool AlReadyDrawing = false;
-
-        private static string TitleGraph = String.Empty;
-        private static string TitleGraphVib = String.Empty;
-
         private const double diode_dejection = 0.65;
 
         public static LogDefinition? LogCh1 = null;
@@ -330,8 +194,6 @@ namespace SolvoNia.Views.Logs
         public static LogDefinition? LogCh8 = null;
         public static LogDefinition? LogCh9 = null;
         public static LogDefinition? LogCh10 = null;
-
-        public static List<LogDefinition> LogsArrayDefinition = new List<LogDefinition>();
 
         private const int MaxLenFlash = 100;
         public String StartLine = String.Empty;
@@ -351,14 +213,6 @@ namespace SolvoNia.Views.Logs
 
         private static bool watchdog = false;
 
-        private static double[] VibsXData = new double[3600];
-        private static double[] VibsYData = new double[3600];
-        private static double[] VibsZData = new double[3600];
-        private static double VibsRPM = 0.0;
-        private static double VibsRPMultiplier = 0.0;
-        private static double VibsRPMultiplierTail = 0.0;
-
-        private static double _frameratemultipler = 0.0;
         public static double FramerateMultipler
         {
             get
@@ -366,14 +220,6 @@ namespace SolvoNia.Views.Logs
                 return _frameratemultipler;
             }
         }
-
-        private static double[] VibrationsData = new double[1024];
-        private static int VibrationsDrawingCounter = 0;
-        private static bool IsVibrationGraph = false;
-
-        private static double VibrationsFlashTimeSpan = 0;
-
-        private static double VibrationsRealtimeTime = 0;
 
         private const double VibrationsTime = 0.36; //In Seconds
         private const int VibrationsTimeConst = 360; //In Milliseconds

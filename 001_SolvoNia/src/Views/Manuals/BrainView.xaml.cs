@@ -10,9 +10,6 @@ using System.Windows.Threading;
 using System.Diagnostics;
 
 using SolvoNia.Models;
-using SolvoNia.Tools;
-using SolvoNia.LogObjects;
-using SolvoNia.Classes;
 using SolvoNia.ViewModels;
 
 

@@ -126,8 +126,8 @@ namespace SolvoNia.Views.Advanced.Common
             if (vm == null) return;
             var brainvm = vm.getBrain;
             if (brainvm == null) return;
-            var result = MessageBox.Show(Interface.Resources.Resource.ReverseThrottle,
-                Interface.Resources.Resource.Warning, MessageBoxButton.YesNo, MessageBoxImage.Warning,
+            var result = MessageBox.Show(SolvoNia.Resources.Resource.ReverseThrottle,
+                SolvoNia.Resources.Resource.Warning, MessageBoxButton.YesNo, MessageBoxImage.Warning,
                 MessageBoxResult.No);
             if (result != MessageBoxResult.Yes) return;
             var t = brainvm.Common.Governor.ThrottleMax;

@@ -4,7 +4,6 @@
  */
 using System.Windows;
 using System.Windows.Controls;
-using MindFusion.RealTimeCharting.Wpf;
 
 namespace SolvoNia.Views.Advanced.Common
 {

@@ -8,10 +8,6 @@ namespace SolvoNia.Views.Advanced.Info {
     using System.Windows;
     using System.Windows.Controls;
 
-    using SolvoNia.Controllers;
-    using SolvoNia.Common;
-    using SolvoNia.Common.EventArguments;
-    using SolvoNia.Properties;
 
     /// <summary>
     /// Interaction logic for IntegralsView.xaml
