@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using SolvoNia.Communication;
+using SolvoNia.Models;
 using SolvoNia.Models.Common;
 using UnitStandIn;
 using Xunit;
@@ -151,6 +152,31 @@ namespace SolvoNia.Tests
             Assert.Equal(321, _unit.GetCommonUnsignedValue(CommonTag.GovRatio));
             Assert.Equal(1500, _unit.GetCommonUnsignedValue(CommonTag.Servo0Neutral));
             Assert.Equal(9, _unit.GetCommonUnsignedValue(CommonTag.Log3));
+        }
+
+        [Fact]
+        public void BankModelPropertiesReachTheirBankAndTag()
+        {
+            var brain = new Brain(_unit);
+            brain.Banks.ElementAt(2).TailRegulation.ProportionalGain = -40;
+            _unit.ClearCache();
+
+            Assert.Equal(-40, _unit.GetBankSignedValue(2, BankTag.TailP));
+            Assert.Equal(0, _unit.GetBankSignedValue(1, BankTag.TailP));
+        }
+
+        [Fact]
+        public void BrainCopiesBanksAndMarksAFactoryReset()
+        {
+            var brain = new Brain(_unit);
+            brain.Banks.ElementAt(0).Input.PitchAcceleration = 11;
+            brain.CopyBank(0, 2);
+            _unit.ClearCache();
+            Assert.Equal(11, brain.Banks.ElementAt(2).Input.PitchAcceleration);
+
+            brain.FactoryReset();
+            _unit.ClearCache();
+            Assert.Equal(2, _unit.GetCommonUnsignedValue(CommonTag.Version));
         }
     }
 }
