@@ -208,7 +208,7 @@ namespace SolvoNia
                 }
                 else
                 {
-                    request.EndGetResponse(result);
+                    request.Abort();
                     return null;
                 }
 
@@ -297,6 +297,7 @@ namespace SolvoNia
             if (useTcp != null && useTcp.ToLower() == "true")
             {
                 _unitManager = new UnitManager(new TcpChannel());
+                _DemoMode = false;
                 if (!RefreshUnit())
                 {
                     MessageBox.Show("Cannot communicate with unit with TCP", "Error", MessageBoxButton.OK,
@@ -313,6 +314,7 @@ namespace SolvoNia
                     channel.Connect();
                     _unitManager = new UnitManager(channel);
                     _unitManager.Disconnection += UnitManagerDisconnection;
+                    _DemoMode = false;
                     if (!RefreshUnit()) 
                         UnitManagerDisconnectGui();
                 }
@@ -405,7 +407,7 @@ namespace SolvoNia
                         _brainViewModel.Common.Governor.ESCTelemetry = GovernorViewModel.ESCTelemetryType.NoESCTelemetry;
                 }
 
-                else if (!_DemoMode)
+                else if (comPort != null)
                 {
                     var comChannel = new SerialChannel(comPort);
                     _unitManager = new UnitManager(comChannel);
@@ -454,8 +456,8 @@ namespace SolvoNia
                                 _brainViewModel.SendRemoteCommand(commandsList[1]);
                                 client.SetCommand(serial, Convert.ToInt32(commandsList[0]));
                                 Thread.Sleep(2000);
-                                commandsList = client.GetCommand(serial);
                             }
+                            commandsList = client.GetCommand(serial);
                         }
                     }
                     catch (Exception)
@@ -463,42 +465,42 @@ namespace SolvoNia
                     }
 
                 }
+            }
 
-                // Settings
+            // Settings
 
-                if (_configuration.AppSettings.Settings["FullScreen"].Value == "Yes")
-                {
-                    WindowState = WindowState.Maximized;
-                    WindowStyle = WindowStyle.None;
-                    fullScreenItem.IsChecked = true;
-                }
-                else
-                {
-                    WindowState = WindowState.Maximized;
-                    WindowStyle = WindowStyle.SingleBorderWindow;
-                }
-                
-                ResetTimer = new DispatcherTimer(DispatcherPriority.Send);
-                ResetTimer.Tick += ResetTimer_Tick;
-                ResetTimer.Interval = TimeSpan.FromMilliseconds(1);
+            if (_configuration.AppSettings.Settings["FullScreen"].Value == "Yes")
+            {
+                WindowState = WindowState.Maximized;
+                WindowStyle = WindowStyle.None;
+                fullScreenItem.IsChecked = true;
+            }
+            else
+            {
+                WindowState = WindowState.Maximized;
+                WindowStyle = WindowStyle.SingleBorderWindow;
+            }
+            
+            ResetTimer = new DispatcherTimer(DispatcherPriority.Send);
+            ResetTimer.Tick += ResetTimer_Tick;
+            ResetTimer.Interval = TimeSpan.FromMilliseconds(1);
 
-                ForceRefreshTimer = new DispatcherTimer(DispatcherPriority.Send);
-                ForceRefreshTimer.Tick += ForceRefreshTimer_Tick;
-                ForceRefreshTimer.Interval = TimeSpan.FromMilliseconds(1);
-                if (!Customizer.ProductName.Equals("Brain"))
+            ForceRefreshTimer = new DispatcherTimer(DispatcherPriority.Send);
+            ForceRefreshTimer.Tick += ForceRefreshTimer_Tick;
+            ForceRefreshTimer.Interval = TimeSpan.FromMilliseconds(1);
+            if (!Customizer.ProductName.Equals("Brain"))
+            {
+                HelpOnline.Visibility = Visibility.Collapsed;
+                MenuSupport.Visibility = Visibility.Collapsed;
+            }
+            else
+            {
+                PridarixOnlineFAQ.Visibility = Visibility.Collapsed;
+                if (unitType == "BrainMicro" || unitType == "BrainStd")
                 {
-                    HelpOnline.Visibility = Visibility.Collapsed;
-                    MenuSupport.Visibility = Visibility.Collapsed;
-                }
-                else
-                {
-                    PridarixOnlineFAQ.Visibility = Visibility.Collapsed;
-                    if (unitType == "BrainMicro" || unitType == "BrainStd")
-                    {
-                        MenuSupport.IsEnabled = false;
-                        MenuSupport.Foreground = new SolidColorBrush(Colors.Red);
-                        MenuSupport.FontWeight = FontWeights.Bold;
-                    }
+                    MenuSupport.IsEnabled = false;
+                    MenuSupport.Foreground = new SolidColorBrush(Colors.Red);
+                    MenuSupport.FontWeight = FontWeights.Bold;
                 }
             }
         }
@@ -586,7 +588,7 @@ namespace SolvoNia
 
                 if (PopUpDisconnectionForm == null)
                 {
-                    PopUpDisconnectionForm = new DisconnectionForm { Owner = this };
+                    PopUpDisconnectionForm = new DisconnectionForm { Owner = IsLoaded ? this : null };
                     LogsStaticViewModel = null;
                     if (_brainViewModel != null)
                         _brainViewModel.InterfaceLogsEnable = false;
@@ -1175,6 +1177,7 @@ namespace SolvoNia
                         MessageBox.Show(Resource.NoInternetAccess, Resource.Oups, MessageBoxButton.OK, MessageBoxImage.Information);
 
                     content.IsEnabled = true;
+                    _brainViewModel.Info.AutoRefresh = true;
                 }
             }
         }
@@ -1959,7 +1962,7 @@ namespace SolvoNia
         }
         private void GenerateGyroSensing(object sender, RoutedEventArgs e)
         {
-            Views.Basic.GyroSensing gc = new Views.Basic.GyroSensing() { Owner = this };
+            Views.Basic.GyroSensing gc = new Views.Basic.GyroSensing(_brainViewModel.Info.Gyro, Views.Basic.GyroSensing.SensingAxis.Roll) { Owner = this };
             gc.ShowDialog();
         }
 

@@ -241,7 +241,7 @@ namespace SolvoNia
         {
             //Abilito DataBinding direttamente verso l'interfaccia per il BtPin,BtName
             InitializeComponent();
-            this.DataContext = this;
+            this.Loaded += (sender, e) => this.DataContext = this;
 
             if (MainWindow.unitType.Equals("BrainMicro") || MainWindow.unitType.Equals("BrainMini2") ||
                 MainWindow.unitType.Equals("BrainMicro2"))

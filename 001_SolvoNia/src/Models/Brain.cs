@@ -232,7 +232,7 @@ namespace SolvoNia.Models
             content.Other.Add(new XmlConfig.OtherParam { Tag = "A2", Value = Convert2XML(Info.Channels.Aux2).ToString("P0") });
             content.Other.Add(new XmlConfig.OtherParam { Tag = "A3", Value = Convert2XML(Info.Channels.Aux3).ToString("P0") });
             content.Other.Add(new XmlConfig.OtherParam { Tag = "A4", Value = Convert2XML(Info.Channels.Aux4).ToString("P0") });
-            content.Other.Add(new XmlConfig.OtherParam { Tag = "Sp", Value = (Info.Channels.CurrentBank + 1).ToString() });
+            content.Other.Add(new XmlConfig.OtherParam { Tag = "Cs", Value = (Info.Channels.CurrentBank + 1).ToString() });
             content.Other.Add(new XmlConfig.OtherParam { Tag = "Pn", Value = Customizer.ProductName.Equals("Brain") ? "Br" : "Ik" });
             content.Other.Add(new XmlConfig.OtherParam { Tag = "Rx", Value = Info.Channels.ReceiverConnected == 0 ? "No" : "Yes" });
             content.Other.Add(new XmlConfig.OtherParam { Tag = "S1", Value = Info.Channels.Sat1Connected == 0 ? "No" : "Yes" });
