@@ -260,9 +260,8 @@ namespace SolvoNia.ViewModels
                                                                                 };
 
         /// <summary>
-        /// Filled only as a side effect of reading ModelDescriptionNames. SetModelType searches
-        /// this list, so until that property has been read at least once it is empty and
-        /// SetModelType returns without applying anything.
+        /// Filled as a side effect of reading ModelDescriptionNames. SetModelType searches this
+        /// list and reads that property first when the list is still empty.
         /// </summary>
         private List<ModelList> _modelList = new List<ModelList>();
 
@@ -304,9 +303,9 @@ namespace SolvoNia.ViewModels
                 _sampleratename.Remove(500);
             }
 
-            // Non-developer builds keep only the helicopter and tandem model types. The unit
-            // checks below may remove more.
-            if (!((App)Application.Current).IsDevelopers)
+            // Non-developer builds keep only the helicopter and tandem model types, unless all
+            // models were unlocked. The unit checks below may remove more.
+            if (!((App)Application.Current).IsDevelopers && !useAllModels)
             {
                 _modelTypeNames.Remove(ModelType.Quadcopter);
                 _modelTypeNames.Remove(ModelType.Airplane);
@@ -1154,20 +1153,6 @@ namespace SolvoNia.ViewModels
                 bank.GovAndStab.StabZeroRoll = -nickLevel;
             }
         }
-
-        /// <summary>
-        /// Raises this class's own PropertyChanged event, declared below, and not the notification
-        /// path the properties in this class use.
-        /// </summary>
-        private void NotifyPropertyChanged(String info)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new PropertyChangedEventArgs(info));
-            }
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public IDictionary<LogType, string> LogsNames
         {
@@ -2097,11 +2082,11 @@ namespace SolvoNia.ViewModels
         /// <summary>
         /// Looks up the model row by ID, applies the swashplate preset for its code, then sets
         /// gains in all banks from the blade size band and sets the governor's electric flag from
-        /// the type column. An ID not found, for example when ModelDescriptionNames has never been
-        /// read, returns before any change.
+        /// the type column. An ID not found returns before any change.
         /// </summary>
         private void SetModelType(int ID)
         {
+            if (_modelList.Count == 0) { var names = ModelDescriptionNames; }
             var _ml = _modelList.Find(o => o.ID == ID);
             if (_ml == null) return;
             // Swash codes 1 to 6 each pick one basic preset. Any other code applies no preset but

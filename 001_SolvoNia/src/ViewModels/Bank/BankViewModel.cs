@@ -148,7 +148,7 @@ namespace SolvoNia.ViewModels.Bank
             {
                 Instance.RescueSwitch = (ushort) ((value ? 0x100 : 0) + (IsRescueEnable ? 1 : 0));
                 InvokePropertyChanged("IsRescueEnable");
-                InvokePropertyChanged("IsAcroEnableChannel");
+                InvokePropertyChanged("IsAcroEnable");
             }
         }
 

@@ -483,7 +483,7 @@ namespace SolvoNia.ViewModels.Bank
             double reference = liste.Any(d => !double.IsNaN(d)) ? liste.First(d => !double.IsNaN(d)) : 1;
             //we check if at least one entry does not verify DELTA condition versus first
             if (liste.Any(d => !double.IsNaN(d) && Math.Abs(d - reference) > epsilon)) return null;
-            return null;
+            return reference;
         }
 
         public override void Dispose()

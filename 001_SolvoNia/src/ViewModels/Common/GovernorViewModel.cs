@@ -473,7 +473,7 @@ namespace SolvoNia.ViewModels.Common
                 }
                 _ESCTelemetry = (UInt16)value;                
 
-                Instance.ESCTelemetry = (_GPS == false) ? _ESCTelemetry : (UInt16)(_ESCTelemetry | 0x0020);
+                Instance.ESCTelemetry = (GPS == false) ? _ESCTelemetry : (UInt16)(_ESCTelemetry | 0x0020);
                 InvokePropertyChanged("ESCTelemetry");
                 InvokePropertyChanged("GPS");
             }
@@ -487,6 +487,7 @@ namespace SolvoNia.ViewModels.Common
             }
             set
             {
+                _ESCTelemetry = (UInt16)ESCTelemetry;
                 _GPS = value;
                 Instance.ESCTelemetry = (_GPS == false) ? _ESCTelemetry : (UInt16)(_ESCTelemetry | 0x0020);
                 InvokePropertyChanged("GPS");

@@ -156,6 +156,8 @@ namespace SolvoNia.ViewModels.Common
 
         public void SetCyclicServoType(int ID)
         {
+            // The list is filled as the names are read.
+            if (_cyclicservoList.Count == 0) { var names = CyclicServoTypeNames; }
             var servo = _cyclicservoList.Find(o => o.ID == ID);
             if (servo == null) return;
             if (servo.Frequence2 == 50) Presets.CyclicAnalog(_parent.Common.Servos);
@@ -213,6 +215,8 @@ namespace SolvoNia.ViewModels.Common
 
         public void SetTailServoType(int ID)
         {
+            // The list is filled as the names are read.
+            if (_tailservoList.Count == 0) { var names = TailServoTypeNames; }
             var servo = _tailservoList.Find(o => o.ID == ID);
             if (servo == null) return;
             if ((servo.Frequence1 == 1520) && (servo.Frequence2 == 165)) Presets.TailDigital(_parent.Common.Servos);

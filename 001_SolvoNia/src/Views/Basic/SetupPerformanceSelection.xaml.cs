@@ -300,7 +300,7 @@ namespace SolvoNia.Views.Basic
             bank.Cyclic.RollFeedForwardGain = 0;
             bank.Cyclic.NickFeedForwardGain = 0;
 
-            bank.Tail.Range = 0;
+            bank.Tail.Range = 100;
 
             bank.Cyclic.RRange = 100;
             bank.Cyclic.NRange = 100;

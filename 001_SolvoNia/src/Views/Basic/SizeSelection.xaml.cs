@@ -628,7 +628,7 @@ namespace SolvoNia.Views.Basic {
     }
 
     /// <summary>
-    /// Three-blade 250 preset, code 7: roll 7/50/5, nick 9/50/20, and tandem nick proportional gain
+    /// Three-blade 250 preset, code 7: roll 7/50/5, nick 9/50/28, and tandem nick proportional gain
     /// 45 instead of 9. Speeds are 2600, 2800 and 3000 for both model types.
     /// </summary>
     void Size250Blade3() {
@@ -647,7 +647,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.RollDerivativeGain = 5;
           cyclic.NickProportionalGain = 9;
           cyclic.NickIntegralGain = 50;
-          cyclic.NickDerivativeGain = 20;
+          cyclic.NickDerivativeGain = 28;
         },
         7
         );
@@ -662,7 +662,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.RollDerivativeGain = 5;
           cyclic.NickProportionalGain = 45;
           cyclic.NickIntegralGain = 50;
-          cyclic.NickDerivativeGain = 20;
+          cyclic.NickDerivativeGain = 28;
         },
         7
         );
