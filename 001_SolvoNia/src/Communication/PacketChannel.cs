@@ -5,7 +5,8 @@
  * coordinate the threads. _notWaitingForAnswer lets one send run at a time, _messageReceivedEvent
  * signals a parsed reply, and _messageConsumedEvent stops the receiver from overwriting a reply
  * not yet copied. Failed attempts reset the channel through Clear, and two failures in a row mark
- * the board disconnected and raise Disconnection.
+ * the board disconnected and raise Disconnection. While the unit streams logs, each received byte
+ * is first offered to StreamReceived.
  */
 using System;
 using System.Collections.Generic;
@@ -73,9 +74,21 @@ namespace SolvoNia.Communication
 
         private List<byte> received = new List<byte>();
 
+        /// <summary>
+        /// The parser of the stream the unit is sending (its SerialUsage other than
+        /// Configuration), set by the Logs view when the stream starts and cleared when it ends.
+        /// It gets each raw byte first and returns whether it consumed it.
+        /// </summary>
+        public static Func<byte, bool> StreamReceived;
+
         private void ChannelDataReceived(object sender, IEnumerable<byte> data) {
             foreach (byte receivedByte in data) {
                 received.Add(receivedByte);
+                // A byte the running stream does not consume goes on to the frame reader.
+                Func<byte, bool> stream = StreamReceived;
+                if (stream != null && stream(receivedByte)) {
+                    continue;
+                }
                 if (_escaped) {
                     _receiveBuffer.Add(receivedByte);
                     _escaped = false;

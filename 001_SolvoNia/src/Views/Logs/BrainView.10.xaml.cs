@@ -53,6 +53,7 @@ namespace SolvoNia.Views.Logs
                 IsRealTimeVib = true;
 
                 b.IsLogDownload = true;
+                SolvoNia.Communication.PacketChannel.StreamReceived = AddArrayData;
                 b.SerialUsage = SerialUsage.RealTimeLogs;
             }
 
@@ -70,6 +71,7 @@ namespace SolvoNia.Views.Logs
 
             b.IsLogDownload = false;
 
+            SolvoNia.Communication.PacketChannel.StreamReceived = null;
             b.SerialUsage = SerialUsage.Configuration;
         }
 

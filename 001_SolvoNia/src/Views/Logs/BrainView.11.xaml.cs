@@ -75,6 +75,7 @@ namespace SolvoNia.Views.Logs
                     ReadByte = 0;
                     FlashLastReadIndex = 0;
                     sv.IsLogDownload = true;
+                    SolvoNia.Communication.PacketChannel.StreamReceived = AddArrayDataFlash;
                     sv.SerialUsage = SerialUsage.DownloadLogs;
                     watchdogTimer.Start();
                     TimerTimeLogs.Start();
@@ -384,7 +385,7 @@ namespace SolvoNia.Views.Logs
             var Ore = iFlightTime / 3600;
             var Minuti = ((iFlightTime - Ore * 3600) / 60);
             var Secondi = iFlightTime % 60;
-            return string.Format("{0:00}", Minuti) + ":" + string.Format("{0:00}", Secondi);
+            return string.Format("{0:00}", Ore) + ":" + string.Format("{0:00}", Minuti) + ":" + string.Format("{0:00}", Secondi);
 
         }
 

@@ -380,6 +380,7 @@ namespace SolvoNia.Views.Logs
             }
             IsFlashLogs = false;
             ViewModel.IsLogDownload = false;
+            SolvoNia.Communication.PacketChannel.StreamReceived = null;
             ViewModel.SerialUsage = SerialUsage.Configuration;
 
             var el = RegisterdFlyghts.FirstOrDefault(p => p.IDFlight == DownloadedFly);
@@ -553,7 +554,7 @@ namespace SolvoNia.Views.Logs
                                 EventsNumber = ev_ID,
                                 EventsTime = ev_Time,
                                 EventsType = ev_Type,
-                                sEventsTime = FlightTime(ev_Type),
+                                sEventsTime = FlightTime(ev_Time),
                                 sEventsType = Number2Event(ev_Type),
                                 sImage = Image2Event(ev_Type),
                                 EventsNumberFlight = flyg == 0 ? "" : flyg.ToString()

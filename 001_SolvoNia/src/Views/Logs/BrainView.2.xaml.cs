@@ -133,6 +133,16 @@ namespace SolvoNia.Views.Logs
                 }
                 else
                 {
+                    RealTimeVal1 = RealTimeLogsVal1[currCountRead];
+                    RealTimeVal2 = RealTimeLogsVal2[currCountRead];
+                    RealTimeVal3 = RealTimeLogsVal3[currCountRead];
+                    RealTimeVal4 = RealTimeLogsVal4[currCountRead];
+                    RealTimeVal5 = RealTimeLogsVal5[currCountRead];
+                    RealTimeVal6 = RealTimeLogsVal6[currCountRead];
+                    RealTimeVal7 = RealTimeLogsVal7[currCountRead];
+                    RealTimeVal8 = RealTimeLogsVal8[currCountRead];
+                    RealTimeVal9 = RealTimeLogsVal9[currCountRead];
+                    RealTimeVal10 = RealTimeLogsVal10[currCountRead];
                     currCountRead++;
                     ReadByte = 0;
                     if (!IsRealTimeVib) TimerRealTime.Start();
@@ -388,6 +398,7 @@ namespace SolvoNia.Views.Logs
             
             // this is to start stream information, when the structures is saved in USB
             Viewmodel.IsLogDownload = true;
+            SolvoNia.Communication.PacketChannel.StreamReceived = AddArrayDataFlash;
             Viewmodel.SerialUsage = SerialUsage.DownloadLogs;
 
             //start a timer to watchdog.

@@ -39,6 +39,7 @@ namespace SolvoNia.Views.Logs
             IsFlashLogs = false;
             vm.IsLogDownload = false;
 
+            SolvoNia.Communication.PacketChannel.StreamReceived = null;
             vm.SerialUsage = SolvoNia.ViewModels.SerialUsage.Configuration;
             pbFlashStatus.Value = 100;
 

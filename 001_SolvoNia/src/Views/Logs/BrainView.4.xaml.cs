@@ -404,6 +404,7 @@ namespace SolvoNia.Views.Logs
                 RTStartVib2.IsEnabled = true;
                 RTStopVib2.Visibility = Visibility.Collapsed;
                 if (IsRealTimeVib2) RTStopVib2_Click(null, null);
+                if (TimerRealTimeProtocol.IsEnabled) RTStop_Click(null, null);
 
                 IsRealTime = false;
                 IsRealTimeVib = false;
@@ -411,6 +412,7 @@ namespace SolvoNia.Views.Logs
 
                 dataContext.IsLogDownload = false;
 
+                SolvoNia.Communication.PacketChannel.StreamReceived = null;
                 dataContext.SerialUsage = SerialUsage.Configuration;
 
                 watchdogTimer.Stop();

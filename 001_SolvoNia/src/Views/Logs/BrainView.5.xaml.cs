@@ -371,7 +371,7 @@ namespace SolvoNia.Views.Logs
                         System.IO.File.AppendAllText(saveFileDialog.FileName, sData);
 
 
-                        for (long i = 0; i < LastReadIndex; i++)
+                        for (long i = 0; i <= LastReadIndex; i++)
                         {
                             String sDataTemp = "$1;1;";
                             sDataTemp += Math.Round(LogsCount[i] / 1000, 3).ToString() + ";";
@@ -416,7 +416,7 @@ namespace SolvoNia.Views.Logs
                     sData += ";Chksum\r\n";
                     System.IO.File.AppendAllText(sPath, sData);
 
-                    for (long i = 0; i < LastReadIndex; i++)
+                    for (long i = 0; i <= LastReadIndex; i++)
                     {
                         String sDataTemp = "$1;1;";
                         sDataTemp += Math.Round(LogsCount[i] / 1000, 3).ToString() + ";";

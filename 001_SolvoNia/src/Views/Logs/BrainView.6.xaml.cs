@@ -114,7 +114,7 @@ namespace SolvoNia.Views.Logs
                     (cmbLog10.SelectedIndex > 0) ? LogsArrayDefinition[LogsArrayDefinition.FindIndex(x => x.index == (int)vm.LogChannel10)].Name : "Log10",
                     "Log11",
                     (cmbLog12.IsEnabled) ? LogsArrayDefinition[LogsArrayDefinition.FindIndex(x => x.index == (int)vm.LogChannel11)].Name : "Log12",
-                    currCountRead,
+                    currCountRead - 1,
                     true,
                     Convert.ToInt32(cmbSamplerate.SelectedValue),
                     "");

@@ -99,6 +99,13 @@ namespace SolvoNia.Views.Logs
                 FlashType11 = LogsArrayDefinition[indexVar].TypeVariable;
                 FlashAdd11 = LogsArrayDefinition[indexVar].Adder;
             }
+            if (FlashLogVariable[11] != 0)
+            {
+                int indexVar = LogsArrayDefinition.FindIndex(x => (x.index == FlashLogVariable[11]));
+                FlashMul12 = LogsArrayDefinition[indexVar].Multiplier;
+                FlashType12 = LogsArrayDefinition[indexVar].TypeVariable;
+                FlashAdd12 = LogsArrayDefinition[indexVar].Adder;
+            }
            
         }
         #endregion
@@ -111,6 +118,7 @@ namespace SolvoNia.Views.Logs
                 BrainViewModel viewmodel = this.DataContext as BrainViewModel;
                 if (viewmodel == null)
                     return;
+                SolvoNia.Communication.PacketChannel.StreamReceived = null;
                 viewmodel.SerialUsage = SerialUsage.Configuration;
                 IsRealTime = false;
                 IsFlashLogs = false;

@@ -64,6 +64,7 @@ namespace SolvoNia.Views.Logs
             RTStop.Visibility = Visibility.Visible;
             
             context.IsLogDownload = true;
+            IsRealTime = true;
             TimerRealTimeProtocol.Interval = TimeSpan.FromMilliseconds(ConvertSampleRateToMillisecond(context.SampleRate));
             TimerRealTimeProtocol.Start();
         }
