@@ -115,14 +115,11 @@ namespace UnitStandIn
         private readonly short[] _telemetry = new short[TelemetryWordCount];
         private readonly List<Flight> _flights = new List<Flight>();
         private readonly List<byte[]> _events = new List<byte[]>();
-        private readonly List<byte> _firmware = new List<byte>();
         private Thread _acceptThread;
         private bool _disposed;
         private bool _inBootloader;
         private Flight _selectedFlight;
         private ushort _realTimeSample;
-        private string _bluetoothPin = "";
-        private string _bluetoothName = "";
 
         /// <summary>
         /// One recorded flight: its FAT id, the sample rate byte and 12 channel ids of its header,
@@ -360,7 +357,8 @@ namespace UnitStandIn
                 case Command.FactoryReset:
                     return FactoryReset(data);
                 case Command.SendBTCommands:
-                    return SetBluetooth(data);
+                    // The payload is the four-character PIN followed directly by the name.
+                    return data.Length < 4 ? null : Empty;
 
                 case Command.EnterBootloader:
                     _inBootloader = true;
@@ -372,19 +370,7 @@ namespace UnitStandIn
                     _inBootloader = false;
                     return null;
                 case Command.FirmwareBegin:
-                    if (!_inBootloader)
-                    {
-                        return null;
-                    }
-                    _firmware.Clear();
-                    return Empty;
                 case Command.FirmwareNext:
-                    if (!_inBootloader)
-                    {
-                        return null;
-                    }
-                    _firmware.AddRange(data);
-                    return Empty;
                 case Command.FirmwareEnd:
                     return _inBootloader ? Empty : null;
 
@@ -482,20 +468,6 @@ namespace UnitStandIn
                 return null;
             }
             _store.Clear();
-            return Empty;
-        }
-
-        /// <summary>
-        /// The payload is the four-character PIN followed directly by the name.
-        /// </summary>
-        private byte[] SetBluetooth(byte[] data)
-        {
-            if (data.Length < 4)
-            {
-                return null;
-            }
-            _bluetoothPin = Encoding.ASCII.GetString(data, 0, 4);
-            _bluetoothName = Encoding.ASCII.GetString(data, 4, data.Length - 4);
             return Empty;
         }
 
