@@ -651,23 +651,23 @@ namespace SolvoNia.Views.Logs
                 Mouse.OverrideCursor = Cursors.Wait;
                 LoadData.Visibility = Visibility.Visible;
 
-                FlashLogVariable = Fly.FlashLogVariable;
+                FlashLogVariable = Fly.FlashLogVariable.ToArray();
 
                 if (!IsVibrationGraph) TimerFlashLoadVar.Start();
                 System.Threading.Thread.Sleep(250);
-                FlashLogsCount = Fly.FlashLogsCount;
-                FlashLogsVal1 = Fly.FlashLogsVal1;
-                FlashLogsVal2 = Fly.FlashLogsVal2;
-                FlashLogsVal3 = Fly.FlashLogsVal3;
-                FlashLogsVal4 = Fly.FlashLogsVal4;
-                FlashLogsVal5 = Fly.FlashLogsVal5;
-                FlashLogsVal6 = Fly.FlashLogsVal6;
-                FlashLogsVal7 = Fly.FlashLogsVal7;
-                FlashLogsVal8 = Fly.FlashLogsVal8;
-                FlashLogsVal9 = Fly.FlashLogsVal9;
-                FlashLogsVal10 = Fly.FlashLogsVal10;
-                FlashLogsVal11 = Fly.FlashLogsVal11;
-                FlashLogsVal12 = Fly.FlashLogsVal12;
+                FlashLogsCount = Fly.FlashLogsCount.ToArray();
+                FlashLogsVal1 = Fly.FlashLogsVal1.ToArray();
+                FlashLogsVal2 = Fly.FlashLogsVal2.ToArray();
+                FlashLogsVal3 = Fly.FlashLogsVal3.ToArray();
+                FlashLogsVal4 = Fly.FlashLogsVal4.ToArray();
+                FlashLogsVal5 = Fly.FlashLogsVal5.ToArray();
+                FlashLogsVal6 = Fly.FlashLogsVal6.ToArray();
+                FlashLogsVal7 = Fly.FlashLogsVal7.ToArray();
+                FlashLogsVal8 = Fly.FlashLogsVal8.ToArray();
+                FlashLogsVal9 = Fly.FlashLogsVal9.ToArray();
+                FlashLogsVal10 = Fly.FlashLogsVal10.ToArray();
+                FlashLogsVal11 = Fly.FlashLogsVal11.ToArray();
+                FlashLogsVal12 = Fly.FlashLogsVal12.ToArray();
                 FlashLogsLenght = Fly.FlashLogsLenght;
                 FlashLastReadIndex = Fly.FlashLastReadIndex;
 

@@ -87,25 +87,25 @@ namespace SolvoNia.Views.Logs
                     Mouse.OverrideCursor = Cursors.Wait;
                     LoadData.Visibility = Visibility.Visible;
                     // Carico tutte le variabili dal registro
-                    FlashLogVariable = rf.FlashLogVariable;
+                    FlashLogVariable = rf.FlashLogVariable.ToArray();
                     if (!IsVibrationGraph)
                         TimerFlashLoadVar.Start();
 
                     // Carico i dati dal registro
                     Thread.Sleep(250);
-                    FlashLogsCount = rf.FlashLogsCount;
-                    FlashLogsVal1 = rf.FlashLogsVal1;
-                    FlashLogsVal2 = rf.FlashLogsVal2;
-                    FlashLogsVal3 = rf.FlashLogsVal3;
-                    FlashLogsVal4 = rf.FlashLogsVal4;
-                    FlashLogsVal5 = rf.FlashLogsVal5;
-                    FlashLogsVal6 = rf.FlashLogsVal6;
-                    FlashLogsVal7 = rf.FlashLogsVal7;
-                    FlashLogsVal8 = rf.FlashLogsVal8;
-                    FlashLogsVal9 = rf.FlashLogsVal9;
-                    FlashLogsVal10 = rf.FlashLogsVal10;
-                    FlashLogsVal11 = rf.FlashLogsVal11;
-                    FlashLogsVal12 = rf.FlashLogsVal12;
+                    FlashLogsCount = rf.FlashLogsCount.ToArray();
+                    FlashLogsVal1 = rf.FlashLogsVal1.ToArray();
+                    FlashLogsVal2 = rf.FlashLogsVal2.ToArray();
+                    FlashLogsVal3 = rf.FlashLogsVal3.ToArray();
+                    FlashLogsVal4 = rf.FlashLogsVal4.ToArray();
+                    FlashLogsVal5 = rf.FlashLogsVal5.ToArray();
+                    FlashLogsVal6 = rf.FlashLogsVal6.ToArray();
+                    FlashLogsVal7 = rf.FlashLogsVal7.ToArray();
+                    FlashLogsVal8 = rf.FlashLogsVal8.ToArray();
+                    FlashLogsVal9 = rf.FlashLogsVal9.ToArray();
+                    FlashLogsVal10 = rf.FlashLogsVal10.ToArray();
+                    FlashLogsVal11 = rf.FlashLogsVal11.ToArray();
+                    FlashLogsVal12 = rf.FlashLogsVal12.ToArray();
                     FlashLogsLenght = rf.FlashLogsLenght;
                     FlashLastReadIndex = rf.FlashLastReadIndex;
 

@@ -132,6 +132,7 @@ namespace SolvoNia.Views.Logs
         internal static int[] FlashLogVariable = new int[12];
         internal static Int64 FlashLogLenghtPacket = 0;
         internal static int FlashLogSampleRate = 0;
+        internal static int[] FlashLogsFATFile = new int[14];
         internal static bool AlmostShowLogFAT = false;
 
         internal static int[] EventsNumber = new int[MAX_NUMERO_EVENTI];

@@ -71,8 +71,6 @@ namespace SolvoNia.Views.Logs
 
         private const int MAX_BUFFER = 74112;
 
-        private static int[] FlashLogsFATFile = new int[8200];
-
         private const int MAX_NUMERO_EVENTI = 200;
         private readonly System.Collections.Generic.IDictionary<byte, string> _EventsDefinitions = new System.Collections.Generic.Dictionary<byte, string>
         {
