@@ -270,8 +270,18 @@ namespace SolvoNia
             return true;
         }
 
+        /// <summary>
+        /// Copies every value stored under the "from" bank to the same tag of the "to" bank, as the
+        /// unit does.
+        /// </summary>
         public bool CopyBank(byte @from, byte to)
         {
+            lock (_lockObject)
+            {
+                foreach (var pair in _values.Where(pair => pair.Key.Item1 == @from).ToList())
+                    _values[new Tuple<byte, byte>(to, pair.Key.Item2)] = pair.Value;
+            }
+
             return true;
         }
 
