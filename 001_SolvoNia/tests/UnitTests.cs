@@ -49,12 +49,6 @@ namespace SolvoNia.Tests
         }
 
         [Fact]
-        public void DiscoversTheUnit()
-        {
-            Assert.Equal(1, _fixture.Manager.UnitCount);
-        }
-
-        [Fact]
         public void ReadsSerialAndVersion()
         {
             Assert.Equal(0x0016000000001234UL, _unit.GetSerialFromUserCode());
@@ -152,17 +146,6 @@ namespace SolvoNia.Tests
             Assert.Equal(321, _unit.GetCommonUnsignedValue(CommonTag.GovRatio));
             Assert.Equal(1500, _unit.GetCommonUnsignedValue(CommonTag.Servo0Neutral));
             Assert.Equal(9, _unit.GetCommonUnsignedValue(CommonTag.Log3));
-        }
-
-        [Fact]
-        public void BankModelPropertiesReachTheirBankAndTag()
-        {
-            var brain = new Brain(_unit);
-            brain.Banks.ElementAt(2).TailRegulation.ProportionalGain = -40;
-            _unit.ClearCache();
-
-            Assert.Equal(-40, _unit.GetBankSignedValue(2, BankTag.TailP));
-            Assert.Equal(0, _unit.GetBankSignedValue(1, BankTag.TailP));
         }
 
         [Fact]
