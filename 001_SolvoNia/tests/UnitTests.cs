@@ -40,11 +40,9 @@ namespace SolvoNia.Tests
     public class UnitTests : IClassFixture<UnitFixture>
     {
         private readonly Unit _unit;
-        private readonly UnitFixture _fixture;
 
         public UnitTests(UnitFixture fixture)
         {
-            _fixture = fixture;
             _unit = fixture.Unit;
         }
 
