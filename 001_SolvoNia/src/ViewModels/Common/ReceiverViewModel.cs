@@ -967,7 +967,10 @@ namespace SolvoNia.ViewModels.Common
                         }
                     }
                     else
+                    {
                         MessageBox.Show(Resource.BindingSpektrumWarning, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning);
+                        this.InvokePropertyChanged("BindSW");
+                    }
 
                 }
                 else
