@@ -86,6 +86,11 @@ namespace SolvoNia.Communication.Hid
                     else
                     {
                         HidPInvokes.CancelIo(handle);
+                        HidPInvokes.GetOverlappedResult(handle, ptrNol, ref bytesRead, true);
+                        HidPInvokes.CloseHandle(evtObject);
+                        Marshal.FreeHGlobal(lpBuffer);
+                        Marshal.FreeHGlobal(ptrNol);
+                        handle.Close();
                         yield break;
                     }
                 }
@@ -122,7 +127,7 @@ namespace SolvoNia.Communication.Hid
 
                     HidPInvokes.SetupDiGetDeviceInterfaceDetail(hidHandle, ref devInfoData, detailDataBuffer, arraySize,
                                                                 ref arraySize, IntPtr.Zero);
-                    var pDevicePathName = new IntPtr(detailDataBuffer.ToInt32() + 4);
+                    var pDevicePathName = new IntPtr(detailDataBuffer.ToInt64() + 4);
                     var devicePathName = Marshal.PtrToStringAuto(pDevicePathName);
 
                     yield return devicePathName;
