@@ -31,7 +31,7 @@ namespace SolvoNia.Communication.Hid
             var error = Marshal.GetLastWin32Error();
             long count = 0;
             var k = HidPInvokes.FormatMessage(0x1000, ref count, error, 0, message, 128, 0);
-            if (k > 2) message = message.Remove(k - 2, 2);
+            if (k > 2) message = message.Substring(0, k - 2);
             return message;
         }
     }
