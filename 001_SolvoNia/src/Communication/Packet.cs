@@ -42,7 +42,7 @@ namespace SolvoNia.Communication
         public Packet(byte address, byte command, byte[] data) {
             _address = address;
             _command = command;
-            _data = data;
+            _data = data != null ? (byte[]) data.Clone() : null;
             _isValid = true;
         }
 
@@ -187,7 +187,7 @@ namespace SolvoNia.Communication
             unchecked {
                 int hashCode = _address.GetHashCode();
                 hashCode = (hashCode*397) ^ _command.GetHashCode();
-                hashCode = (hashCode*397) ^ (_data != null ? _data.GetHashCode() : 0);
+                hashCode = (hashCode*397) ^ (_data != null ? _data.Aggregate(17, (h, b) => h*31 + b) : 0);
                 hashCode = (hashCode*397) ^ _isValid.GetHashCode();
                 return hashCode;
             }
