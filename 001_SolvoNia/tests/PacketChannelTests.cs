@@ -98,6 +98,11 @@ namespace SolvoNia.Tests
 
             packetChannel.SendAsynchronous(new Packet(0, 1));
             Assert.Equal(2, channel.Sent);
+
+            // Discovery of a silent unit gets no reply either, not the last one received.
+            var answered = new PacketChannel(new ScriptedChannel(Frame(255, 1, 0)), Timeout);
+            Assert.NotNull(answered.SendSynchronous(new Packet(0, 1)));
+            Assert.Null(answered.CheckSendSynchronous(new Packet(0, 1), false, null));
         }
     }
 }

@@ -82,6 +82,7 @@ namespace SolvoNia.Communication
         public static Func<byte, bool> StreamReceived;
 
         private void ChannelDataReceived(object sender, IEnumerable<byte> data) {
+            lock (_lockObject) {
             foreach (byte receivedByte in data) {
                 received.Add(receivedByte);
                 // A byte the running stream does not consume goes on to the frame reader.
@@ -120,6 +121,7 @@ namespace SolvoNia.Communication
                         finally {
                             _messageReceivedEvent.Set();
                             _receiveBuffer.Clear();
+                            received.Clear();
                         }
                         // Ends the call, so any bytes after the end byte in the same call are not
                         // processed.
@@ -135,12 +137,13 @@ namespace SolvoNia.Communication
                         break;
                 }
             }
+            }
         }
 
         public void SendAsynchronous(Packet packet) {
             if (_disconnected) return;
+            if (!_notWaitingForAnswer.WaitOne(5000)) return;
             try {
-                if (!_notWaitingForAnswer.WaitOne(5000)) return;
                 IList<byte> buffer = packet.EscapedBuffer;
                 _channel.SendPacket(buffer.ToArray());
             }
@@ -232,7 +235,7 @@ namespace SolvoNia.Communication
 			// Waits a fixed 100 ms, whatever timeout was passed in.
 			int to = 100;
 			bool release = false;
-            _messageReceivedEvent.WaitOne(to, release);
+            release = !_messageReceivedEvent.WaitOne(to, false);
 			if (!release) {
                 if (_lastPacketReceived != null) {
                     var resultPacket = new Packet(_lastPacketReceived);
@@ -252,8 +255,10 @@ namespace SolvoNia.Communication
         public void Clear() {
             _disconnected = false;
             _channel.Clear();
-            _startBytes = 0;
-            _receiveBuffer.Clear();
+            lock (_lockObject) {
+                _startBytes = 0;
+                _receiveBuffer.Clear();
+            }
             _messageReceivedEvent.Reset();
             _messageConsumedEvent.Set();
         }
