@@ -1,7 +1,7 @@
 /*
  * TCP implementation of the byte channel, connecting to the address and port of the tcpAddress and
  * tcpPort settings (192.168.4.1 and 1234 when they are absent). Connect, which
- * Clear also uses, stops the reader thread, replaces the client if it was connected, and connects
+ * Clear also uses, stops the reader thread, replaces the client, and connects
  * again. It then starts a new reader thread, which reads the stream one byte at a time and raises
  * DataReceivedEvent for each byte on that thread.
  */
@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
+using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 
@@ -36,8 +37,8 @@ namespace SolvoNia.Communication
 
         public void Connect() {
             if (_thread != null) _thread.Abort();
-            // A client that is not connected is kept and used for the new connection attempt.
-            if (_tcpClient != null && (_tcpClient.Connected)) {
+            // The previous client is closed and a new one is used for the connection attempt.
+            if (_tcpClient != null) {
                 _tcpClient.Close();
                 _tcpClient = null;
             }
@@ -63,7 +64,7 @@ namespace SolvoNia.Communication
                     return false;
                 }
                 finally {
-                    if(tcpClient != null && tcpClient.Connected)
+                    if(tcpClient != null)
                         tcpClient.Close();
                 }
                 return true;
@@ -73,13 +74,12 @@ namespace SolvoNia.Communication
 
         public void Dispose() {
             if (_tcpClient == null) return;
+            _tcpClient.Close();
             if (_thread != null && _thread.IsAlive) {
                 _thread.Abort();
                 _thread.Join(); 
                 
             }
-            if (_tcpClient.Connected)
-                _tcpClient.Close();
 
         }
 
@@ -92,12 +92,19 @@ namespace SolvoNia.Communication
                     var c = stream.ReadByte();
                     // ReadByte returns -1 at the end of the stream, so only real byte values are
                     // forwarded.
+                    if (c < 0) return;
                     if (c >= 0 &&(c < 256))
                         InvokeDataReceivedEvent(new List<byte> {(byte) c});
 
                 }
                 catch (TimeoutException) {
                     continue;
+                }
+                catch (IOException) {
+                    return;
+                }
+                catch (ObjectDisposedException) {
+                    return;
                 }
 				catch (ThreadAbortException) {
 					return;
