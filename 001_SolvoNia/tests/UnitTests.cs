@@ -62,6 +62,8 @@ namespace SolvoNia.Tests
 
             // Bank 7 does not exist, so the unit echoes what it holds and the write is refused.
             Assert.False(_unit.SetBankUnsignedValue(7, BankTag.RollP, 99));
+            // The refused value is not cached, so the read gives what the unit holds.
+            Assert.Equal(0, _unit.GetBankUnsignedValue(7, BankTag.RollP));
         }
 
         [Fact]

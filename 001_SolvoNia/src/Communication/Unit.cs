@@ -498,16 +498,13 @@ namespace SolvoNia.Communication
         }
 
         /// <summary>
-        /// The cache takes the new value before sending and keeps it whatever the reply, so after a
-        /// false return later reads give this value until ClearCache.
+        /// The cache takes the new value only when the board echoes it back, so after a false
+        /// return later reads still give the previously cached value or ask the board again.
         /// </summary>
         private bool SetUnsignedValue(Tuple<byte, byte> key, ushort value)
         {
             lock (_cacheLockObject)
             {
-                if (!_cache.ContainsKey(key)) _cache.Add(key, value);
-                else _cache[key] = value;
-
                 // The frame is bank, tag, then the value low byte first: setting common tag 7 to
                 // 0x0102 sends {0xff, 0x07, 0x02, 0x01}.
                 var buffer = new[] {key.Item1, key.Item2, (byte) (value & 0xff), (byte) (value >> 8)};
@@ -517,7 +514,10 @@ namespace SolvoNia.Communication
                 {
                     var returned = (ushort) ((item[1] << 8) + item[0]);
                     // The write counts as done only if the board echoes the same value back.
-                    return returned == value;
+                    if (returned != value) return false;
+                    if (!_cache.ContainsKey(key)) _cache.Add(key, value);
+                    else _cache[key] = value;
+                    return true;
                 }
 
                 return false;
@@ -652,7 +652,7 @@ namespace SolvoNia.Communication
             if (buffer == null || buffer.Length != 2)
                 return "0";
             else
-                return (((buffer[1] << 8).ToString("X")) + ((int)buffer[0]).ToString("X"));
+                return (((int)buffer[1]).ToString("X") + ((int)buffer[0]).ToString(buffer[1] == 0 ? "X" : "X2"));
         }
 
         public void SendRemoteCommand(string iCommand)
