@@ -289,7 +289,10 @@ namespace SolvoNia
         {
             // Dropping every stored setting makes all common and bank reads return DefaultValue
             // until they are written again.
-            _values.Clear();
+            lock (_lockObject)
+            {
+                _values.Clear();
+            }
 
             return true;
         }
