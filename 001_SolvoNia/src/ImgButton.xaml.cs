@@ -3,9 +3,9 @@
  * Directory and Filename, and keeps a shared, static record of which button is active. A mouse-up
  * on the image raises the bubbling Click event. It then records the button both as the last one
  * clicked overall and as the chosen one of its LastActiveGroup. Every instance registers itself in
- * AllInstances when it is built, so the static helpers can raise IsActive and ImageSource
- * notifications on all of them, and the ElementName binding in the markup uses these to reload the
- * picture.
+ * AllInstances when it is built or loaded and leaves it when unloaded, so the static helpers can
+ * raise IsActive and ImageSource notifications on all of them, and the ElementName binding in the
+ * markup uses these to reload the picture.
  */
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -50,7 +50,18 @@ namespace SolvoNia
 		public ImgButton()
 		{
 			AllInstances.Add(this);
+			Loaded += ButtonLoaded;
+			Unloaded += (s, e) => AllInstances.Remove(this);
 			InitializeComponent();
+		}
+
+		private void ButtonLoaded(object sender, RoutedEventArgs e)
+		{
+			if (AllInstances.Contains(this))
+				return;
+			AllInstances.Add(this);
+			OnPropertyChanged("IsActive");
+			OnPropertyChanged("ImageSource");
 		}
 
 		/// <summary>
@@ -172,6 +183,7 @@ namespace SolvoNia
 					button.OnPropertyChanged("ImageSource");
 				}
 			}
+			Renew(null);
 		}
 	}
 }
