@@ -2,9 +2,10 @@
  * Works like the plain image button but adds an IsOrange state that shows an orange picture while
  * the button is not active. Clicking raises the bubbling Click event. It then records the button
  * as last clicked overall and as the active one of its LastActiveGroup, in static state shared
- * only by instances of this class. Every instance joins AllInstances when it is built. The static
- * helpers walk that list to clear a group's active or orange state and to raise the IsActive and
- * ImageSource notifications that the ElementName binding in the markup uses to reload the picture.
+ * only by instances of this class. Every instance joins AllInstances when it is built or loaded and
+ * leaves it when unloaded. The static helpers walk that list to clear a group's active or orange
+ * state and to raise the IsActive and ImageSource notifications that the ElementName binding in
+ * the markup uses to reload the picture.
  */
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -33,7 +34,14 @@ namespace SolvoNia
 
 		public static readonly DependencyProperty IsOrangeProperty =
 			DependencyProperty.Register("IsOrange", typeof(bool), typeof(ImgButtonOrange),
-										new PropertyMetadata(false));
+										new PropertyMetadata(false, OnIsOrangeChanged));
+
+		private static void OnIsOrangeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			var button = (ImgButtonOrange)d;
+			button.OnPropertyChanged("IsOrange");
+			button.OnPropertyChanged("ImageSource");
+		}
 
 		private string _directory, _filename;
 		private static ImgButtonOrange _lastActive;
@@ -50,7 +58,18 @@ namespace SolvoNia
 		public ImgButtonOrange()
 		{
 			AllInstances.Add(this);
+			Loaded += ButtonLoaded;
+			Unloaded += (s, e) => AllInstances.Remove(this);
 			InitializeComponent();
+		}
+
+		private void ButtonLoaded(object sender, RoutedEventArgs e)
+		{
+			if (AllInstances.Contains(this))
+				return;
+			AllInstances.Add(this);
+			OnPropertyChanged("IsActive");
+			OnPropertyChanged("ImageSource");
 		}
 
 		private static void Renew(string group)
@@ -128,8 +147,7 @@ namespace SolvoNia
 		public bool IsOrange
 		{
 			get { return (bool)GetValue(IsOrangeProperty); }
-			// The setter raises no PropertyChanged, so the picture changes only when ImageSource
-			// is raised afterwards, as Renew and RemoveOrangeForThisGroup do.
+			// Any change of the value raises IsOrange and ImageSource, so the picture follows it.
 			set { SetValue(IsOrangeProperty, value); }
 		}
 
@@ -179,6 +197,7 @@ namespace SolvoNia
 					button.OnPropertyChanged("ImageSource");
 				}
 			}
+			Renew(null);
 		}
 
 		public static void RemoveOrangeForThisGroup(string ActiveGroup)
@@ -188,7 +207,7 @@ namespace SolvoNia
 				if (button.LastActiveGroup == ActiveGroup)
 				{
 					// Resets the orange mark on every member of the group and raises ImageSource
-					// here, since IsOrange does not notify by itself.
+					// here as well.
 					button.IsOrange = false;
 					button.OnPropertyChanged("IsOrange");
 					button.OnPropertyChanged("ImageSource");
