@@ -388,6 +388,7 @@ namespace SolvoNia.Models
                         case "A4":
                             MainWindow.ValRadio[9] = ConvertFromXML(other_param.Value);
                             break;
+                        case "Sp":
                         case "Cs":
                             MainWindow.ValRadio[10] = (short)(Convert.ToInt16(other_param.Value) - 1);
                             break;
@@ -470,6 +471,7 @@ namespace SolvoNia.Models
             double temp;
             short value = Convert.ToInt16(svalue);
             temp = (value / 100.0) * (value > 0 ? 32767 : 32768) / Ratio;
+            temp = Math.Max(short.MinValue, Math.Min(short.MaxValue, temp));
             return (short) temp;
         }
         private short ConvertBackThrottle(string svalue)
