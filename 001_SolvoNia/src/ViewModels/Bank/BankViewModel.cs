@@ -204,6 +204,7 @@ namespace SolvoNia.ViewModels.Bank
                 InvokePropertyChanged("MaxAngle");
                 InvokePropertyChanged("IsStabEnabled");
                 InvokePropertyChanged("IsRescueEnable");
+                InvokePropertyChanged("IsAcroEnable");
             }
         }
 
