@@ -364,6 +364,7 @@ namespace SolvoNia.ViewModels.Bank
             InvokePropertyChanged("GainA");
             InvokePropertyChanged("GainB");
             InvokePropertyChanged("StopGain");
+            InvokePropertyChanged("FeedForwardGain");
             InvokePropertyChanged("ProportionalDynamicGain");
             InvokePropertyChanged("IntegralDynamicGain");
             InvokePropertyChanged("IsProportionalRadio");
