@@ -134,10 +134,10 @@ namespace SolvoNia.ViewModels.Common
                             Neutral = 1520;
                             ThrowNeg = 350;
                             ThrowPos = 350;
-                            _parent.TailServoFrequency = 333;
-                            _parent.TailServoIcon = 1;
+                            if (_parent != null) _parent.TailServoFrequency = 333;
+                            if (_parent != null) _parent.TailServoIcon = 1;
                         }
-                        _parent.CyclicServosFrequency = _parent.CyclicServosFrequency;
+                        if (_parent != null) _parent.CyclicServosFrequency = _parent.CyclicServosFrequency;
                         break;
                     case ServoType.Gyro:
                         if (_servonumber == 4)
@@ -145,8 +145,8 @@ namespace SolvoNia.ViewModels.Common
                             Neutral = 760;
                             ThrowNeg = 150;
                             ThrowPos = 150;
-                            _parent.TailServoFrequency = 560;
-                            _parent.TailServoIcon = 3;
+                            if (_parent != null) _parent.TailServoFrequency = 560;
+                            if (_parent != null) _parent.TailServoIcon = 3;
                         }
                         else
                         {
@@ -154,14 +154,14 @@ namespace SolvoNia.ViewModels.Common
                             ThrowNeg = 350;
                             ThrowPos = 350;
                         }
-                        _parent.CyclicServosFrequency = _parent.CyclicServosFrequency;
+                        if (_parent != null) _parent.CyclicServosFrequency = _parent.CyclicServosFrequency;
                         break;
                     case ServoType.TailMotorDriven:
                         Neutral = 1300;
                         ThrowNeg = 200;
                         ThrowPos = 600;
-                        _parent.TailServoFrequency = 333;
-                        _parent.TailServoIcon = 4;
+                        if (_parent != null) _parent.TailServoFrequency = 333;
+                        if (_parent != null) _parent.TailServoIcon = 4;
                         break;
                 }
                 InvokePropertyChanged("MinNeutral");
@@ -174,7 +174,7 @@ namespace SolvoNia.ViewModels.Common
             get
             {
                 if (ServoType == ServoType.NoServo) return 0;
-                var refnuetral = ServoType == ServoType.Standard ? 1520 : 760;
+                var refnuetral = ServoType == ServoType.Standard ? 1520 : ServoType == ServoType.TailMotorDriven ? 1300 : 760;
                 var ecart = Neutral - refnuetral;
                 var ecartAbs = ecart;
                 return ecartAbs * (Reverse ? -1 : 1);
