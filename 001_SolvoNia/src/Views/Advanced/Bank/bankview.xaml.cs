@@ -27,6 +27,7 @@ namespace SolvoNia.Views.Advanced.Bank
             if (vm == null)
                 return;
 
+            vm.getBrain.Info.PropertyChanged -= new PropertyChangedEventHandler(ChannelsPropertyChanged);
             vm.getBrain.Info.PropertyChanged += new PropertyChangedEventHandler(ChannelsPropertyChanged);
         }
 
