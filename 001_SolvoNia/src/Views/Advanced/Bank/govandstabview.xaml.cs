@@ -46,6 +46,7 @@ namespace SolvoNia.Views.Advanced.Bank
                 return;
 
             // listen to changes
+            vm.PropertyChanged -= new PropertyChangedEventHandler(ChannelsPropertyChanged);
             vm.PropertyChanged += new PropertyChangedEventHandler(ChannelsPropertyChanged);
 
             CheckAutostab();
@@ -66,8 +67,7 @@ namespace SolvoNia.Views.Advanced.Bank
             if (vm.getBank.Number != 0) // Banks B & C: no autostab button
                 return;
 
-            if (!vm.IsStabEnabled)
-                chkAutoStab.IsEnabled = false;
+            chkAutoStab.IsEnabled = vm.IsStabEnabled;
         }
     }
 }
