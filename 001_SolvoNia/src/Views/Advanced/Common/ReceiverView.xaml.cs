@@ -88,6 +88,8 @@ namespace SolvoNia.Views.Advanced.Common
                     {
                         BAux2.Visibility = Visibility.Hidden;
                         Aux2Lbl.Visibility = Visibility.Hidden;
+                        BAux3.Visibility = Visibility.Visible;
+                        Aux3Lbl.Visibility = Visibility.Visible;
                     }
                     else
                     {
