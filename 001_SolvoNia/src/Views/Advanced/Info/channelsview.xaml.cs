@@ -88,6 +88,12 @@ namespace SolvoNia.Views.Advanced.Info
 					Aux2Lbl.Visibility = Visibility.Collapsed;
 					Aux2Sld.Visibility = Visibility.Collapsed;
 					Aux2MTxt.Visibility = Visibility.Collapsed;
+
+					Aux3Min.Visibility = Visibility.Visible;
+					Aux3Max.Visibility = Visibility.Visible;
+					Aux3Lbl.Visibility = Visibility.Visible;
+					Aux3Sld.Visibility = Visibility.Visible;
+					Aux3MTxt.Visibility = Visibility.Visible;
 				}
 				else
 				{
@@ -131,7 +137,10 @@ namespace SolvoNia.Views.Advanced.Info
 		private void InfoPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			if (e.PropertyName == "ModelType")
+			{
+				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(UpdateInterface));
 				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(SetInterface));
+			}
 		}
 
 		private void Info2PropertyChanged(object sender, PropertyChangedEventArgs e)
