@@ -77,15 +77,18 @@ namespace SolvoNia.Views.Basic
             {
                 if (MainWindow.SerialNumeric > 0)
                 {
+                    BrainService2.BrainUpdateSoapClient U = null;
                     try
                     {
-                        BrainService2.BrainUpdateSoapClient U = new BrainService2.BrainUpdateSoapClient();
+                        U = new BrainService2.BrainUpdateSoapClient();
                         string FirstTimeAct = U.GetFirstActivation(MainWindow.SerialNumeric);
+                        U.Close();
                         Info2.Text = "\n\n\nFirst Activation: " + FirstTimeAct;
                         if (!string.IsNullOrEmpty(MainWindow.ExtraInfoMtr)) Info2.Text += "\n\n\n" + MainWindow.ExtraInfoMtr;
                     }
                     catch
                     {
+                        if (U != null) U.Abort();
                         Info.Text += "\n\n\nNO INTERNET";
                     }
                 }
