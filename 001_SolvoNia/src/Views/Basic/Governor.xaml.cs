@@ -75,6 +75,7 @@ namespace SolvoNia.Views.Basic
                 chkIsElectric.Foreground = Brushes.Black;
             }
 
+            vm.Info.Channels.PropertyChanged -= ChannelsPropertyChanged;
             vm.Info.Channels.PropertyChanged += ChannelsPropertyChanged;
             _notselected = Speed1.Background;
 
@@ -98,7 +99,7 @@ namespace SolvoNia.Views.Basic
             {
                 UseGovernor1.IsEnabled = false; UseGovernor2.IsEnabled = false; UseGovernor3.IsEnabled = false;
             }
-            else
+            else if (FunitSelect.isUnitVisible != Visibility.Hidden)
             {
                 UseGovernor1.IsEnabled = true; UseGovernor2.IsEnabled = true; UseGovernor3.IsEnabled = true;
             }
