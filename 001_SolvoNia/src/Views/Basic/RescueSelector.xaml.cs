@@ -19,6 +19,12 @@ namespace SolvoNia.Views.Basic
             {
                 UseAcro.Visibility = Visibility.Collapsed;
             }
+            Unloaded += (s, args) =>
+            {
+                var vm = DataContext as BankViewModel;
+                if (vm != null)
+                    vm.GovAndStab.PropertyChanged -= ChannelsPropertyChanged;
+            };
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
@@ -26,6 +32,7 @@ namespace SolvoNia.Views.Basic
             var model = DataContext as BankViewModel;
             if (model == null)
                 return;
+            model.GovAndStab.PropertyChanged -= ChannelsPropertyChanged;
             model.GovAndStab.PropertyChanged += ChannelsPropertyChanged;
             CheckAutostab();
         }
@@ -48,6 +55,12 @@ namespace SolvoNia.Views.Basic
                         chkAutoStab.IsEnabled = false; 
                         chkAutoStab.Visibility = Visibility.Hidden;
                         UseRescue.Visibility = Visibility.Hidden;
+            }
+            else
+            {
+                chkAutoStab.IsEnabled = true;
+                chkAutoStab.Visibility = Visibility.Visible;
+                UseRescue.Visibility = Visibility.Visible;
             }
             UseAcro.Visibility = Visibility.Collapsed;
         }
