@@ -163,6 +163,9 @@ namespace SolvoNia.Views.Basic
                     // nothing is supposed to happen when CTR H3 120 is selected
                     Background = WarningColor;
                 }
+
+                else // Wrong or custom angles
+                    Background = WarningColor;
             }
 
 			// CCPM 3-servos 120 deg. H. helicopter ?
