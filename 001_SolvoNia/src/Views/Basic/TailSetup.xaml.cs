@@ -112,6 +112,7 @@ namespace SolvoNia.Views.Basic
 		    AlreadyShow = false;
 		    bool value = (bool) e.NewValue;
 
+			if (GetBrain() == null) return;
 			if (GetBrain() != null) GetBrain().IsChecking = value;
 			if (value) Feedback();
 			if (value) GetBrain().Info.Channels.PropertyChanged += InfoPropertyChanged;
