@@ -162,7 +162,7 @@ namespace SolvoNia.Views.Logs
                 for (int i = 0; i <= 64 - 1; i++)
                 {
                     linechartvibX.XData.Add(i * 60 * 7.936507936507937);
-                    linechartvibX.YData.Add(VibsXData[i]);
+                    linechartvibX.YData.Add(vX[i]);
                 }
 
                 LineChartVibs.Series.Add(linechartvibX);
