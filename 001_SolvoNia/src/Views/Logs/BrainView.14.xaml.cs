@@ -243,7 +243,7 @@ namespace SolvoNia.Views.Logs
                         if (Values.GetUpperBound(0) >= 2)
                         {
                             VibsRPMultiplier = Convert.ToDouble(Values[2].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
-                            VibsRPMultiplierTail = Convert.ToDouble(Values[3].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
+                            if (Values.GetUpperBound(0) >= 3) VibsRPMultiplierTail = Convert.ToDouble(Values[3].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
                         }
                         if (Values.GetUpperBound(0) < 5) tim = 10;
                     }
@@ -295,8 +295,9 @@ namespace SolvoNia.Views.Logs
                         x++;
                     }
                     FlashLastReadIndex = x - 1;
+                    csvReader.Close();
 
-                    ShowSeriesFilename = theDialog.FileName.Replace(".csv", ".msh");
+                    ShowSeriesFilename = Path.ChangeExtension(theDialog.FileName, ".msh");
                     if (File.Exists(ShowSeriesFilename))
                     {
                         csvReader = new StreamReader(File.OpenRead(ShowSeriesFilename));
@@ -306,6 +307,7 @@ namespace SolvoNia.Views.Logs
                             if (ShowSeries.Length == 10) ShowSeries += "1";
                         }
                         else CalculateShowSeries();
+                        csvReader.Close();
                     }
                     else CalculateShowSeries();
                     
@@ -511,7 +513,8 @@ namespace SolvoNia.Views.Logs
                 {
                     EventLogs.Clear();
                     int offset = 1;
-                    var csvReader = new StreamReader(File.OpenRead(theDialog.FileName));
+                    using (var csvReader = new StreamReader(File.OpenRead(theDialog.FileName)))
+                    {
                     if (!csvReader.EndOfStream)
                     {
                         var Line = csvReader.ReadLine();
@@ -560,6 +563,7 @@ namespace SolvoNia.Views.Logs
                                 EventsNumberFlight = flyg == 0 ? "" : flyg.ToString()
                             });
                         }
+                    }
                     }
                     EventLogs.Sort((x, y) => x.EventsNumber.CompareTo(y.EventsNumber));
                     foreach (var item in DataGrid1.Columns) item.SortDirection = null;
