@@ -105,6 +105,10 @@ namespace SolvoNia.Views.Logs {
 			this.IsEnabled = false;
 			String Id = DateTime.Now.ToString("yyyyMMdd-HHmmss-fff");
 			MailMessage mail = new MailMessage();
+			string strPath = null, sw2 = null, sw3 = null, sw4 = null;
+			bool errorMail = false;
+			string strError = string.Empty;
+			try {
 			mail.To.Add(new MailAddress("customercare@vendor.example"));
 			mail.From = new MailAddress("support@vendor.example", "Support Brain");
 			mail.Subject = "Support request n° " + Id;
@@ -119,21 +123,21 @@ namespace SolvoNia.Views.Logs {
 			mail.Body = body;
 			mail.BodyEncoding = System.Text.Encoding.UTF8;
 			mail.IsBodyHtml = true;
-			string strPath = Path.GetTempFileName();
+			strPath = Path.GetTempFileName();
 			ViewModel.SaveToFile(strPath);
 			if(!MainWindow._DemoMode) {
 				Attachment sw1 = new Attachment(strPath) {
 					Name = "Config-" + Id + ".mtr"
 				};
 				mail.Attachments.Add(sw1);
-				string sw2 = Path.GetTempFileName();
+				sw2 = Path.GetTempFileName();
 				if(SaveEvents(sw2)) {
 					Attachment sa2 = new Attachment(sw2) {
 						Name = "Events-" + Id + ".csv"
 					};
 					mail.Attachments.Add(sa2);
 				}
-				string sw3 = Path.GetTempFileName();
+				sw3 = Path.GetTempFileName();
 				if(SaveLogs(sw3)) {
 					Attachment sa1 = new Attachment(sw3) {
 						Name = "Logs-nbr-" + DownloadedFly.ToString() + "-" + Id + ".csv"
@@ -141,7 +145,7 @@ namespace SolvoNia.Views.Logs {
 					mail.Attachments.Add(sa1);
 					ViewModel.IsLogDownload = false;
 				}
-				string sw4=Path.GetTempFileName();
+				sw4=Path.GetTempFileName();
 				string sTemp=string.Empty;
 				for(int i=0; i<=FlashLogsFATFile.GetUpperBound(0); i++) {
 					if(FlashLogsFATFile[i]!=0)
@@ -165,8 +169,6 @@ namespace SolvoNia.Views.Logs {
 			SmtpClient client = new SmtpClient("mail.vendor.example");
 			client.UseDefaultCredentials = false;
 			client.Credentials = myCreds;
-			bool errorMail = false;
-			string strError = string.Empty;
 			try {
 				client.Send(mail);
 			}
@@ -178,8 +180,16 @@ namespace SolvoNia.Views.Logs {
 				mail.Dispose();
 				client.Dispose();
 			}
-			this.IsEnabled = true;
-			GifRead3.Visibility = Visibility.Collapsed;
+			}
+			finally {
+				mail.Dispose();
+				DeleteTempFile(strPath);
+				DeleteTempFile(sw2);
+				DeleteTempFile(sw3);
+				DeleteTempFile(sw4);
+				this.IsEnabled = true;
+				GifRead3.Visibility = Visibility.Collapsed;
+			}
 			if(errorMail) {
 				MessageBox.Show(Resource.SupportRequestError + " " + strError, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Error);
 			} else {
@@ -189,8 +199,19 @@ namespace SolvoNia.Views.Logs {
 		}
 		
 		public static bool IsValidEmail(string emailAddress) {
-			var expression = new Regex(@"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*", RegexOptions.IgnoreCase);
+			var expression = new Regex(@"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*\z", RegexOptions.IgnoreCase);
 			return expression.IsMatch(emailAddress);
+		}
+
+		private static void DeleteTempFile(string path) {
+			if(path == null) return;
+			try {
+				File.Delete(path);
+			}
+			catch(IOException) {
+			}
+			catch(UnauthorizedAccessException) {
+			}
 		}
 
 		private bool SaveEvents(string sPath) {
