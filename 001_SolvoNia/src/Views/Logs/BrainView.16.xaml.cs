@@ -93,15 +93,18 @@ namespace SolvoNia.Views.Logs
                 _newRTVibrSocket = value;
                 if (value.Equals("1002"))
                 {
+                    if (threadRTVibr != null && threadRTVibr.IsAlive)
+                        threadRTVibr.Abort();
                     threadRTVibr = new Thread(() => readRTVibrationsLoop());
+                    threadRTVibr.IsBackground = true;
                     threadRTVibr.Start();
                     MainWindow.inst.ConnectionPlot("RTVibration", value);
                 }
                 else
                 {
-                    if (threadRTVibr.ThreadState != ThreadState.Unstarted || threadRTVibr.ThreadState != ThreadState.Stopped)
+                    if (threadRTVibr != null && threadRTVibr.ThreadState != ThreadState.Unstarted && threadRTVibr.ThreadState != ThreadState.Stopped)
                         threadRTVibr.Abort();
-                    if (threadRTVibr.ThreadState != ThreadState.Unstarted || threadRTVibr.ThreadState != ThreadState.Stopped)
+                    if (threadRTVibr == null || threadRTVibr.ThreadState != ThreadState.Unstarted || threadRTVibr.ThreadState != ThreadState.Stopped)
                         MainWindow.inst.ConnectionPlot("RTVibration", value);
                 }
             }
@@ -254,7 +257,7 @@ namespace SolvoNia.Views.Logs
                 catch (Exception err)
                 {
                     console.sysDebug(err);
-                    setACKRTVib(1);
+                    ListVibrationModel.ACKVib = true;
                     timeserie = ListVibrationModel.timeserie;
                     time = 0;
                     _lineChartVibs.Series[0].Points.Clear();
