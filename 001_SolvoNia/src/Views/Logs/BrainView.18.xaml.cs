@@ -127,13 +127,18 @@ namespace SolvoNia.Views.Logs
             string returnvalue;
             double dtmp = 0;
 
-            try
+            if (arg == null || !double.TryParse(arg.ToString(), out dtmp))
             {
-                dtmp = double.Parse(arg.ToString());
-            }
-            catch (FormatException ex)
-            {
-                throw new FormatException(string.Format("The format of '{0}' is invalid.", format), ex);
+                if (formatstring.Length == 1 && "ABCDEFGHI".Contains(formatstring.ToUpper()))
+                    throw new FormatException(string.Format("The format of '{0}' is invalid.", format));
+                try
+                {
+                    return HandleOtherFormats(format, arg);
+                }
+                catch (FormatException ex)
+                {
+                    throw new FormatException(string.Format("The format of '{0}' is invalid.", format), ex);
+                }
             }
 
             switch (formatstring.ToUpper())
