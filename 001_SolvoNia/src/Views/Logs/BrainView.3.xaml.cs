@@ -566,7 +566,7 @@ namespace SolvoNia.Views.Logs
                             v++;
                             v++;
                         }
-                        else v++;
+                        else { v++; first = false; }
                     }
                     myLineSeries6.XData.Add(FlashLogsCount[FlashLastReadIndex] / 1000);
                     myLineSeries6.YData.Add(FlashLogsVal7[FlashLastReadIndex]);
