@@ -153,6 +153,8 @@ namespace SolvoNia.Views.Logs
 
                     // Use a StreamReader to read the file.    
                     StreamReader strFilePath = new StreamReader(File.OpenRead(openFileDialog1.FileName));
+                    try
+                    {
                     int RigaLetta = 0;
                     double SampleTimeLogsMultiplier = 1;
                     if (!strFilePath.EndOfStream)
@@ -163,7 +165,8 @@ namespace SolvoNia.Views.Logs
                         if (Firstrecords.GetUpperBound(0) >= 2)
                         {
                             VibsRPMultiplier = Convert.ToDouble(Firstrecords[2].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
-                            VibsRPMultiplierTail = Convert.ToDouble(Firstrecords[3].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
+                            if (Firstrecords.GetUpperBound(0) >= 3)
+                                VibsRPMultiplierTail = Convert.ToDouble(Firstrecords[3].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
                         }
 
                         if (Firstrecords.GetUpperBound(0) < 5) 
@@ -233,11 +236,16 @@ namespace SolvoNia.Views.Logs
                         RigaLetta++;
                     }
                     FlashLastReadIndex = RigaLetta - 1;
+                    }
+                    finally
+                    {
+                        strFilePath.Dispose();
+                    }
 
-                    ShowSeriesFilename = (openFileDialog1.FileName).Replace(".csv", ".msh");
+                    ShowSeriesFilename = System.IO.Path.ChangeExtension(openFileDialog1.FileName, ".msh");
                     if (File.Exists(ShowSeriesFilename))
                     {
-                        strFilePath = new StreamReader(File.OpenRead(ShowSeriesFilename));
+                        using (strFilePath = new StreamReader(File.OpenRead(ShowSeriesFilename)))
                         if (!strFilePath.EndOfStream)
                         {
                             ShowSeries = strFilePath.ReadLine();
