@@ -262,7 +262,7 @@ namespace SolvoNia.Views.Logs
                 else EndFF = 0;
             }
 
-            if (FlashLogsVal11[FlashLogsLenght - 1] != UInt32.MaxValue) EndTrasmission(4);
+            if (FlashLogsVal11[FlashLogsLenght - 1] == UInt32.MaxValue) EndTrasmission(4);
             else EndFF = 0;
         }
 
