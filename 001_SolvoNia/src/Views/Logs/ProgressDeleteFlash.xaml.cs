@@ -35,6 +35,7 @@ namespace SolvoNia.Views.Logs
                 tSec = 0;
                 ForceExit = true;
                 this.Close();
+                return;
             }
              tSec++;
              pbStatus.Value = tSec;
