@@ -40,6 +40,7 @@ namespace SolvoNia.Views.Basic
             if (model == null)
                 return;
 
+            model.Info.Channels.PropertyChanged -= ChannelsPropertyChanged;
             model.Info.Channels.PropertyChanged += ChannelsPropertyChanged;
 
             SetBackGround();
