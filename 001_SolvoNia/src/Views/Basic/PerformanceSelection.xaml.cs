@@ -28,6 +28,7 @@ namespace SolvoNia.Views.Basic
             var brain = brainView.DataContext as BrainViewModel;
             if (brain == null)
                 return;
+            brain.Info.Channels.PropertyChanged -= ChannelsPropertyChanged;
             brain.Info.Channels.PropertyChanged += ChannelsPropertyChanged;
             SetBackGround();
         }
