@@ -385,8 +385,8 @@ namespace SolvoNia.Views.Logs
                                      + ";0\r\n";
                             System.IO.File.AppendAllText(saveFileDialog.FileName, sDataTemp);
                         }
-                        SaveCFGFile(saveFileDialog.FileName.Replace(".csv", ".msh"), IsRealtimeGraph);
-                        System.IO.File.SetAttributes(saveFileDialog.FileName.Replace(".csv", ".msh"), System.IO.FileAttributes.Hidden);
+                        SaveCFGFile(System.IO.Path.ChangeExtension(saveFileDialog.FileName, ".msh"), IsRealtimeGraph);
+                        System.IO.File.SetAttributes(System.IO.Path.ChangeExtension(saveFileDialog.FileName, ".msh"), System.IO.FileAttributes.Hidden);
                     }
                 }
                 else
