@@ -15,20 +15,20 @@ namespace SolvoNia.Views.Logs
     {
         private void cmbLog6_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var sicay = RealChart1.Y2AxisCollection[2];
+            var yax = RealChart1.Y2AxisCollection[2];
             if (cmbLog6.SelectedIndex != 0)
             {
                 SolvoNia.ViewModels.BrainViewModel brain = (this.DataContext as SolvoNia.ViewModels.BrainViewModel);
                 if (brain == null) return;
-                var iii = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel6);
-                sicay.Title = LogsArrayDefinition[iii].Name;
-                sicay.Interval = LogsArrayDefinition[iii].Scale;
-                sicay.Origin = LogsArrayDefinition[iii].MinVal;
-                sicay.Length = Math.Abs(LogsArrayDefinition[iii].MaxVal) + Math.Abs(LogsArrayDefinition[iii].MinVal);
-                sicay.Visibility = Visibility.Visible;
-                sicay.Background = Brushes.Transparent;
+                var index = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel6);
+                yax.Title = LogsArrayDefinition[index].Name;
+                yax.Interval = LogsArrayDefinition[index].Scale;
+                yax.Origin = LogsArrayDefinition[index].MinVal;
+                yax.Length = Math.Abs(LogsArrayDefinition[index].MaxVal) + Math.Abs(LogsArrayDefinition[index].MinVal);
+                yax.Visibility = Visibility.Visible;
+                yax.Background = Brushes.Transparent;
 
-                chkLog6.Content = LogsArrayDefinition[iii].Name;
+                chkLog6.Content = LogsArrayDefinition[index].Name;
                 chkLog6.Visibility = Visibility.Visible;
 
                 if (ShowSeriesRealTime.Substring(5, 1) == "1")
@@ -44,20 +44,20 @@ namespace SolvoNia.Views.Logs
                     JumpSaveCFG = false;
                 }
 
-                RealTimeMul6 = LogsArrayDefinition[iii].Multiplier;
-                RealTimeType6 = LogsArrayDefinition[iii].TypeVariable;
-                RealTimeAdd6 = LogsArrayDefinition[iii].Adder;
-                LogCh6 = LogsArrayDefinition[iii];
+                RealTimeMul6 = LogsArrayDefinition[index].Multiplier;
+                RealTimeType6 = LogsArrayDefinition[index].TypeVariable;
+                RealTimeAdd6 = LogsArrayDefinition[index].Adder;
+                LogCh6 = LogsArrayDefinition[index];
 
             }
             else
             {
-                sicay.Title = "No Log";
-                sicay.Interval = 1d;
-                sicay.Origin = 1d;
-                sicay.Length = 1d;
-                sicay.Visibility = Visibility.Hidden;
-                sicay.Background = Brushes.Transparent;
+                yax.Title = "No Log";
+                yax.Interval = 1d;
+                yax.Origin = 1d;
+                yax.Length = 1d;
+                yax.Visibility = Visibility.Hidden;
+                yax.Background = Brushes.Transparent;
 
                 chkLog6.Content = "No Log";
                 chkLog6.Visibility = Visibility.Hidden;
@@ -69,20 +69,20 @@ namespace SolvoNia.Views.Logs
 
         private void cmbLog7_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var sicay = RealChart1.YAxisCollection[1];
+            var yax = RealChart1.YAxisCollection[1];
             if (cmbLog7.SelectedIndex != 0)
             {
                 SolvoNia.ViewModels.BrainViewModel brain = (this.DataContext as SolvoNia.ViewModels.BrainViewModel);
                 if (brain == null) return;
-                var iii = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel7);
-                sicay.Title = LogsArrayDefinition[iii].Name;
-                sicay.Interval = LogsArrayDefinition[iii].Scale;
-                sicay.Origin = LogsArrayDefinition[iii].MinVal;
-                sicay.Length = Math.Abs(LogsArrayDefinition[iii].MaxVal) + Math.Abs(LogsArrayDefinition[iii].MinVal);
-                sicay.Visibility = Visibility.Visible;
-                sicay.Background = Brushes.Transparent;
+                var index = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel7);
+                yax.Title = LogsArrayDefinition[index].Name;
+                yax.Interval = LogsArrayDefinition[index].Scale;
+                yax.Origin = LogsArrayDefinition[index].MinVal;
+                yax.Length = Math.Abs(LogsArrayDefinition[index].MaxVal) + Math.Abs(LogsArrayDefinition[index].MinVal);
+                yax.Visibility = Visibility.Visible;
+                yax.Background = Brushes.Transparent;
 
-                chkLog7.Content = LogsArrayDefinition[iii].Name;
+                chkLog7.Content = LogsArrayDefinition[index].Name;
                 chkLog7.Visibility = Visibility.Visible;
 
                 if (ShowSeriesRealTime.Substring(6, 1) == "1")
@@ -98,19 +98,19 @@ namespace SolvoNia.Views.Logs
                     JumpSaveCFG = false;
                 }
 
-                RealTimeMul7 = LogsArrayDefinition[iii].Multiplier;
-                RealTimeType7 = LogsArrayDefinition[iii].TypeVariable;
-                RealTimeAdd7 = LogsArrayDefinition[iii].Adder;
-                LogCh7 = LogsArrayDefinition[iii];
+                RealTimeMul7 = LogsArrayDefinition[index].Multiplier;
+                RealTimeType7 = LogsArrayDefinition[index].TypeVariable;
+                RealTimeAdd7 = LogsArrayDefinition[index].Adder;
+                LogCh7 = LogsArrayDefinition[index];
             }
             else
             {
-                sicay.Title = "No Log";
-                sicay.Interval = 1d;
-                sicay.Origin = 1d;
-                sicay.Length = 1d;
-                sicay.Visibility = Visibility.Hidden;
-                sicay.Background = Brushes.Transparent;
+                yax.Title = "No Log";
+                yax.Interval = 1d;
+                yax.Origin = 1d;
+                yax.Length = 1d;
+                yax.Visibility = Visibility.Hidden;
+                yax.Background = Brushes.Transparent;
 
                 chkLog7.Content = "No Log";
                 chkLog7.Visibility = Visibility.Hidden;
@@ -121,20 +121,20 @@ namespace SolvoNia.Views.Logs
 
         private void cmbLog8_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var sicay = RealChart1.Y2AxisCollection[3];
+            var yax = RealChart1.Y2AxisCollection[3];
             if (cmbLog8.SelectedIndex != 0)
             {
                 SolvoNia.ViewModels.BrainViewModel brain = (this.DataContext as SolvoNia.ViewModels.BrainViewModel);
                 if (brain == null) return;
-                var iii = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel8);
-                sicay.Title = LogsArrayDefinition[iii].Name;
-                sicay.Interval = LogsArrayDefinition[iii].Scale;
-                sicay.Origin = LogsArrayDefinition[iii].MinVal;
-                sicay.Length = Math.Abs(LogsArrayDefinition[iii].MaxVal) + Math.Abs(LogsArrayDefinition[iii].MinVal);
-                sicay.Visibility = Visibility.Visible;
-                sicay.Background = Brushes.Transparent;
+                var index = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel8);
+                yax.Title = LogsArrayDefinition[index].Name;
+                yax.Interval = LogsArrayDefinition[index].Scale;
+                yax.Origin = LogsArrayDefinition[index].MinVal;
+                yax.Length = Math.Abs(LogsArrayDefinition[index].MaxVal) + Math.Abs(LogsArrayDefinition[index].MinVal);
+                yax.Visibility = Visibility.Visible;
+                yax.Background = Brushes.Transparent;
 
-                chkLog8.Content = LogsArrayDefinition[iii].Name;
+                chkLog8.Content = LogsArrayDefinition[index].Name;
                 chkLog8.Visibility = Visibility.Visible;
 
                 if (ShowSeriesRealTime.Substring(7, 1) == "1")
@@ -150,19 +150,19 @@ namespace SolvoNia.Views.Logs
                     JumpSaveCFG = false;
                 }
 
-                RealTimeMul8 = LogsArrayDefinition[iii].Multiplier;
-                RealTimeType8 = LogsArrayDefinition[iii].TypeVariable;
-                RealTimeAdd8 = LogsArrayDefinition[iii].Adder;
-                LogCh8 = LogsArrayDefinition[iii];
+                RealTimeMul8 = LogsArrayDefinition[index].Multiplier;
+                RealTimeType8 = LogsArrayDefinition[index].TypeVariable;
+                RealTimeAdd8 = LogsArrayDefinition[index].Adder;
+                LogCh8 = LogsArrayDefinition[index];
             }
             else
             {
-                sicay.Title = "No Log";
-                sicay.Interval = 1d;
-                sicay.Origin = 1d;
-                sicay.Length = 1d;
-                sicay.Visibility = Visibility.Hidden;
-                sicay.Background = Brushes.Transparent;
+                yax.Title = "No Log";
+                yax.Interval = 1d;
+                yax.Origin = 1d;
+                yax.Length = 1d;
+                yax.Visibility = Visibility.Hidden;
+                yax.Background = Brushes.Transparent;
 
                 chkLog8.Content = "No Log";
                 chkLog8.Visibility = Visibility.Hidden;
@@ -173,20 +173,20 @@ namespace SolvoNia.Views.Logs
 
         private void cmbLog9_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var sicay = RealChart1.YAxisCollection[0];
+            var yax = RealChart1.YAxisCollection[0];
             if (cmbLog9.SelectedIndex != 0)
             {
                 SolvoNia.ViewModels.BrainViewModel brain = (this.DataContext as SolvoNia.ViewModels.BrainViewModel);
                 if (brain == null) return;
-                var iii = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel9);
-                sicay.Title = LogsArrayDefinition[iii].Name;
-                sicay.Interval = LogsArrayDefinition[iii].Scale;
-                sicay.Origin = LogsArrayDefinition[iii].MinVal;
-                sicay.Length = Math.Abs(LogsArrayDefinition[iii].MaxVal) + Math.Abs(LogsArrayDefinition[iii].MinVal);
-                sicay.Visibility = Visibility.Visible;
-                sicay.Background = Brushes.Transparent;
+                var index = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel9);
+                yax.Title = LogsArrayDefinition[index].Name;
+                yax.Interval = LogsArrayDefinition[index].Scale;
+                yax.Origin = LogsArrayDefinition[index].MinVal;
+                yax.Length = Math.Abs(LogsArrayDefinition[index].MaxVal) + Math.Abs(LogsArrayDefinition[index].MinVal);
+                yax.Visibility = Visibility.Visible;
+                yax.Background = Brushes.Transparent;
 
-                chkLog9.Content = LogsArrayDefinition[iii].Name;
+                chkLog9.Content = LogsArrayDefinition[index].Name;
                 chkLog9.Visibility = Visibility.Visible;
 
                 if (ShowSeriesRealTime.Substring(8, 1) == "1")
@@ -202,19 +202,19 @@ namespace SolvoNia.Views.Logs
                     JumpSaveCFG = false;
                 }
 
-                RealTimeMul9 = LogsArrayDefinition[iii].Multiplier;
-                RealTimeType9 = LogsArrayDefinition[iii].TypeVariable;
-                RealTimeAdd9 = LogsArrayDefinition[iii].Adder;
-                LogCh9 = LogsArrayDefinition[iii];
+                RealTimeMul9 = LogsArrayDefinition[index].Multiplier;
+                RealTimeType9 = LogsArrayDefinition[index].TypeVariable;
+                RealTimeAdd9 = LogsArrayDefinition[index].Adder;
+                LogCh9 = LogsArrayDefinition[index];
             }
             else
             {
-                sicay.Title = "No Log";
-                sicay.Interval = 1d;
-                sicay.Origin = 1d;
-                sicay.Length = 1d;
-                sicay.Visibility = Visibility.Hidden;
-                sicay.Background = Brushes.Transparent;
+                yax.Title = "No Log";
+                yax.Interval = 1d;
+                yax.Origin = 1d;
+                yax.Length = 1d;
+                yax.Visibility = Visibility.Hidden;
+                yax.Background = Brushes.Transparent;
 
                 chkLog9.Content = "No Log";
                 chkLog9.Visibility = Visibility.Hidden;
@@ -225,20 +225,20 @@ namespace SolvoNia.Views.Logs
 
         private void cmbLog10_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var sicay = RealChart1.Y2AxisCollection[4];
+            var yax = RealChart1.Y2AxisCollection[4];
             if (cmbLog10.SelectedIndex != 0)
             {
                 SolvoNia.ViewModels.BrainViewModel brain = (this.DataContext as SolvoNia.ViewModels.BrainViewModel);
                 if (brain == null) return;
-                var iii = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel10);
-                sicay.Title = LogsArrayDefinition[iii].Name;
-                sicay.Interval = LogsArrayDefinition[iii].Scale;
-                sicay.Origin = LogsArrayDefinition[iii].MinVal;
-                sicay.Length = Math.Abs(LogsArrayDefinition[iii].MaxVal) + Math.Abs(LogsArrayDefinition[iii].MinVal);
-                sicay.Visibility = Visibility.Visible;
-                sicay.Background = Brushes.Transparent;
+                var index = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel10);
+                yax.Title = LogsArrayDefinition[index].Name;
+                yax.Interval = LogsArrayDefinition[index].Scale;
+                yax.Origin = LogsArrayDefinition[index].MinVal;
+                yax.Length = Math.Abs(LogsArrayDefinition[index].MaxVal) + Math.Abs(LogsArrayDefinition[index].MinVal);
+                yax.Visibility = Visibility.Visible;
+                yax.Background = Brushes.Transparent;
 
-                chkLog10.Content = LogsArrayDefinition[iii].Name;
+                chkLog10.Content = LogsArrayDefinition[index].Name;
                 chkLog10.Visibility = Visibility.Visible;
 
 
@@ -255,19 +255,19 @@ namespace SolvoNia.Views.Logs
                     JumpSaveCFG = false;
                 }
 
-                RealTimeMul10 = LogsArrayDefinition[iii].Multiplier;
-                RealTimeType10 = LogsArrayDefinition[iii].TypeVariable;
-                RealTimeAdd10= LogsArrayDefinition[iii].Adder;
-                LogCh10 = LogsArrayDefinition[iii];
+                RealTimeMul10 = LogsArrayDefinition[index].Multiplier;
+                RealTimeType10 = LogsArrayDefinition[index].TypeVariable;
+                RealTimeAdd10= LogsArrayDefinition[index].Adder;
+                LogCh10 = LogsArrayDefinition[index];
             }
             else
             {
-                sicay.Title = "No Log";
-                sicay.Interval = 1d;
-                sicay.Origin = 1d;
-                sicay.Length = 1d;
-                sicay.Visibility = Visibility.Hidden;
-                sicay.Background = Brushes.Transparent;
+                yax.Title = "No Log";
+                yax.Interval = 1d;
+                yax.Origin = 1d;
+                yax.Length = 1d;
+                yax.Visibility = Visibility.Hidden;
+                yax.Background = Brushes.Transparent;
 
                 chkLog10.Content = "No Log";
                 chkLog10.Visibility = Visibility.Hidden;
@@ -278,20 +278,20 @@ namespace SolvoNia.Views.Logs
 
         private void cmbLog11_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var sicay = RealChart1.Y2AxisCollection[5];
+            var yax = RealChart1.Y2AxisCollection[5];
             if (cmbLog11.IsEnabled)
             {
                 SolvoNia.ViewModels.BrainViewModel brain = (this.DataContext as SolvoNia.ViewModels.BrainViewModel);
                 if (brain == null) return;
-                var iii = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel11);
-                sicay.Title = LogsArrayDefinition[iii].Name;
-                sicay.Interval = LogsArrayDefinition[iii].Scale;
-                sicay.Origin = LogsArrayDefinition[iii].MinVal;
-                sicay.Length = Math.Abs(LogsArrayDefinition[iii].MaxVal) + Math.Abs(LogsArrayDefinition[iii].MinVal);
-                sicay.Visibility = Visibility.Visible;
-                sicay.Background = Brushes.Transparent;
+                var index = LogsArrayDefinition.FindIndex(x => x.index == (int)brain.LogChannel11);
+                yax.Title = LogsArrayDefinition[index].Name;
+                yax.Interval = LogsArrayDefinition[index].Scale;
+                yax.Origin = LogsArrayDefinition[index].MinVal;
+                yax.Length = Math.Abs(LogsArrayDefinition[index].MaxVal) + Math.Abs(LogsArrayDefinition[index].MinVal);
+                yax.Visibility = Visibility.Visible;
+                yax.Background = Brushes.Transparent;
 
-                chkLog11.Content = LogsArrayDefinition[iii].Name;
+                chkLog11.Content = LogsArrayDefinition[index].Name;
                 chkLog11.Visibility = Visibility.Visible;
 
                 if (ShowSeriesRealTime.Substring(10, 1) == "1")
@@ -307,9 +307,9 @@ namespace SolvoNia.Views.Logs
                     JumpSaveCFG = false;
                 }
 
-                RealTimeMul12 = LogsArrayDefinition[iii].Multiplier;
-                RealTimeType12 = LogsArrayDefinition[iii].TypeVariable;
-                RealTimeAdd12 = LogsArrayDefinition[iii].Adder;
+                RealTimeMul12 = LogsArrayDefinition[index].Multiplier;
+                RealTimeType12 = LogsArrayDefinition[index].TypeVariable;
+                RealTimeAdd12 = LogsArrayDefinition[index].Adder;
 
                 DoEvents();
                 if (RegisterdFlyghts.Count > 0)
@@ -320,12 +320,12 @@ namespace SolvoNia.Views.Logs
             }
             else
             {
-                sicay.Title = "No Log";
-                sicay.Interval = 1d;
-                sicay.Origin = 1d;
-                sicay.Length = 1d;
-                sicay.Visibility = Visibility.Hidden;
-                sicay.Background = Brushes.Transparent;
+                yax.Title = "No Log";
+                yax.Interval = 1d;
+                yax.Origin = 1d;
+                yax.Length = 1d;
+                yax.Visibility = Visibility.Hidden;
+                yax.Background = Brushes.Transparent;
 
                 chkLog11.Content = "No Log";
                 chkLog11.Visibility = Visibility.Hidden;
