@@ -152,14 +152,14 @@ namespace SolvoNia.Views.Logs
                     LineChartVibs.Title = TitleGraphVib;
 
                     // Use a StreamReader to read the file.    
-                    StreamReader strFilePath = new StreamReader(File.OpenRead(openFileDialog1.FileName));
+                    StreamReader reader = new StreamReader(File.OpenRead(openFileDialog1.FileName));
                     try
                     {
                     int RigaLetta = 0;
                     double SampleTimeLogsMultiplier = 1;
-                    if (!strFilePath.EndOfStream)
+                    if (!reader.EndOfStream)
                     {
-                        string strLineValue1 = strFilePath.ReadLine();
+                        string strLineValue1 = reader.ReadLine();
                         string[] Firstrecords = strLineValue1.Split(';');
 
                         if (Firstrecords.GetUpperBound(0) >= 2)
@@ -181,13 +181,13 @@ namespace SolvoNia.Views.Logs
                         }
 
                       }
-                      if (!strFilePath.EndOfStream)
+                      if (!reader.EndOfStream)
                       {
-                          string strLineValue2 = strFilePath.ReadLine();
+                          string strLineValue2 = reader.ReadLine();
                       }
-                      if (!strFilePath.EndOfStream)
+                      if (!reader.EndOfStream)
                       {
-                        string strLineValue3 = strFilePath.ReadLine();
+                        string strLineValue3 = reader.ReadLine();
                         string[] records = strLineValue3.Split(';');
                         int maxindex = LogsArrayDefinition.Max(t => t.index);
 
@@ -211,14 +211,14 @@ namespace SolvoNia.Views.Logs
                                 FlashLogVariable[i] = ((Convert.ToInt32(records[i + 3]) >= 0) && (Convert.ToInt32(records[i + 3]) <= maxindex)) ? Convert.ToInt32(records[i + 3]) : 0;
                         }
                     }
-                    if (!strFilePath.EndOfStream)
+                    if (!reader.EndOfStream)
                     {
-                        string strLineValue4 = strFilePath.ReadLine();
+                        string strLineValue4 = reader.ReadLine();
                     }
 
-                    while (!strFilePath.EndOfStream)
+                    while (!reader.EndOfStream)
                     {
-                        string strLineValue = strFilePath.ReadLine();
+                        string strLineValue = reader.ReadLine();
                         string[] items = strLineValue.Split(';');
                         FlashLogsCount[RigaLetta] = Convert.ToDouble(items[2].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat) * 1000;
                         FlashLogsVal1[RigaLetta] = Convert.ToDouble(items[3].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
@@ -239,16 +239,16 @@ namespace SolvoNia.Views.Logs
                     }
                     finally
                     {
-                        strFilePath.Dispose();
+                        reader.Dispose();
                     }
 
                     ShowSeriesFilename = System.IO.Path.ChangeExtension(openFileDialog1.FileName, ".msh");
                     if (File.Exists(ShowSeriesFilename))
                     {
-                        using (strFilePath = new StreamReader(File.OpenRead(ShowSeriesFilename)))
-                        if (!strFilePath.EndOfStream)
+                        using (reader = new StreamReader(File.OpenRead(ShowSeriesFilename)))
+                        if (!reader.EndOfStream)
                         {
-                            ShowSeries = strFilePath.ReadLine();
+                            ShowSeries = reader.ReadLine();
                             if (ShowSeries.Length == 10)
                                 ShowSeries += "1";
                         }
