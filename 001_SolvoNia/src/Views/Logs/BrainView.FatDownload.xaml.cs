@@ -26,7 +26,7 @@ namespace SolvoNia.Views.Logs
                 MessageBox.Show(Resource.LogsFlashWarningNoSamplerate, Resource.Warning, MessageBoxButton.OK,
                         MessageBoxImage.Asterisk, MessageBoxResult.OK);
             }
-            else if (!AlmostOneVarSelected())
+            else if (!AtLeastOneVarSelected())
             {
                 MessageBox.Show(Resource.LogsFlashWarningNoVar, Resource.Warning, MessageBoxButton.OK,
                         MessageBoxImage.Asterisk, MessageBoxResult.OK);

@@ -139,7 +139,7 @@ namespace SolvoNia.Views.Logs
                 return;
             }
 
-            if(!AlmostOneVarSelected())
+            if(!AtLeastOneVarSelected())
             {
                 MessageBox.Show(Resource.LogsFlashWarningNoVar, Resource.Warning, MessageBoxButton.OK,
                     MessageBoxImage.Asterisk, MessageBoxResult.OK);
@@ -533,7 +533,7 @@ namespace SolvoNia.Views.Logs
             model.LogTrigger = 0;
         }
 
-        private bool AlmostOneVarSelected()
+        private bool AtLeastOneVarSelected()
         {
             if (cmbLog1.SelectedIndex != 0) return true;
             if (cmbLog2.SelectedIndex != 0) return true;

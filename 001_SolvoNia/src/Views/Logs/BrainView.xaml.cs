@@ -42,7 +42,7 @@ namespace SolvoNia.Views.Logs
                 return;
             }
 
-            if (!AlmostOneVarSelected())
+            if (!AtLeastOneVarSelected())
             {
                 MessageBox.Show(Resource.LogsFlashWarningNoVar, Resource.Warning, MessageBoxButton.OK,
                                 MessageBoxImage.Asterisk);
