@@ -30,9 +30,9 @@ namespace SolvoNia.Views.Logs
         {
             TimerFlashFAT.Stop();
             watchdogTimer.Stop();
-            if (AlmostShowLogFAT)
+            if (AlreadyShowingLogFAT)
                 return;
-            AlmostShowLogFAT = true;
+            AlreadyShowingLogFAT = true;
             GifRead.Visibility = Visibility.Collapsed;
             var sv = DataContext as BrainViewModel;
             if (sv == null)
@@ -165,7 +165,7 @@ namespace SolvoNia.Views.Logs
                 sv.IsLogDownload = false;
 
             }
-            AlmostShowLogFAT = false;
+            AlreadyShowingLogFAT = false;
         }
 
 

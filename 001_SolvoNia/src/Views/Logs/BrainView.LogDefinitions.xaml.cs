@@ -133,7 +133,7 @@ namespace SolvoNia.Views.Logs
         internal static Int64 FlashLogLenghtPacket = 0;
         internal static int FlashLogSampleRate = 0;
         internal static int[] FlashLogsFATFile = new int[14];
-        internal static bool AlmostShowLogFAT = false;
+        internal static bool AlreadyShowingLogFAT = false;
 
         internal static int[] EventsNumber = new int[MAX_NUMERO_EVENTI];
         internal static Int64[] EventsTime = new Int64[MAX_NUMERO_EVENTI];
