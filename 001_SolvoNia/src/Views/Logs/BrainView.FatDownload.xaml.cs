@@ -330,7 +330,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal1[FlashLogsLenght] = FlashLogsVal1[FlashLogsLenght] * FlashMul1 + FlashAdd1;
                             if (bb[5 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -341,7 +341,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -354,7 +354,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal2[FlashLogsLenght] = FlashLogsVal2[FlashLogsLenght] * FlashMul2 + FlashAdd2;
                             if (bb[7 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -365,7 +365,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -378,7 +378,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal3[FlashLogsLenght] = FlashLogsVal3[FlashLogsLenght] * FlashMul3 + FlashAdd3;
                             if (bb[9 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -388,7 +388,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -401,7 +401,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal4[FlashLogsLenght] = FlashLogsVal4[FlashLogsLenght] * FlashMul4 + FlashAdd4;
                             if (bb[11 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -411,7 +411,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -424,7 +424,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal5[FlashLogsLenght] = FlashLogsVal5[FlashLogsLenght] * FlashMul5 + FlashAdd5;
                             if (bb[13 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -434,7 +434,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -447,7 +447,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal6[FlashLogsLenght] = FlashLogsVal6[FlashLogsLenght] * FlashMul6 + FlashAdd6;
                             if (bb[15 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -457,7 +457,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -470,7 +470,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal7[FlashLogsLenght] = FlashLogsVal7[FlashLogsLenght] * FlashMul7 + FlashAdd7;
                             if (bb[17 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -480,7 +480,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -493,7 +493,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal8[FlashLogsLenght] = FlashLogsVal8[FlashLogsLenght] * FlashMul8 + FlashAdd8;
                             if (bb[19 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -503,7 +503,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -516,7 +516,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal9[FlashLogsLenght] = FlashLogsVal9[FlashLogsLenght] * FlashMul9 + FlashAdd9;
                             if (bb[21 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -526,7 +526,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -539,7 +539,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal10[FlashLogsLenght] = FlashLogsVal10[FlashLogsLenght] * FlashMul10 + FlashAdd10;
                             if (bb[23 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -549,7 +549,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }
@@ -562,7 +562,7 @@ namespace SolvoNia.Views.Logs
 
                             if ((bb[25 + k1 * 30] == 0xFF) || (bb[26 + k1 * 30] == 0xFF) || (bb[27 + k1 * 30] == 0xFF))
                             {
-                                if (EndTrasmission2(3))
+                                if (ReachedEndOfTransmission(3))
                                 {
                                     break;
                                 }
@@ -570,14 +570,14 @@ namespace SolvoNia.Views.Logs
                             else
                                 if ((bb[26 + k1 * 30] == 0xFF) || (bb[27 + k1 * 30] == 0xFF))
                                 {
-                                    if (EndTrasmission2(2))
+                                    if (ReachedEndOfTransmission(2))
                                     {
                                         break;
                                     }
                                 }
                                 else if (bb[27 + k1 * 30] == 0xFF)
                                 {
-                                    if (EndTrasmission2(1))
+                                    if (ReachedEndOfTransmission(1))
                                     {
                                         break;
                                     }
@@ -587,7 +587,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(4))
+                            if (ReachedEndOfTransmission(4))
                             {
                                 break;
                             }
@@ -599,7 +599,7 @@ namespace SolvoNia.Views.Logs
                             FlashLogsVal12[FlashLogsLenght] = FlashLogsVal12[FlashLogsLenght] * FlashMul12 + FlashAdd12;
                             if (bb[29 + k1 * 30] == 0xFF)
                             {
-                                if (EndTrasmission2(1))
+                                if (ReachedEndOfTransmission(1))
                                 {
                                     break;
                                 }
@@ -609,7 +609,7 @@ namespace SolvoNia.Views.Logs
                         }
                         else
                         {
-                            if (EndTrasmission2(2))
+                            if (ReachedEndOfTransmission(2))
                             {
                                 break;
                             }

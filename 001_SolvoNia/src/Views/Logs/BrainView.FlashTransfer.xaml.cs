@@ -280,7 +280,7 @@ namespace SolvoNia.Views.Logs
             }
         }
 
-        private bool EndTrasmission2(int nByte)
+        private bool ReachedEndOfTransmission(int nByte)
         {
             bool End = false;
             EndFF += nByte;
