@@ -340,117 +340,117 @@ namespace SolvoNia.Views.Logs
         }
         private string GetSampleRate(double tTime)
         {
-            string msString = "";
+            string rateText = "";
             switch (tTime.ToString())
             {
                 case "4":
-                    msString = "250 Hz";
+                    rateText = "250 Hz";
                     break;
                 case "6":
-                    msString = "166 Hz";
+                    rateText = "166 Hz";
                     break;
                 case "8":
-                    msString = "125 Hz";
+                    rateText = "125 Hz";
                     break;
                 case "10":
-                    msString = "100 Hz";
+                    rateText = "100 Hz";
                     break;
                 case "20":
-                    msString = "50 Hz";
+                    rateText = "50 Hz";
                     break;
                 case "50":
-                    msString = "20 Hz";
+                    rateText = "20 Hz";
                     break;
                 case "100":
-                    msString = "10 Hz";
+                    rateText = "10 Hz";
                     break;
                 case "200":
-                    msString = "5 Hz";
+                    rateText = "5 Hz";
                     break;
                 case "500":
-                    msString = "2 Hz";
+                    rateText = "2 Hz";
                     break;
             }
 
-            return msString;
+            return rateText;
         }
         private string GetSampleRate(int tTime)
         {
-            string msString = "";
+            string rateText = "";
             switch (tTime)
             {
                 case 0:
-                    msString = "Disabled";
+                    rateText = "Disabled";
                     break;
                 case 2:
-                    msString = "250 Hz";
+                    rateText = "250 Hz";
                     break;
                 case 6:
-                    msString = "166 Hz";
+                    rateText = "166 Hz";
                     break;
                 case 8:
-                    msString = "125 Hz";
+                    rateText = "125 Hz";
                     break;
                 case 10:
-                    msString = "100 Hz";
+                    rateText = "100 Hz";
                     break;
                 case 20:
-                    msString = "50 Hz";
+                    rateText = "50 Hz";
                     break;
                 case 50:
-                    msString = "20 Hz";
+                    rateText = "20 Hz";
                     break;
                 case 100:
-                    msString = "10 Hz";
+                    rateText = "10 Hz";
                     break;
                 case 200:
-                    msString = "5 Hz";
+                    rateText = "5 Hz";
                     break;
                 case 500:
-                    msString = "2 Hz";
+                    rateText = "2 Hz";
                     break;
             }
 
-            return msString;
+            return rateText;
         }
         private string GetSampleRateHerzFormatter(int tTime)
         {
-            string msString = "";
+            string labelFormat = "";
             switch (tTime)
             {
                 case 0:
-                    msString = "{0:A}";
+                    labelFormat = "{0:A}";
                     break;
                 case 2:
-                    msString = "{0:I}";
+                    labelFormat = "{0:I}";
                     break;
                 case 6:
-                    msString = "{0:H}";
+                    labelFormat = "{0:H}";
                     break;
                 case 8:
-                    msString = "{0:G}";
+                    labelFormat = "{0:G}";
                     break;
                 case 10:
-                    msString = "{0:A}";
+                    labelFormat = "{0:A}";
                     break;
                 case 20:
-                    msString = "{0:B}";
+                    labelFormat = "{0:B}";
                     break;
                 case 50:
-                    msString = "{0:C}";
+                    labelFormat = "{0:C}";
                     break;
                 case 100:
-                    msString = "{0:D}";
+                    labelFormat = "{0:D}";
                     break;
                 case 200:
-                    msString = "{0:E}";
+                    labelFormat = "{0:E}";
                     break;
                 case 500:
-                    msString = "{0:F}";
+                    labelFormat = "{0:F}";
                     break;
             }
 
-            return msString;
+            return labelFormat;
         }
         #endregion
         #region Realtime functions
