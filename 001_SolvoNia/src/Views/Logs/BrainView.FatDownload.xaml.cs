@@ -82,11 +82,11 @@ namespace SolvoNia.Views.Logs
 
             var b = DataContext as BrainViewModel;
             if (b == null) return;
-                var x2 = Array.Find(FlashLogsCount, x => x >= e.XValue * 1000);
+                var cursorTime = Array.Find(FlashLogsCount, x => x >= e.XValue * 1000);
 
-                var z = new Double[FlashLastReadIndex + 1];
-                Array.Copy(FlashLogsCount.ToArray(), z, FlashLastReadIndex + 1);
-                int i = Array.BinarySearch(z, x2);
+                var times = new Double[FlashLastReadIndex + 1];
+                Array.Copy(FlashLogsCount.ToArray(), times, FlashLastReadIndex + 1);
+                int i = Array.BinarySearch(times, cursorTime);
                 if (i < 0) return;
                 if (i > FlashLastReadIndex) return;
 
