@@ -39,9 +39,9 @@ namespace SolvoNia.Views.Logs
                 return;
 
             sv.SerialUsage = SerialUsage.Configuration;
-            var fw = new FATTreeSelect(FlashLogsFATFile) { Owner = Application.Current.MainWindow };
-            var result = fw.ShowDialog();
-            if (result == true && !string.IsNullOrEmpty(fw.SelectedFATFile))
+            var fatTree = new FATTreeSelect(FlashLogsFATFile) { Owner = Application.Current.MainWindow };
+            var result = fatTree.ShowDialog();
+            if (result == true && !string.IsNullOrEmpty(fatTree.SelectedFATFile))
             {
                 if (TabLogs.SelectedIndex == 2)
                     IsVibrationGraph = false;
@@ -49,7 +49,7 @@ namespace SolvoNia.Views.Logs
                     IsVibrationGraph = true;
 
 
-                DownloadedFly = Convert.ToUInt16(fw.SelectedFATFile);
+                DownloadedFly = Convert.ToUInt16(fatTree.SelectedFATFile);
                 var rf = RegisterdFlyghts.FirstOrDefault(p => p.IDFlight==DownloadedFly);  
                 
                 if (rf == null)
@@ -60,8 +60,8 @@ namespace SolvoNia.Views.Logs
                     GifRead.Visibility = Visibility.Visible;
                     lblTimeLogs2.Content = "0 sec.";
                     lblTimeLogs.Content = "0 sec.";
-                    TitleGraph = "Recorded Log number " + fw.SelectedFATFile;
-                    TitleGraphVib = "Recorded Log number " + fw.SelectedFATFile;
+                    TitleGraph = "Recorded Log number " + fatTree.SelectedFATFile;
+                    TitleGraphVib = "Recorded Log number " + fatTree.SelectedFATFile;
                     LineChart1.Title = TitleGraph;
                     LineChartVibs.Title = TitleGraphVib;
 
@@ -112,8 +112,8 @@ namespace SolvoNia.Views.Logs
 
                     if (!IsVibrationGraph)
                     {
-                        TitleGraph = "Recorded Log number " + fw.SelectedFATFile;
-                        TitleGraphVib = "Recorded Log number " + fw.SelectedFATFile;
+                        TitleGraph = "Recorded Log number " + fatTree.SelectedFATFile;
+                        TitleGraphVib = "Recorded Log number " + fatTree.SelectedFATFile;
                         LineChart1.Title = TitleGraph;
                         LineChartVibs.Title = TitleGraphVib;
                         RTReadVibrationStart.IsEnabled = true;
@@ -121,8 +121,8 @@ namespace SolvoNia.Views.Logs
                     }
                     else
                     {
-                        TitleGraph = "Recorded Log number " + fw.SelectedFATFile;
-                        TitleGraphVib = "Recorded Log number " + fw.SelectedFATFile;
+                        TitleGraph = "Recorded Log number " + fatTree.SelectedFATFile;
+                        TitleGraphVib = "Recorded Log number " + fatTree.SelectedFATFile;
                         LineChart1.Title = TitleGraph;
                         LineChartVibs.Title = TitleGraphVib;
                         TimerFlashVibs.Start();
@@ -442,9 +442,9 @@ namespace SolvoNia.Views.Logs
                 DataGrid1.ItemsSource = EventLogs;
                 DataGrid1.Items.Refresh();
                 sv.ClearEvents();
-                var fw = new ProgressDeleteFlash("") { Owner = Application.Current.MainWindow };
-                fw.DataContext = DataContext;
-                fw.ShowDialog();
+                var progressWindow = new ProgressDeleteFlash("") { Owner = Application.Current.MainWindow };
+                progressWindow.DataContext = DataContext;
+                progressWindow.ShowDialog();
                 // Ultimo set dei bottoni
                 btnPrintEvent.IsEnabled = false;
                 btnExportEvent.IsEnabled = false;
