@@ -271,17 +271,17 @@ namespace SolvoNia.Views.Logs
             var smodel = DataContext as BrainViewModel;
             if (smodel == null)
                 return;
-            byte[] tmpFlashArray = smodel.GetVibrations(0);
+            byte[] vibrationBytes = smodel.GetVibrations(0);
             for (int i = 0; i <= 63; i++)
-                VibsXData[i] = Math.Round(tmpFlashArray[i] * 1.160, 0);
+                VibsXData[i] = Math.Round(vibrationBytes[i] * 1.160, 0);
             for (int i = 64; i <= 127; i++)
-                VibsYData[i - 64] = Math.Round(tmpFlashArray[i] * 1.160, 0);
+                VibsYData[i - 64] = Math.Round(vibrationBytes[i] * 1.160, 0);
             for (int i = 128; i <= 191; i++)
-                VibsZData[i - 128] = Math.Round(tmpFlashArray[i] * 1.160, 0);
+                VibsZData[i - 128] = Math.Round(vibrationBytes[i] * 1.160, 0);
             VibsXData[0] = 0;
             VibsYData[0] = 0;
             VibsZData[0] = 0;
-            VibsRPM = ConvertValue(tmpFlashArray[192], tmpFlashArray[193])*0.1;
+            VibsRPM = ConvertValue(vibrationBytes[192], vibrationBytes[193])*0.1;
             VibrationsRealtimeTime += 360;
             for (int i = 0; i <= 63; i += 4)
             {
@@ -330,106 +330,106 @@ namespace SolvoNia.Views.Logs
             var smodel = DataContext as BrainViewModel;
             if (smodel == null)
                 return;
-            byte[] tmpFlashArray = smodel.GetRealTimeLogs();
-            double tmpVal1 = ConvertValue(tmpFlashArray[0], tmpFlashArray[1]);
+            byte[] realTimeBytes = smodel.GetRealTimeLogs();
+            double tmpVal1 = ConvertValue(realTimeBytes[0], realTimeBytes[1]);
             RealTimeLogsCount[currCountRead] = currCountRead * FramerateMultipler * 1000;
             if (RealTimeType1 == 0)
             {
-                RealTimeLogsVal1[currCountRead] = ConvertValue(tmpFlashArray[2], tmpFlashArray[3]);
+                RealTimeLogsVal1[currCountRead] = ConvertValue(realTimeBytes[2], realTimeBytes[3]);
             }
             else
             {
-                RealTimeLogsVal1[currCountRead] = ConvertValueInt16(tmpFlashArray[2], tmpFlashArray[3]);
+                RealTimeLogsVal1[currCountRead] = ConvertValueInt16(realTimeBytes[2], realTimeBytes[3]);
             }
             RealTimeLogsVal1[currCountRead] = RealTimeLogsVal1[currCountRead] * RealTimeMul1 + RealTimeAdd1;
             if (RealTimeType2 == 0)
             {
-                RealTimeLogsVal2[currCountRead] = ConvertValue(tmpFlashArray[4], tmpFlashArray[5]);
+                RealTimeLogsVal2[currCountRead] = ConvertValue(realTimeBytes[4], realTimeBytes[5]);
             }
             else
             {
-                RealTimeLogsVal2[currCountRead] = ConvertValueInt16(tmpFlashArray[4], tmpFlashArray[5]);
+                RealTimeLogsVal2[currCountRead] = ConvertValueInt16(realTimeBytes[4], realTimeBytes[5]);
             }
             RealTimeLogsVal2[currCountRead] = RealTimeLogsVal2[currCountRead] * RealTimeMul2 + RealTimeAdd2;
             if (RealTimeType3 == 0)
             {
-                RealTimeLogsVal3[currCountRead] = ConvertValue(tmpFlashArray[6], tmpFlashArray[7]);
+                RealTimeLogsVal3[currCountRead] = ConvertValue(realTimeBytes[6], realTimeBytes[7]);
             }
             else
             {
-                RealTimeLogsVal3[currCountRead] = ConvertValueInt16(tmpFlashArray[6], tmpFlashArray[7]);
+                RealTimeLogsVal3[currCountRead] = ConvertValueInt16(realTimeBytes[6], realTimeBytes[7]);
             }
             RealTimeLogsVal3[currCountRead] = RealTimeLogsVal3[currCountRead] * RealTimeMul3 + RealTimeAdd3;
             if (RealTimeType4 == 0)
             {
-                RealTimeLogsVal4[currCountRead] = ConvertValue(tmpFlashArray[8], tmpFlashArray[9]);
+                RealTimeLogsVal4[currCountRead] = ConvertValue(realTimeBytes[8], realTimeBytes[9]);
             }
             else
             {
-                RealTimeLogsVal4[currCountRead] = ConvertValueInt16(tmpFlashArray[8], tmpFlashArray[9]);
+                RealTimeLogsVal4[currCountRead] = ConvertValueInt16(realTimeBytes[8], realTimeBytes[9]);
             }
             RealTimeLogsVal4[currCountRead] = RealTimeLogsVal4[currCountRead] * RealTimeMul4 + RealTimeAdd4;
             if (RealTimeType5 == 0)
             {
-                RealTimeLogsVal5[currCountRead] = ConvertValue(tmpFlashArray[10], tmpFlashArray[11]);
+                RealTimeLogsVal5[currCountRead] = ConvertValue(realTimeBytes[10], realTimeBytes[11]);
             }
             else
             {
-                RealTimeLogsVal5[currCountRead] = ConvertValueInt16(tmpFlashArray[10], tmpFlashArray[11]);
+                RealTimeLogsVal5[currCountRead] = ConvertValueInt16(realTimeBytes[10], realTimeBytes[11]);
             }
             RealTimeLogsVal5[currCountRead] = RealTimeLogsVal5[currCountRead] * RealTimeMul5 + RealTimeAdd5;
             if (RealTimeType6 == 0)
             {
-                RealTimeLogsVal6[currCountRead] = ConvertValue(tmpFlashArray[12], tmpFlashArray[13]);
+                RealTimeLogsVal6[currCountRead] = ConvertValue(realTimeBytes[12], realTimeBytes[13]);
             }
             else
             {
-                RealTimeLogsVal6[currCountRead] = ConvertValueInt16(tmpFlashArray[12], tmpFlashArray[13]);
+                RealTimeLogsVal6[currCountRead] = ConvertValueInt16(realTimeBytes[12], realTimeBytes[13]);
             }
             RealTimeLogsVal6[currCountRead] = RealTimeLogsVal6[currCountRead] * RealTimeMul6 + RealTimeAdd6;
             if (RealTimeType7 == 0)
             {
-                RealTimeLogsVal7[currCountRead] = ConvertValue(tmpFlashArray[14], tmpFlashArray[15]);
+                RealTimeLogsVal7[currCountRead] = ConvertValue(realTimeBytes[14], realTimeBytes[15]);
             }
             else
             {
-                RealTimeLogsVal7[currCountRead] = ConvertValueInt16(tmpFlashArray[14], tmpFlashArray[15]);
+                RealTimeLogsVal7[currCountRead] = ConvertValueInt16(realTimeBytes[14], realTimeBytes[15]);
             }
             RealTimeLogsVal7[currCountRead] = RealTimeLogsVal7[currCountRead] * RealTimeMul7 + RealTimeAdd7;
             if (RealTimeType8 == 0)
             {
-                RealTimeLogsVal8[currCountRead] = ConvertValue(tmpFlashArray[16], tmpFlashArray[17]);
+                RealTimeLogsVal8[currCountRead] = ConvertValue(realTimeBytes[16], realTimeBytes[17]);
             }
             else
             {
-                RealTimeLogsVal8[currCountRead] = ConvertValueInt16(tmpFlashArray[16], tmpFlashArray[17]);
+                RealTimeLogsVal8[currCountRead] = ConvertValueInt16(realTimeBytes[16], realTimeBytes[17]);
             }
             RealTimeLogsVal8[currCountRead] = RealTimeLogsVal8[currCountRead] * RealTimeMul8 + RealTimeAdd8;
             if (RealTimeType9 == 0)
             {
-                RealTimeLogsVal9[currCountRead] = ConvertValue(tmpFlashArray[18], tmpFlashArray[19]);
+                RealTimeLogsVal9[currCountRead] = ConvertValue(realTimeBytes[18], realTimeBytes[19]);
             }
             else
             {
-                RealTimeLogsVal9[currCountRead] = ConvertValueInt16(tmpFlashArray[18], tmpFlashArray[19]);
+                RealTimeLogsVal9[currCountRead] = ConvertValueInt16(realTimeBytes[18], realTimeBytes[19]);
             }
             RealTimeLogsVal9[currCountRead] = RealTimeLogsVal9[currCountRead] * RealTimeMul9 + RealTimeAdd9;
             if (RealTimeType10 == 0)
             {
-                RealTimeLogsVal10[currCountRead] = ConvertValue(tmpFlashArray[20], tmpFlashArray[21]);
+                RealTimeLogsVal10[currCountRead] = ConvertValue(realTimeBytes[20], realTimeBytes[21]);
             }
             else
             {
-                RealTimeLogsVal10[currCountRead] = ConvertValueInt16(tmpFlashArray[20], tmpFlashArray[21]);
+                RealTimeLogsVal10[currCountRead] = ConvertValueInt16(realTimeBytes[20], realTimeBytes[21]);
             }
             RealTimeLogsVal10[currCountRead] = RealTimeLogsVal10[currCountRead] * RealTimeMul10 + RealTimeAdd10;
             if (RealTimeType12 == 0)
             {
-                RealTimeLogsVal12[currCountRead] = ConvertValue(tmpFlashArray[22], tmpFlashArray[23]);
+                RealTimeLogsVal12[currCountRead] = ConvertValue(realTimeBytes[22], realTimeBytes[23]);
             }
             else
             {
-                RealTimeLogsVal12[currCountRead] = ConvertValueInt16(tmpFlashArray[22], tmpFlashArray[23]);
+                RealTimeLogsVal12[currCountRead] = ConvertValueInt16(realTimeBytes[22], realTimeBytes[23]);
             }
             RealTimeLogsVal12[currCountRead] = RealTimeLogsVal12[currCountRead] * RealTimeMul12 + RealTimeAdd12;
             currCountRead++;
