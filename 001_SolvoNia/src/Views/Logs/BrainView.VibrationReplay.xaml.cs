@@ -235,7 +235,7 @@ namespace SolvoNia.Views.Logs
                     LineChartVibs.Title = TitleGraphVib;
                     var csvReader = new StreamReader(File.OpenRead(theDialog.FileName));
                     int x = 0;
-                    double tim = 1;
+                    double sampleTimeLogsMultiplier = 1;
                     if (!csvReader.EndOfStream)
                     {
                         var Line = csvReader.ReadLine();
@@ -245,7 +245,7 @@ namespace SolvoNia.Views.Logs
                             VibsRPMultiplier = Convert.ToDouble(Values[2].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
                             if (Values.GetUpperBound(0) >= 3) VibsRPMultiplierTail = Convert.ToDouble(Values[3].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
                         }
-                        if (Values.GetUpperBound(0) < 5) tim = 10;
+                        if (Values.GetUpperBound(0) < 5) sampleTimeLogsMultiplier = 10;
                     }
                     if (!csvReader.EndOfStream)
                     {
@@ -255,19 +255,19 @@ namespace SolvoNia.Views.Logs
                     {
                         var Line = csvReader.ReadLine();//LOGN;IDF;CNT;ENG;TNK;GEN;GAS;PIV;VAR;THR;PRE;TE1;TE2;NTC;FVB;FVl;FAN
                         var Values = Line.Split(';');
-                        int totalLogVar = LogsArrayDefinition.Max(t => t.index);
+                        int maxIndex = LogsArrayDefinition.Max(t => t.index);
 
                         if (Values.GetUpperBound(0) == 15)
                         {
-                            for (int i = 0; i < 12; i++) FlashLogVariable[i] = (Convert.ToInt32(Values[i + 3]) < 0 || Convert.ToInt32(Values[i + 3]) >= totalLogVar) ? 0 : Convert.ToInt32(Values[i + 3]);
+                            for (int i = 0; i < 12; i++) FlashLogVariable[i] = (Convert.ToInt32(Values[i + 3]) < 0 || Convert.ToInt32(Values[i + 3]) >= maxIndex) ? 0 : Convert.ToInt32(Values[i + 3]);
                         }
                         else if (Values.GetUpperBound(0) == 14)
                         {
-                            for (int i = 0; i < 11; i++) FlashLogVariable[i] = (Convert.ToInt32(Values[i + 3]) < 0 || Convert.ToInt32(Values[i + 3]) >= totalLogVar) ? 0 : Convert.ToInt32(Values[i + 3]);
+                            for (int i = 0; i < 11; i++) FlashLogVariable[i] = (Convert.ToInt32(Values[i + 3]) < 0 || Convert.ToInt32(Values[i + 3]) >= maxIndex) ? 0 : Convert.ToInt32(Values[i + 3]);
                         }
                         else
                         {
-                            for (int i = 0; i < 10; i++) FlashLogVariable[i] = (Convert.ToInt32(Values[i + 3]) < 0 || Convert.ToInt32(Values[i + 3]) >= totalLogVar) ? 0 : Convert.ToInt32(Values[i + 3]);
+                            for (int i = 0; i < 10; i++) FlashLogVariable[i] = (Convert.ToInt32(Values[i + 3]) < 0 || Convert.ToInt32(Values[i + 3]) >= maxIndex) ? 0 : Convert.ToInt32(Values[i + 3]);
                         }
 
                     }
@@ -291,7 +291,7 @@ namespace SolvoNia.Views.Logs
                         FlashLogsVal9[x] = Convert.ToDouble(Values[11].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
                         FlashLogsVal10[x] = Convert.ToDouble(Values[12].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
                         FlashLogsVal11[x] = Convert.ToDouble(Values[13].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat);
-                        FlashLogsVal12[x] = Convert.ToDouble(Values[14].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat)/tim;                        
+                        FlashLogsVal12[x] = Convert.ToDouble(Values[14].Replace(".", ","), CultureInfo.GetCultureInfo("it-IT").NumberFormat)/sampleTimeLogsMultiplier;                        
                         x++;
                     }
                     FlashLastReadIndex = x - 1;
@@ -531,20 +531,20 @@ namespace SolvoNia.Views.Logs
                         var line = csvReader.ReadLine();
                         var Values = line.Split(';');
                         int ev_ID = 0;
-                        int flyg = 0;
+                        int flightNumber = 0;
                         int ev_Time = 0;
                         int ev_Type = 0;
                         if (Values.GetUpperBound(0) == 4)
                         {
                             ev_ID = Convert.ToInt32(Values[4]);
-                            flyg = string.IsNullOrEmpty(Values[1]) ? 0 : Convert.ToInt32(Values[1]);
+                            flightNumber = string.IsNullOrEmpty(Values[1]) ? 0 : Convert.ToInt32(Values[1]);
                             ev_Time = Convert.ToInt32(Values[0]);
                             ev_Type = Convert.ToInt32(Values[2]);
                         }
                         else
                         {
                             ev_ID = EventLogs.Count + offset;
-                            flyg = string.IsNullOrEmpty(Values[1]) ? 0 : Convert.ToInt32(Values[1]);
+                            flightNumber = string.IsNullOrEmpty(Values[1]) ? 0 : Convert.ToInt32(Values[1]);
                             ev_Time = Convert.ToInt32(Values[0]);
                             ev_Type = Convert.ToInt32(Values[2]);
 
@@ -560,7 +560,7 @@ namespace SolvoNia.Views.Logs
                                 sEventsTime = FlightTime(ev_Time),
                                 sEventsType = Number2Event(ev_Type),
                                 sImage = Image2Event(ev_Type),
-                                EventsNumberFlight = flyg == 0 ? "" : flyg.ToString()
+                                EventsNumberFlight = flightNumber == 0 ? "" : flightNumber.ToString()
                             });
                         }
                     }
