@@ -105,7 +105,7 @@ namespace SolvoNia.Views.Logs {
 			this.IsEnabled = false;
 			String Id = DateTime.Now.ToString("yyyyMMdd-HHmmss-fff");
 			MailMessage mail = new MailMessage();
-			string strPath = null, sw2 = null, sw3 = null, sw4 = null;
+			string configPath = null, eventsPath = null, logsPath = null, logListPath = null;
 			bool errorMail = false;
 			string strError = string.Empty;
 			try {
@@ -123,37 +123,37 @@ namespace SolvoNia.Views.Logs {
 			mail.Body = body;
 			mail.BodyEncoding = System.Text.Encoding.UTF8;
 			mail.IsBodyHtml = true;
-			strPath = Path.GetTempFileName();
-			ViewModel.SaveToFile(strPath);
+			configPath = Path.GetTempFileName();
+			ViewModel.SaveToFile(configPath);
 			if(!MainWindow._DemoMode) {
-				Attachment sw1 = new Attachment(strPath) {
+				Attachment sw1 = new Attachment(configPath) {
 					Name = "Config-" + Id + ".mtr"
 				};
 				mail.Attachments.Add(sw1);
-				sw2 = Path.GetTempFileName();
-				if(SaveEvents(sw2)) {
-					Attachment sa2 = new Attachment(sw2) {
+				eventsPath = Path.GetTempFileName();
+				if(SaveEvents(eventsPath)) {
+					Attachment sa2 = new Attachment(eventsPath) {
 						Name = "Events-" + Id + ".csv"
 					};
 					mail.Attachments.Add(sa2);
 				}
-				sw3 = Path.GetTempFileName();
-				if(SaveLogs(sw3)) {
-					Attachment sa1 = new Attachment(sw3) {
+				logsPath = Path.GetTempFileName();
+				if(SaveLogs(logsPath)) {
+					Attachment sa1 = new Attachment(logsPath) {
 						Name = "Logs-nbr-" + DownloadedFly.ToString() + "-" + Id + ".csv"
 					};
 					mail.Attachments.Add(sa1);
 					ViewModel.IsLogDownload = false;
 				}
-				sw4=Path.GetTempFileName();
+				logListPath=Path.GetTempFileName();
 				string sTemp=string.Empty;
 				for(int i=0; i<=FlashLogsFATFile.GetUpperBound(0); i++) {
 					if(FlashLogsFATFile[i]!=0)
 					sTemp+="Recorded Log " + FlashLogsFATFile[i].ToString()+"\n";
 				}
 				if(!String.IsNullOrEmpty(sTemp)) {
-					File.WriteAllText(sw4, sTemp);
-					Attachment sa1=new Attachment(sw4) {
+					File.WriteAllText(logListPath, sTemp);
+					Attachment sa1=new Attachment(logListPath) {
 						Name = "Recorded-Logs-List-" + Id + ".csv"
 					};
 					mail.Attachments.Add(sa1);
@@ -183,10 +183,10 @@ namespace SolvoNia.Views.Logs {
 			}
 			finally {
 				mail.Dispose();
-				DeleteTempFile(strPath);
-				DeleteTempFile(sw2);
-				DeleteTempFile(sw3);
-				DeleteTempFile(sw4);
+				DeleteTempFile(configPath);
+				DeleteTempFile(eventsPath);
+				DeleteTempFile(logsPath);
+				DeleteTempFile(logListPath);
 				this.IsEnabled = true;
 				GifRead3.Visibility = Visibility.Collapsed;
 			}
