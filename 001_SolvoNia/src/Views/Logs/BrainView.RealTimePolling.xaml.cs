@@ -261,7 +261,7 @@ namespace SolvoNia.Views.Logs
             txtTimeVibs.IsEnabled = false;
             IsRealTimeVib2 = true;
             FlashLastReadIndex = 0;
-            VibrationsRealtimeTime = -360;
+            VibrationsRealtimeTime = -VibrationsTimeConst;
             TimerVibrationProtocol.Start();            
         }
 
@@ -282,7 +282,7 @@ namespace SolvoNia.Views.Logs
             VibsYData[0] = 0;
             VibsZData[0] = 0;
             VibsRPM = ConvertValue(vibrationBytes[192], vibrationBytes[193])*0.1;
-            VibrationsRealtimeTime += 360;
+            VibrationsRealtimeTime += VibrationsTimeConst;
             for (int i = 0; i <= 63; i += 4)
             {
                 FlashLogsVal11[FlashLastReadIndex] = ConvertValue((byte)VibsXData[i], (byte)VibsXData[i + 1], (byte)VibsXData[i + 2], (byte)VibsXData[i + 3]);
@@ -481,7 +481,7 @@ namespace SolvoNia.Views.Logs
                 {
                     ReadByte = 0;
                     IsStartPacket = false;
-                    VibrationsRealtimeTime = -360;                     
+                    VibrationsRealtimeTime = -VibrationsTimeConst;                     
                 }
                 return false;
             }
@@ -490,7 +490,7 @@ namespace SolvoNia.Views.Logs
                 
                 VibsRPM = ConvertValue(TmpReadByte, bReceive);
                 ReadByte = 0;                
-                VibrationsRealtimeTime+=360;                
+                VibrationsRealtimeTime+=VibrationsTimeConst;                
                 VibsXData[0] = 0;
                 VibsYData[0] = 0;
                 VibsZData[0] = 0;
