@@ -425,7 +425,7 @@ namespace SolvoNia.Views.Logs
                 //8 -> 500 ms
                 case "500": Result = 24d; break;
                 // 9 -> 1s
-                case "360": Result = VibrationsTime; break;
+                case sVibrationsTimeConst: Result = VibrationsTime; break;
 
             }
             return Result;
