@@ -122,17 +122,17 @@ namespace SolvoNia.Views.Logs
       currCount = currCountRead - 1;
       double committo = currCount - 20;
 
-      pts1[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal1[currCount]);
-      pts2[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal2[currCount]);
-      pts3[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal3[currCount]);
-      pts4[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal4[currCount]);
-      pts5[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal5[currCount]);
-      pts6[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal6[currCount]);
-      pts7[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal7[currCount]);
-      pts8[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal8[currCount]);
-      pts9[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal9[currCount]);
-      pts10[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal10[currCount]);
-      pts11[0] = new System.Windows.Point((double)currCount, RealTimeLogsVal12[currCount]);
+      pts1[0] = new System.Windows.Point(currCount, RealTimeLogsVal1[currCount]);
+      pts2[0] = new System.Windows.Point(currCount, RealTimeLogsVal2[currCount]);
+      pts3[0] = new System.Windows.Point(currCount, RealTimeLogsVal3[currCount]);
+      pts4[0] = new System.Windows.Point(currCount, RealTimeLogsVal4[currCount]);
+      pts5[0] = new System.Windows.Point(currCount, RealTimeLogsVal5[currCount]);
+      pts6[0] = new System.Windows.Point(currCount, RealTimeLogsVal6[currCount]);
+      pts7[0] = new System.Windows.Point(currCount, RealTimeLogsVal7[currCount]);
+      pts8[0] = new System.Windows.Point(currCount, RealTimeLogsVal8[currCount]);
+      pts9[0] = new System.Windows.Point(currCount, RealTimeLogsVal9[currCount]);
+      pts10[0] = new System.Windows.Point(currCount, RealTimeLogsVal10[currCount]);
+      pts11[0] = new System.Windows.Point(currCount, RealTimeLogsVal12[currCount]);
 
       currCount = currCount + clusterSize;
 

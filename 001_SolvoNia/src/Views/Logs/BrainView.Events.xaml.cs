@@ -232,7 +232,7 @@ namespace SolvoNia.Views.Logs
                         EventLogs.Add(new EventLog()
                         {
                             EventsNumber = EventNumber,
-                            EventsTime = (long)EventTime,
+                            EventsTime = EventTime,
                             EventsType = EventType,
                             sEventsTime = FlightTime(EventTime),
                             sEventsType = Number2Event(EventType),

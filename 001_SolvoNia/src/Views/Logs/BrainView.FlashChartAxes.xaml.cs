@@ -22,7 +22,7 @@ namespace SolvoNia.Views.Logs
 
             LineChart1.YAxes[0].MinValue = LogsArrayDefinition[foundInd].MinVal;
             LineChart1.YAxes[0].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-            LineChart1.YAxes[0].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+            LineChart1.YAxes[0].Interval = LogsArrayDefinition[foundInd].Scale;
             LineChart1.YAxes[0].Title = LogsArrayDefinition[foundInd].Name;
             chkFLLog1.Content = LogsArrayDefinition[foundInd].Name;
             chkFLLog1.Visibility = Visibility.Visible;
@@ -76,7 +76,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.Y2Axes[0].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.Y2Axes[0].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.Y2Axes[0].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.Y2Axes[0].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.Y2Axes[0].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog2.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog2.Visibility = Visibility.Visible;
@@ -127,7 +127,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.YAxes[1].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.YAxes[1].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.YAxes[1].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.YAxes[1].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.YAxes[1].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog3.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog3.Visibility = Visibility.Visible;
@@ -177,7 +177,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.Y2Axes[1].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.Y2Axes[1].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.Y2Axes[1].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.Y2Axes[1].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.Y2Axes[1].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog4.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog4.Visibility = Visibility.Visible;
@@ -227,7 +227,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.YAxes[2].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.YAxes[2].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.YAxes[2].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.YAxes[2].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.YAxes[2].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog5.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog5.Visibility = Visibility.Visible;
@@ -276,7 +276,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.Y2Axes[2].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.Y2Axes[2].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.Y2Axes[2].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.Y2Axes[2].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.Y2Axes[2].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog6.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog6.Visibility = Visibility.Visible;
@@ -326,7 +326,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.YAxes[3].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.YAxes[3].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.YAxes[3].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.YAxes[3].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.YAxes[3].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog7.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog7.Visibility = Visibility.Visible;
@@ -375,7 +375,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.Y2Axes[3].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.Y2Axes[3].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.Y2Axes[3].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.Y2Axes[3].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.Y2Axes[3].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog8.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog8.Visibility = Visibility.Visible;
@@ -424,7 +424,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.YAxes[4].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.YAxes[4].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.YAxes[4].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.YAxes[4].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.YAxes[4].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog9.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog9.Visibility = Visibility.Visible;
@@ -473,7 +473,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.Y2Axes[4].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.Y2Axes[4].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.Y2Axes[4].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.Y2Axes[4].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.Y2Axes[4].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog10.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog10.Visibility = Visibility.Visible;
@@ -521,7 +521,7 @@ namespace SolvoNia.Views.Logs
 
                 LineChart1.Y2Axes[5].MinValue = LogsArrayDefinition[foundInd].MinVal;
                 LineChart1.Y2Axes[5].MaxValue = LogsArrayDefinition[foundInd].MaxVal;
-                LineChart1.Y2Axes[5].Interval = (double)LogsArrayDefinition[foundInd].Scale;
+                LineChart1.Y2Axes[5].Interval = LogsArrayDefinition[foundInd].Scale;
                 LineChart1.Y2Axes[5].Title = LogsArrayDefinition[foundInd].Name;
                 chkFLLog11.Content = LogsArrayDefinition[foundInd].Name;
                 chkFLLog11.Visibility = Visibility.Visible;

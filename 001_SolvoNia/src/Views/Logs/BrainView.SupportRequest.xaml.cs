@@ -90,7 +90,7 @@ namespace SolvoNia.Views.Logs {
 			}
 			BrainViewModel ViewModel = DataContext as BrainViewModel;
 			if(ViewModel == null) return;
-			if(ViewModel.SampleRate == (byte) 0) {
+			if(ViewModel.SampleRate == 0) {
 				MessageBox.Show(Resource.SupportRequestNoSampleRate, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Exclamation);
 				return;
 			}

@@ -340,7 +340,7 @@ namespace SolvoNia.Views.Logs
                 {
 
 
-                    txtTimeVibs.Text = ((double)VibrationsRealtimeTime / 1000).ToString("F2") + " sec";
+                    txtTimeVibs.Text = (VibrationsRealtimeTime / 1000).ToString("F2") + " sec";
                     txtRPM.Text = RPMHead.ToString("F1") + " RPM";
                     txtRPMMotor.Text = RPMMotor.ToString("F1") + " RPM";
 
