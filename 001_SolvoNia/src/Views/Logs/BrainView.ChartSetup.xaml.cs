@@ -94,7 +94,6 @@ namespace SolvoNia.Views.Logs
     void TimerRealTime_Tick(object sender, EventArgs e)
     {
       TimerRealTime.Stop();
-      DateTime start = DateTime.Now;
 
       if (currCountRead == MAX_BUFFER)
       {
@@ -166,10 +165,6 @@ namespace SolvoNia.Views.Logs
       DisposeOldData(RTseries9);
       DisposeOldData(RTseries10);
       DisposeOldData(RTseries11);
-
-      DateTime end = DateTime.Now;
-
-      TimeSpan duration = start - end;
     }
 
     void SetFlashLogsChart()

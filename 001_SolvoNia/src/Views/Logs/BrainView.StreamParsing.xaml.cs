@@ -44,7 +44,6 @@ namespace SolvoNia.Views.Logs
             {
                 if (ReadByte == 2)
                 {
-                    double t = ConvertValue(TmpReadByte, bReceive);
                     RealTimeLogsCount[currCountRead] = currCountRead * FramerateMultipler * 1000;
                 }
                 else if (ReadByte == 4)

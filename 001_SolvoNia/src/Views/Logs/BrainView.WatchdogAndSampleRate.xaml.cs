@@ -285,7 +285,6 @@ namespace SolvoNia.Views.Logs
 
         private void DoClearArrayPeak(ref double[] FlashLogsVal, double DiscardGradient)
         {
-            double samegnal = FlashLogsVal[0];
             for (long j = 1; j <= FlashLastReadIndex; j++)
             {
                 if (Math.Abs(FlashLogsVal[j] - FlashLogsVal[j - 1]) / ((FlashLogsCount[j] - FlashLogsCount[j - 1]) / 1000) > DiscardGradient)
