@@ -183,7 +183,7 @@ namespace SolvoNia.Views.Logs
                       }
                       if (!reader.EndOfStream)
                       {
-                          string strLineValue2 = reader.ReadLine();
+                          reader.ReadLine();
                       }
                       if (!reader.EndOfStream)
                       {
@@ -213,7 +213,7 @@ namespace SolvoNia.Views.Logs
                     }
                     if (!reader.EndOfStream)
                     {
-                        string strLineValue4 = reader.ReadLine();
+                        reader.ReadLine();
                     }
 
                     while (!reader.EndOfStream)

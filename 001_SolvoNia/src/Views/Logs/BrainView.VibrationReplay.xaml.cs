@@ -249,7 +249,7 @@ namespace SolvoNia.Views.Logs
                     }
                     if (!csvReader.EndOfStream)
                     {
-                        var Line = csvReader.ReadLine();
+                        csvReader.ReadLine();
                     }
                     if (!csvReader.EndOfStream)
                     {
@@ -273,7 +273,7 @@ namespace SolvoNia.Views.Logs
                     }
                     if (!csvReader.EndOfStream)
                     {
-                        var Line = csvReader.ReadLine();
+                        csvReader.ReadLine();
                     }
                     while (!csvReader.EndOfStream)
                     {
@@ -524,7 +524,7 @@ namespace SolvoNia.Views.Logs
 
                     if (!csvReader.EndOfStream)
                     {
-                        var line = csvReader.ReadLine();
+                        csvReader.ReadLine();
                     }
                     while (!csvReader.EndOfStream)
                     {
