@@ -199,8 +199,7 @@ namespace SolvoNia.Views.Logs {
 		}
 		
 		public static bool IsValidEmail(string emailAddress) {
-			var expression = new Regex(@"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*\z", RegexOptions.IgnoreCase);
-			return expression.IsMatch(emailAddress);
+			return new Regex(@"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*\z", RegexOptions.IgnoreCase).IsMatch(emailAddress);
 		}
 
 		private static void DeleteTempFile(string path) {
@@ -237,8 +236,7 @@ namespace SolvoNia.Views.Logs {
 			bool? result = dlg.ShowDialog();
 			if(result == true) {
 				FileInfo fi = new FileInfo(dlg.FileName);
-				long size = fi.Length;
-				if(size > 6000000) {
+				if(fi.Length > 6000000) {
 					MessageBox.Show(Resource.SupportRequestAttachMax, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Stop);
 					return;
 				} else txtAttach.Text = dlg.FileName;

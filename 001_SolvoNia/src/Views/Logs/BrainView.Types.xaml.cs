@@ -19,8 +19,7 @@ namespace SolvoNia.Views.Logs
         {
             public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
             {
-                bool inValue = (bool)value;
-                return !inValue;
+                return !(bool)value;
             }
 
             public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -191,9 +190,7 @@ namespace SolvoNia.Views.Logs
                     return returnvalue;
             }
 
-            double num = dtmp;
-            string sValue = Convert.ToString(num);
-            returnvalue = sValue.Trim();
+            returnvalue = Convert.ToString(dtmp).Trim();
             return returnvalue;
 
         }

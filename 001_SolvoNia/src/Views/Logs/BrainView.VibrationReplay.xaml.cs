@@ -30,9 +30,7 @@ namespace SolvoNia.Views.Logs
 
         private void RTReadVibrationStart_Click(object sender, RoutedEventArgs e)
         {
-            var max = FlashLogsVal11.Max();
-
-            if (max == 0)
+            if (FlashLogsVal11.Max() == 0)
             {
                 System.Windows.MessageBox.Show("Vibrations not found", SolvoNia.Resources.Resource.Warning, MessageBoxButton.OK);
                 return;
