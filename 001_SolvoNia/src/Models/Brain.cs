@@ -12,7 +12,7 @@ namespace SolvoNia.Models
 {
     public class Brain : ModelBase
     {
-        private const int BankNumber = 3;
+        private const int BankCount = 3;
         private const double diode_dejection = 0.65;
         private readonly Common.Common _common;
         private readonly Info.Info _info;
@@ -27,7 +27,7 @@ namespace SolvoNia.Models
         {
             _common = new Common.Common(getSetInterface, this);
 
-            for (byte i = 0; i < BankNumber; i++)
+            for (byte i = 0; i < BankCount; i++)
                 _banks.Add(new Bank.Bank(getSetInterface, this, i));
 
             _info = new Info.Info(getSetInterface, this);
@@ -210,7 +210,7 @@ namespace SolvoNia.Models
                     content.Common.Add(new XmlConfig.CommonParam { Tag = tag, Value = Interface.GetCommonUnsignedValue(tag) });
 
             content.Banks = new List<XmlConfig.Bank>();
-            for (byte bank = 0; bank < BankNumber; bank++)
+            for (byte bank = 0; bank < BankCount; bank++)
             {
                 content.Banks.Add(new XmlConfig.Bank { BankNumber = bank });
                 foreach (BankTag tag in Enum.GetValues(typeof(BankTag)))
@@ -273,7 +273,7 @@ namespace SolvoNia.Models
                     content.Common.Add(new XmlConfig.CommonParam { Tag = tag, Value = Interface.GetCommonUnsignedValue(tag) });
 
             content.Banks = new List<XmlConfig.Bank>();
-            for (byte bank = 0; bank < BankNumber; bank++)
+            for (byte bank = 0; bank < BankCount; bank++)
                 content.Banks.Add(new XmlConfig.Bank { BankNumber = bank });
 
             return content;
