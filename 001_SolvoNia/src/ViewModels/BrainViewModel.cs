@@ -2117,68 +2117,68 @@ namespace SolvoNia.ViewModels
 
             // All six values start at 0. A blade size outside every band, such as 260, 400 or 650,
             // writes zeros to the gains in every bank and leaves BladeSizeIcon unchanged.
-            int roll = 0, nick = 0, itail = 0, igov = 0, ptail = 0,pgov = 0;
+            int rollP = 0, rollI = 0, rollD = 0, nickP = 0, nickI = 0,nickD = 0;
 
             // Each band fixes six values and an icon number. A blade size of 450 falls in the 420
             // to 510 band and gives 24, 60, 5, 45, 60, 55 and icon 4.
             if (_ml.SizeBlade >= 155 && _ml.SizeBlade <= 255)
             {
-                roll = 20;
-                nick = 50;
-                itail = 5;
-                igov = 35;
-                ptail = 50;
-                pgov = 30;
+                rollP = 20;
+                rollI = 50;
+                rollD = 5;
+                nickP = 35;
+                nickI = 50;
+                nickD = 30;
                 BladeSizeIcon = 1;
             }
             else if (_ml.SizeBlade >= 275 && _ml.SizeBlade <= 320)
             {
-                roll = 21;
-                nick = 55;
-                itail = 5;
-                igov = 37;
-                ptail = 55;
-                pgov = 40;
+                rollP = 21;
+                rollI = 55;
+                rollD = 5;
+                nickP = 37;
+                nickI = 55;
+                nickD = 40;
                 BladeSizeIcon = 2;
             }
             else if (_ml.SizeBlade >= 325 && _ml.SizeBlade <= 385)
             {
-                roll = 22;
-                nick = 60;
-                itail = 5;
-                igov = 40;
-                ptail = 60;
-                pgov = 50;
+                rollP = 22;
+                rollI = 60;
+                rollD = 5;
+                nickP = 40;
+                nickI = 60;
+                nickD = 50;
                 BladeSizeIcon = 3;
             }
             else if (_ml.SizeBlade >= 420 && _ml.SizeBlade <= 510)
             {
-                roll = 24;
-                nick = 60;
-                itail = 5;
-                igov = 45;
-                ptail = 60;
-                pgov = 55;
+                rollP = 24;
+                rollI = 60;
+                rollD = 5;
+                nickP = 45;
+                nickI = 60;
+                nickD = 55;
                 BladeSizeIcon = 4;
             }
             else if (_ml.SizeBlade >= 515 && _ml.SizeBlade <= 640)
             {
-                roll = 28;
-                nick = 60;
-                itail = 5;
-                igov = 50;
-                ptail = 60;
-                pgov = 60;
+                rollP = 28;
+                rollI = 60;
+                rollD = 5;
+                nickP = 50;
+                nickI = 60;
+                nickD = 60;
                 BladeSizeIcon = 5;
             }
             else if (_ml.SizeBlade >= 670 && _ml.SizeBlade <= 806)
             {
-                roll = 32;
-                nick = 60;
-                itail = 5;
-                igov = 55;
-                ptail = 60;
-                pgov = 65;
+                rollP = 32;
+                rollI = 60;
+                rollD = 5;
+                nickP = 55;
+                nickI = 60;
+                nickD = 65;
                 BladeSizeIcon = 6;
             }
 
@@ -2189,12 +2189,12 @@ namespace SolvoNia.ViewModels
 
                 // The six band values go, in declaration order, to roll proportional, integral and
                 // derivative and then nick proportional, integral and derivative.
-                bank.Cyclic.RollProportionalGain = roll;
-                bank.Cyclic.RollIntegralGain = nick;
-                bank.Cyclic.RollDerivativeGain = itail;
-                bank.Cyclic.NickProportionalGain = igov;
-                bank.Cyclic.NickIntegralGain = ptail;
-                bank.Cyclic.NickDerivativeGain = pgov;
+                bank.Cyclic.RollProportionalGain = rollP;
+                bank.Cyclic.RollIntegralGain = rollI;
+                bank.Cyclic.RollDerivativeGain = rollD;
+                bank.Cyclic.NickProportionalGain = nickP;
+                bank.Cyclic.NickIntegralGain = nickI;
+                bank.Cyclic.NickDerivativeGain = nickD;
             }
 
             // The match is exact and case-sensitive. Any other text in the type column clears the
