@@ -176,8 +176,7 @@ namespace SolvoNia.ViewModels.Common
                 if (ServoType == ServoType.NoServo) return 0;
                 var refnuetral = ServoType == ServoType.Standard ? 1520 : ServoType == ServoType.TailMotorDriven ? 1300 : 760;
                 var ecart = Neutral - refnuetral;
-                var ecartAbs = ecart;
-                return ecartAbs * (Reverse ? -1 : 1);
+                return ecart * (Reverse ? -1 : 1);
             }
         }
 
