@@ -957,7 +957,7 @@ namespace SolvoNia.ViewModels.Common
 
                         if (this.RxType == RxType.SumdNEW || this.RxType == RxType.SpektrumSRXL)
                         {
-                            ShowMessageBind.RunWorkerCompleted += ShowMessageBind2_RunWorkerCompleted;
+                            ShowMessageBind.RunWorkerCompleted += ShowSrxlBindMessage_RunWorkerCompleted;
                             ShowMessageBind.RunWorkerAsync();
                         }
                         else
@@ -1020,7 +1020,7 @@ namespace SolvoNia.ViewModels.Common
             MainWindow._configuration.Save(ConfigurationSaveMode.Modified);
             Environment.Exit(0);
         }
-        private void ShowMessageBind2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void ShowSrxlBindMessage_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             MessageBox.Show(Resource.BindingSpektrumSRXL, Resource.BindingSpektrumSRXLTitle, MessageBoxButton.OK, MessageBoxImage.Exclamation);
             MainWindow._configuration.Save(ConfigurationSaveMode.Modified);
