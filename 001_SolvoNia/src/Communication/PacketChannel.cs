@@ -233,10 +233,8 @@ namespace SolvoNia.Communication
             _channel.SendPacket(buffer.ToArray());
 
 			// Waits a fixed 100 ms, whatever timeout was passed in.
-			int to = 100;
-			bool release = false;
-            release = !_messageReceivedEvent.WaitOne(to, false);
-			if (!release) {
+			bool timedOut = !_messageReceivedEvent.WaitOne(100, false);
+			if (!timedOut) {
                 if (_lastPacketReceived != null) {
                     var resultPacket = new Packet(_lastPacketReceived);
                     _messageConsumedEvent.Set();
