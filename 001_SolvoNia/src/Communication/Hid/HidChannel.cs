@@ -145,12 +145,12 @@ namespace SolvoNia.Communication.Hid
         public void SendPacket(Byte[] buffer)
         {
             Clear();
-            var noPackets = buffer.Length / ReportSize + 1;
+            var packetCount = buffer.Length / ReportSize + 1;
             var outBuffer = new Byte[ReportSize + 1];
             outBuffer[0] = ReportId;
             var bytesWritten = 0;
 
-            for (var count = 0; count < noPackets; count++)
+            for (var count = 0; count < packetCount; count++)
             {
                 for (var i = 1; i < ReportSize + 1; i++)
                 {

@@ -26,11 +26,11 @@ namespace SolvoNia.Models.Info
         
         public void DoZeroCalibration()
         {
-            int calib_temp = Temp - CalibTemp;
-            if (calib_temp == 0) return;
-            _parent.Brain.Common.Calibration.XCal=(short)((-RawX << 15) / calib_temp);
-            _parent.Brain.Common.Calibration.YCal = (short)((-RawY << 15) / calib_temp);
-            _parent.Brain.Common.Calibration.ZCal = (short)((-RawZ << 15) / calib_temp);
+            int tempDelta = Temp - CalibTemp;
+            if (tempDelta == 0) return;
+            _parent.Brain.Common.Calibration.XCal=(short)((-RawX << 15) / tempDelta);
+            _parent.Brain.Common.Calibration.YCal = (short)((-RawY << 15) / tempDelta);
+            _parent.Brain.Common.Calibration.ZCal = (short)((-RawZ << 15) / tempDelta);
         }
     }
 }
