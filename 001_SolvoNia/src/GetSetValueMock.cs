@@ -32,7 +32,7 @@ namespace SolvoNia
         /// Bank reported by the previous GetInfos call, captured at entry and put back so that a
         /// new random bank only takes effect periodically.
         /// </summary>
-        private short CurrentBank = 0;
+        private short _previousBank = 0;
         /// <summary>
         /// Counts GetInfos calls since the last bank change; see the check at the end of the random
         /// branch.
@@ -97,7 +97,7 @@ namespace SolvoNia
         public IDictionary<InfoTag, short> GetInfos()
         {
             // Remember the bank from the last call before either branch can overwrite it.
-            CurrentBank = _dictionary[InfoTag.CurrentBank];
+            _previousBank = _dictionary[InfoTag.CurrentBank];
             BankCount++;
             // When StopRandomValue is set, the 23 values from the main window are copied in the
             // fixed order below, indices 0 to 22, so ValRadio must hold at least 23 entries.
@@ -164,7 +164,7 @@ namespace SolvoNia
                 if (BankCount > 50)
                     BankCount = 0;
                 else
-                    _dictionary[InfoTag.CurrentBank] = CurrentBank;
+                    _dictionary[InfoTag.CurrentBank] = _previousBank;
                 return _dictionary;           
             }
         }
@@ -356,7 +356,7 @@ namespace SolvoNia
 
         /// <summary>
         /// Builds a 194-byte buffer: three 64-byte sections of zeros, each with the same three
-        /// random peaks of 0 to 49 at matching offsets, followed by FM high byte first. Row is
+        /// random peaks of 0 to 49 at matching offsets, followed by rpmTenths high byte first. Row is
         /// ignored.
         /// </summary>
         public Byte[] GetVibrations(UInt16 Row)
@@ -366,12 +366,12 @@ namespace SolvoNia
 
             List<byte> iValue = new List<byte>();
 
-            // FM is drawn from 18000 to 23999 and fixes all three peak positions as well as the
+            // rpmTenths is drawn from 18000 to 23999 and fixes all three peak positions as well as the
             // two trailing bytes.
-            Int32 FM = fRand.Next(18000, 24000);
-            double Dur1 = (FM / 10.0);
-            double Dur2 = (FM / 10.0) * 8;
-            double Dur3 = (FM / 10.0) * 4.5;
+            Int32 rpmTenths = fRand.Next(18000, 24000);
+            double Dur1 = (rpmTenths / 10.0);
+            double Dur2 = (rpmTenths / 10.0) * 8;
+            double Dur3 = (rpmTenths / 10.0) * 4.5;
 
 
             for (int fLoopA = 0; fLoopA <= 191; fLoopA++)
@@ -382,8 +382,8 @@ namespace SolvoNia
             double NumPerHZ = 476.1904761904762;
             int Offset1;
 
-            // Peak offsets scale with FM: with FM = 20000, Dur1 = 2000, Dur2 = 16000 and Dur3 =
-            // 9000 truncate to 4, 33 and 18, and each may then move up by 1. Across the whole FM
+            // Peak offsets scale with rpmTenths: with rpmTenths = 20000, Dur1 = 2000, Dur2 = 16000 and Dur3 =
+            // 9000 truncate to 4, 33 and 18, and each may then move up by 1. Across the whole rpmTenths
             // range the offsets stay within 3 to 41, so offset + 128 always lands inside the 192
             // zero bytes.
             Offset1 = (int)(Dur1/NumPerHZ) + fRand.Next(0,2);
@@ -401,9 +401,9 @@ namespace SolvoNia
             iValue[Offset1 + 64] = Convert.ToByte(fRand.Next(0, 50));
             iValue[Offset1 + 128] = Convert.ToByte(fRand.Next(0, 50));
 
-            // FM is appended high byte first, e.g. 20000 = 0x4E20 gives 0x4E, 0x20.
-            iValue.Add((byte)((FM >> 8) & 0xff));
-            iValue.Add((byte)(FM & 0xff));
+            // rpmTenths is appended high byte first, e.g. 20000 = 0x4E20 gives 0x4E, 0x20.
+            iValue.Add((byte)((rpmTenths >> 8) & 0xff));
+            iValue.Add((byte)(rpmTenths & 0xff));
 
 
             fValue = iValue.ToArray();
