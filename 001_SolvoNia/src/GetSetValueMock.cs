@@ -311,7 +311,7 @@ namespace SolvoNia
         }
 
 
-        public bool SetDownloadFAT(UInt16 Filename)
+        public bool SetDownloadFAT(UInt16 fileNumber)
         {
             return true;
         }

@@ -240,12 +240,12 @@ namespace SolvoNia.Communication
         }
 
         /// <summary>
-        /// Inside this method the parameter Filename hides the Filename constant, so it names the
-        /// UInt16 argument, not the log path.
+        /// The parameter fileNumber is the UInt16 argument, not the log path held by the Filename
+        /// constant.
         /// </summary>
-        public Boolean SetDownloadFAT(UInt16 Filename)
+        public Boolean SetDownloadFAT(UInt16 fileNumber)
         {
-            return _getSetValue.SetDownloadFAT(Filename);
+            return _getSetValue.SetDownloadFAT(fileNumber);
         }
         /// <summary>
         /// The row-indexed reads below return the wrapped byte arrays unchanged. GetLogs takes a

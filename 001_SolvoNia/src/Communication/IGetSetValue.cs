@@ -58,7 +58,7 @@ namespace SolvoNia.Communication
 
         bool SetBluetooth(string name, string pin);
 
-        bool SetDownloadFAT(UInt16 Filename);
+        bool SetDownloadFAT(UInt16 fileNumber);
 
         byte[] GetEvents(UInt16 Row);
 

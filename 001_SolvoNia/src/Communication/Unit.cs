@@ -374,9 +374,9 @@ namespace SolvoNia.Communication
         /// The file number is sent as two bytes with the low byte first, e.g. 0x0123 becomes {0x23,
         /// 0x01}.
         /// </summary>
-        public bool SetDownloadFAT(ushort Filename)
+        public bool SetDownloadFAT(ushort fileNumber)
         {
-            var buffer = new byte[] { (byte)(Filename & 0xff),(byte)(Filename >> 8)}; 
+            var buffer = new byte[] { (byte)(fileNumber & 0xff),(byte)(fileNumber >> 8)}; 
             var item = SendSynchronous(Command.SendLogFileName, buffer, TimeSpan.FromSeconds(10));
             
             return item != null && item.Length == 0;

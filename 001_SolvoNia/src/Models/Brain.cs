@@ -154,9 +154,9 @@ namespace SolvoNia.Models
             return Interface.SetBluetooth(name, pin);
         }
 
-        public bool SetDownloadFAT(ushort Filename)
+        public bool SetDownloadFAT(ushort fileNumber)
         {
-            return Interface.SetDownloadFAT(Filename);
+            return Interface.SetDownloadFAT(fileNumber);
         }
 
         public byte[] GetEvents(ushort Row)

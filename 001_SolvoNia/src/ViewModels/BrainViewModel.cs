@@ -441,9 +441,9 @@ namespace SolvoNia.ViewModels
         /// The argument is forwarded as the ushort the model expects, and the bool result is
         /// returned unchanged.
         /// </summary>
-        public bool SetDownloadFAT(ushort Filename)
+        public bool SetDownloadFAT(ushort fileNumber)
         {
-            return Instance.SetDownloadFAT(Filename);
+            return Instance.SetDownloadFAT(fileNumber);
         }
         /// <summary>
         /// Events and vibrations are read one row at a time by ushort index. GetLogs below takes a
