@@ -249,7 +249,7 @@ namespace SolvoNia.ViewModels.Bank
             {
                 var temp = (short)(Instance.PitchIncrement / 300);
                 if (temp < 60 || temp > 90) {
-                    temp = 75;
+                    temp = PitchIncrementDefault;
                     Instance.PitchIncrement = (short)(temp * 300);
                 }
                 return temp;

@@ -442,7 +442,7 @@ namespace SolvoNia.ViewModels.Common
             get
             {
                 if (Instance.ESCTelemetry == 10000) // Backward Compatibility 
-                    _ESCTelemetry = 8192;
+                    _ESCTelemetry = (UInt16)ESCTelemetryType.NoESCTelemetry;
                 else
                     _ESCTelemetry = (UInt16)(Instance.ESCTelemetry & 0xE01F);
                 return (ESCTelemetryType)_ESCTelemetry;

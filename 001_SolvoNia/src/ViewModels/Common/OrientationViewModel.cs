@@ -41,7 +41,7 @@ namespace SolvoNia.ViewModels.Common
 
         private readonly IDictionary<byte, string> _postionNames = new Dictionary<byte, string>
         {
-            { 0, "None" },
+            { (byte)PositionName.None, "None" },
             { (byte)PositionName.TopUp_WiresFront, "Top up, wires front" },
             { (byte)PositionName.TopUp_WiresBack, "Top up, wires back" },
             { (byte)PositionName.TopUp_WiresLeft, "Top up, wires left" },

@@ -1187,7 +1187,7 @@ namespace SolvoNia.ViewModels.Common
             {
                 int auxval;
                 if (this.Instance.Aux2Channel == 0xFFFF)
-                    auxval = 255;
+                    auxval = (int)Channel.NoChannel;
                 else
                     auxval = this.Instance.Aux2Channel;
                 return (Channel)auxval;
@@ -1206,7 +1206,7 @@ namespace SolvoNia.ViewModels.Common
             {
                 int auxval;
                 if (this.Instance.Aux3Channel == 0xFFFF)
-                    auxval = 255;
+                    auxval = (int)Channel.NoChannel;
                 else
                     auxval = this.Instance.Aux3Channel;
                 return (Channel)auxval;
@@ -1225,7 +1225,7 @@ namespace SolvoNia.ViewModels.Common
             {
                 int auxval;
                 if (this.Instance.Aux4Channel == 0xFFFF)
-                    auxval = 255;
+                    auxval = (int)Channel.NoChannel;
                 else
                     auxval = this.Instance.Aux4Channel;
                 return (Channel)auxval;
