@@ -135,7 +135,7 @@ namespace SolvoNia.ViewModels.Common
                             ThrowNeg = 350;
                             ThrowPos = 350;
                             if (_parent != null) _parent.TailServoFrequency = 333;
-                            if (_parent != null) _parent.TailServoIcon = 1;
+                            if (_parent != null) _parent.TailServoIcon = (int)Presets.TailServos.Tail_Dig;
                         }
                         if (_parent != null) _parent.CyclicServosFrequency = _parent.CyclicServosFrequency;
                         break;
@@ -146,7 +146,7 @@ namespace SolvoNia.ViewModels.Common
                             ThrowNeg = 150;
                             ThrowPos = 150;
                             if (_parent != null) _parent.TailServoFrequency = 560;
-                            if (_parent != null) _parent.TailServoIcon = 3;
+                            if (_parent != null) _parent.TailServoIcon = (int)Presets.TailServos.Tail_HESpe;
                         }
                         else
                         {
@@ -161,7 +161,7 @@ namespace SolvoNia.ViewModels.Common
                         ThrowNeg = 200;
                         ThrowPos = 600;
                         if (_parent != null) _parent.TailServoFrequency = 333;
-                        if (_parent != null) _parent.TailServoIcon = 4;
+                        if (_parent != null) _parent.TailServoIcon = (int)Presets.TailServos.Tail_Motor;
                         break;
                 }
                 InvokePropertyChanged("MinNeutral");

@@ -51,12 +51,12 @@ namespace SolvoNia.ViewModels.Common
             {
                 if (value < 50) value = 50;
                 if (value > 560) value = 560;
-                if ((TailServoIcon == 2) || (TailServoIcon == 3))
+                if ((TailServoIcon == (int)Presets.TailServos.Tail_Spe) || (TailServoIcon == (int)Presets.TailServos.Tail_HESpe))
                 {
                     if (value == 333)
-                        TailServoIcon = 2;
+                        TailServoIcon = (int)Presets.TailServos.Tail_Spe;
                     else if (value == 560)
-                        TailServoIcon = 3;
+                        TailServoIcon = (int)Presets.TailServos.Tail_HESpe;
                 }
                 ushort servoperiod = (ushort)(FreqRatio / value);
                 Instance.TailServoPeriod = servoperiod;
@@ -79,13 +79,13 @@ namespace SolvoNia.ViewModels.Common
                 if (value > 560) value = 560;
                 var valuetmp = value;
                 if (valuetmp == 50)
-                    CyclicServoIcon = 1;
+                    CyclicServoIcon = (int)Presets.CyclicServos.Cyc_Ana;
                 else if (valuetmp == 165)
-                    CyclicServoIcon = 2;
+                    CyclicServoIcon = (int)Presets.CyclicServos.Cyc_Dig;
                 else if (valuetmp == 333)
-                    CyclicServoIcon = 3;
+                    CyclicServoIcon = (int)Presets.CyclicServos.Cyc_HEDig;
                 else if (valuetmp == 560)
-                    CyclicServoIcon = 4;
+                    CyclicServoIcon = (int)Presets.CyclicServos.Cyc_HESpe;
 
                 ushort servoperiod = (ushort)(FreqRatio / value);
                 Instance.CyclicServosPeriod = servoperiod;
