@@ -150,8 +150,8 @@ namespace SolvoNia
                 // random readings of 35 to 64 and 3250 to 3349.
                 if (MainWindow.unitType == "BrainMicro" || MainWindow.unitType == "BrainStd")
                 {
-                    _dictionary[InfoTag.CPUtemperature] = (short)0;
-                    _dictionary[InfoTag.CPUVoltage] = (short)0;
+                    _dictionary[InfoTag.CPUtemperature] = 0;
+                    _dictionary[InfoTag.CPUVoltage] = 0;
                 }
                 else
                 {
@@ -376,7 +376,7 @@ namespace SolvoNia
 
             for (int fLoopA = 0; fLoopA <= 191; fLoopA++)
             {
-                iValue.Add((byte)(0));
+                iValue.Add(0);
             }
 
             double NumPerHZ = 476.1904761904762;
@@ -472,8 +472,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
             // Channels 2 to 10 follow the same pattern one after another, so this order fixes each
@@ -488,8 +488,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
 
@@ -503,8 +503,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
 
@@ -519,8 +519,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
             if (SolvoNia.Views.Logs.BrainView.LogCh5 != null)
@@ -533,8 +533,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
 
@@ -549,8 +549,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
             }
             if (SolvoNia.Views.Logs.BrainView.LogCh7 != null)
             {
@@ -562,8 +562,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
             if (SolvoNia.Views.Logs.BrainView.LogCh8 != null)
@@ -576,8 +576,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
 
@@ -592,8 +592,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
 
             }
 
@@ -607,8 +607,8 @@ namespace SolvoNia
             }
             else
             {
-                iValue.Add((byte)(0));
-                iValue.Add((byte)(0));
+                iValue.Add(0);
+                iValue.Add(0);
             }
 
             // The last two bytes carry a random value from 22000 to 23999.

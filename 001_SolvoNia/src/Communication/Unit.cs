@@ -175,7 +175,7 @@ namespace SolvoNia.Communication
                 if (buffer.Length >= sizeof(UInt16) * (value + 1))
                 {
                     var info = (short)((buffer[sizeof(UInt16) * value + 1] << 8) + buffer[sizeof(UInt16) * value]);
-                    result.Add((InfoTag) value, info);
+                    result.Add(enumValue, info);
                 }
             }
 
@@ -652,7 +652,7 @@ namespace SolvoNia.Communication
             if (buffer == null || buffer.Length != 2)
                 return "0";
             else
-                return (((int)buffer[1]).ToString("X") + ((int)buffer[0]).ToString(buffer[1] == 0 ? "X" : "X2"));
+                return (buffer[1].ToString("X") + buffer[0].ToString(buffer[1] == 0 ? "X" : "X2"));
         }
 
         public void SendRemoteCommand(string iCommand)

@@ -303,7 +303,7 @@ namespace SolvoNia.ViewModels.Bank
 
         public Visibility IsUnitVisible
         {
-            get { return FunitSelect.isUnitVisible == (byte)Visibility.Visible ? Visibility.Visible : Visibility.Collapsed; }
+            get { return FunitSelect.isUnitVisible == Visibility.Visible ? Visibility.Visible : Visibility.Collapsed; }
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace SolvoNia.ViewModels.Common
 
         public int Div
         {
-            get { return (int)Instance.Div; }
+            get { return Instance.Div; }
             set
             {
                 if (value < 1) value = 1;

@@ -287,7 +287,7 @@ namespace SolvoNia.ViewModels.Common
                 double delta = value - oldvalue;
 
                 foreach (var bank in _parent.Banks)
-                    bank.GovAndStab.RescueTime += (double)delta;
+                    bank.GovAndStab.RescueTime += delta;
 
                 this.InvokePropertyChanged("RescueFixedTime");
             }
@@ -672,7 +672,7 @@ namespace SolvoNia.ViewModels.Common
                         case RxType.Xbus_a:
                             return $"/SolvoNia;component/Image/icon/connection/xbusa_{Customizer.ProductName}.png";
                         default:
-                            return String.Format($"");
+                            return "";
                     }
                 }
                 else if (MainWindow.unitType == "BrainMicro")
@@ -732,7 +732,7 @@ namespace SolvoNia.ViewModels.Common
                         case RxType.Xbus_a:
                             return $"/SolvoNia;component/Image/icon/connection/xbusa_m{Customizer.ProductName}.png";
                         default:
-                            return String.Format($"");
+                            return "";
                     }
                 }
                 else if (MainWindow.unitType == "BrainMicro2")
@@ -764,7 +764,7 @@ namespace SolvoNia.ViewModels.Common
                         case RxType.Xbus_a:
                             return $"/SolvoNia;component/Image/icon/connection/xbusa_u2{Customizer.ProductName}.png";
                         default:
-                            return String.Format($"");
+                            return "";
                     }
                 }
                 else if (MainWindow.unitType == "BrainStd2")
@@ -796,7 +796,7 @@ namespace SolvoNia.ViewModels.Common
                         case RxType.Xbus_a:
                             return $"/SolvoNia;component/Image/icon/connection/xbusa_2{Customizer.ProductName}.png";
                         default:
-                            return String.Format($"");
+                            return "";
                     }
                 }
                 else if (MainWindow.unitType == "BrainBT2")
@@ -828,7 +828,7 @@ namespace SolvoNia.ViewModels.Common
                         case RxType.Xbus_a:
                             return $"/SolvoNia;component/Image/icon/connection/xbusa_2bt{Customizer.ProductName}.png";
                         default:
-                            return String.Format($"");
+                            return "";
                     }
                 }
                 else if (MainWindow.unitType == "BrainHD2")
@@ -860,7 +860,7 @@ namespace SolvoNia.ViewModels.Common
                         case RxType.Xbus_a:
                             return $"/SolvoNia;component/Image/icon/connection/xbusa_2hd{Customizer.ProductName}.png";
                         default:
-                            return String.Format($"");
+                            return "";
                     }
                 }
                 else if (MainWindow.unitType == "BrainHDBT2")
@@ -892,7 +892,7 @@ namespace SolvoNia.ViewModels.Common
                         case RxType.Xbus_a:
                             return $"/SolvoNia;component/Image/icon/connection/xbusa_2hdbt{Customizer.ProductName}.png";
                         default:
-                            return String.Format($"");
+                            return "";
                     }
                 }
                 else

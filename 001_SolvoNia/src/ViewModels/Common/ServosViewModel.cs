@@ -118,7 +118,7 @@ namespace SolvoNia.ViewModels.Common
             get
             {
                 IDictionary<ushort, string> myret = new Dictionary<ushort, string>();
-                myret.Add((ushort)0, "Not Set");
+                myret.Add(0, "Not Set");
                 var servofile = "SolvoNia.File.CyclicServoList.csv";
                 using (Stream stream = Assembly.GetExecutingAssembly()
                                                .GetManifestResourceStream(servofile))
@@ -140,7 +140,7 @@ namespace SolvoNia.ViewModels.Common
                     }
 
                 }
-                myret.Add((ushort)65535, "Unlisted");
+                myret.Add(65535, "Unlisted");
                 return myret;
             }
         }
@@ -177,7 +177,7 @@ namespace SolvoNia.ViewModels.Common
             get
             {
                 IDictionary<ushort, string> myret = new Dictionary<ushort, string>();
-                myret.Add((ushort)0, "Not Set");
+                myret.Add(0, "Not Set");
                 var servofile= "SolvoNia.File.TailServoList.csv";
                 using (Stream stream = Assembly.GetExecutingAssembly()
                                            .GetManifestResourceStream(servofile))
@@ -199,7 +199,7 @@ namespace SolvoNia.ViewModels.Common
                     }
 
                 }
-                myret.Add((ushort)65535, "Unlisted");
+                myret.Add(65535, "Unlisted");
                 return myret;
             }
         }
