@@ -75,8 +75,7 @@ namespace SolvoNia
 
         public GetSetValueMock()
         {
-            Array iArray = Enum.GetValues(typeof(InfoTag));
-            foreach (InfoTag fValue in iArray)
+            foreach (InfoTag fValue in Enum.GetValues(typeof(InfoTag)))
             {
                 _dictionary.Add(fValue, 0);
             }
@@ -131,8 +130,7 @@ namespace SolvoNia
             }
             else
             {
-                Array iArray = Enum.GetValues(typeof(InfoTag));
-                foreach (InfoTag fValue in iArray)
+                foreach (InfoTag fValue in Enum.GetValues(typeof(InfoTag)))
                 {
                     // Random walk: the low 16 bits of Next() taken as a signed short and shifted
                     // right 7 with sign give a step from -256 to 255, e.g. Next() = 0x12345678
@@ -256,8 +254,7 @@ namespace SolvoNia
 
          public ulong GetSerialFromUserCode()
         {
-            long fSerialLong = 0x1000122446688;
-            return ((ulong)fSerialLong);
+            return 0x1000122446688;
         }
 
         public void ClearCache()
@@ -361,7 +358,6 @@ namespace SolvoNia
         /// </summary>
         public Byte[] GetVibrations(UInt16 Row)
         {
-            Byte[] fValue = null;
             System.Random fRand = new Random(DateTime.Now.Millisecond);
 
             List<byte> iValue = new List<byte>();
@@ -406,8 +402,7 @@ namespace SolvoNia
             iValue.Add((byte)(rpmTenths & 0xff));
 
 
-            fValue = iValue.ToArray();
-            return fValue;
+            return iValue.ToArray();
 
 
         }

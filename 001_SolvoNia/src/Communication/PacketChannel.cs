@@ -144,8 +144,7 @@ namespace SolvoNia.Communication
             if (_disconnected) return;
             if (!_notWaitingForAnswer.WaitOne(5000)) return;
             try {
-                IList<byte> buffer = packet.EscapedBuffer;
-                _channel.SendPacket(buffer.ToArray());
+                _channel.SendPacket(packet.EscapedBuffer.ToArray());
             }
             finally {
                 _notWaitingForAnswer.Set();
@@ -186,8 +185,7 @@ namespace SolvoNia.Communication
         /// </summary>
         public Packet TrySendSynchronous(Packet packet, bool notifyDisconnect, TimeSpan? timeoutoverride) {
             if (_disconnected) return null;
-            IList<byte> buffer = packet.EscapedBuffer;
-            _channel.SendPacket(buffer.ToArray());
+            _channel.SendPacket(packet.EscapedBuffer.ToArray());
 
             if (_messageReceivedEvent.WaitOne((timeoutoverride == null) ? _timeout : timeoutoverride.Value)) {
                 if (_lastPacketReceived != null) {
@@ -229,8 +227,7 @@ namespace SolvoNia.Communication
 
         public Packet TestSendSynchronous(Packet packet, bool notifyDisconnect, TimeSpan? timeoutoverride) {
             if (_disconnected) return null;
-            IList<byte> buffer = packet.EscapedBuffer;
-            _channel.SendPacket(buffer.ToArray());
+            _channel.SendPacket(packet.EscapedBuffer.ToArray());
 
 			// Waits a fixed 100 ms, whatever timeout was passed in.
 			bool timedOut = !_messageReceivedEvent.WaitOne(100, false);

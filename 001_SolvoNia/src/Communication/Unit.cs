@@ -260,9 +260,7 @@ namespace SolvoNia.Communication
         /// </summary>
         public ulong GetSerialFromUserCode()
         {
-            var  serial=GetSerial();
-            
-            return serial;
+            return GetSerial();
         }
 
         /// <summary>
@@ -388,16 +386,12 @@ namespace SolvoNia.Communication
         public byte[] GetEvents(UInt16 Row)
         {
             var buffer = new byte[] { (byte) Row };
-            var item = SendSynchronous(Command.SendEvents, buffer,TimeSpan.FromSeconds(10));
-
-            return item;
+            return SendSynchronous(Command.SendEvents, buffer,TimeSpan.FromSeconds(10));
         }
 
         public byte[] GetVibrations(UInt16 Row)
         {
-            var item = SendSynchronous(Command.RTVibs, TimeSpan.FromSeconds(10));
-
-            return item;
+            return SendSynchronous(Command.RTVibs, TimeSpan.FromSeconds(10));
         }
         
 
@@ -433,10 +427,7 @@ namespace SolvoNia.Communication
         /// </summary>
         public byte[] GetFAT()
         {
-            var item = SendSynchronous(Command.GetFAT, TimeSpan.FromSeconds(10));
-
-           
-            return item ;
+            return SendSynchronous(Command.GetFAT, TimeSpan.FromSeconds(10));
         }
 
 
@@ -447,17 +438,12 @@ namespace SolvoNia.Communication
         public byte[] GetLogs(UInt32 Row)
         {
             var buffer = new byte[] { (byte)(Row & 0xff), (byte)((Row>> 8) & 0xff), (byte)((Row >> 16) & 0xff), (byte)((Row >> 24) & 0xff) };
-            var item = SendSynchronous(Command.GetLogs, buffer, TimeSpan.FromSeconds(10));
-
- 
-            return item;
+            return SendSynchronous(Command.GetLogs, buffer, TimeSpan.FromSeconds(10));
         }
 
         public byte[] GetRealTimeLogs()
         {
-            var item = SendSynchronous(Command.RTLogs, TimeSpan.FromSeconds(10));
-
-            return item;
+            return SendSynchronous(Command.RTLogs, TimeSpan.FromSeconds(10));
         }
         #endregion
 

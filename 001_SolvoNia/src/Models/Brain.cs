@@ -356,7 +356,7 @@ namespace SolvoNia.Models
                             MainWindow.StopRandomValue = true;
                             break;
                         case "Sn":
-                            bool result = UInt64.TryParse(other_param.Value, NumberStyles.HexNumber, CultureInfo.CurrentCulture, out MainWindow.SerialNumeric);
+                            UInt64.TryParse(other_param.Value, NumberStyles.HexNumber, CultureInfo.CurrentCulture, out MainWindow.SerialNumeric);
                             break;
                         case "Ro":
                             MainWindow.ValRadio[0] = ConvertFromXML(other_param.Value);
@@ -452,9 +452,7 @@ namespace SolvoNia.Models
         }
         private double Convert2XML(short value)
         {
-            double temp;
-            temp = (Ratio * value) / (value > 0 ? 32767 : 32768);
-            return temp;
+            return (Ratio * value) / (value > 0 ? 32767 : 32768);
         }
         private double ConvertThrottle(short value)
         {

@@ -128,9 +128,7 @@ namespace SolvoNia.Communication.Hid
                     HidPInvokes.SetupDiGetDeviceInterfaceDetail(hidHandle, ref devInfoData, detailDataBuffer, arraySize,
                                                                 ref arraySize, IntPtr.Zero);
                     var pDevicePathName = new IntPtr(detailDataBuffer.ToInt64() + 4);
-                    var devicePathName = Marshal.PtrToStringAuto(pDevicePathName);
-
-                    yield return devicePathName;
+                    yield return Marshal.PtrToStringAuto(pDevicePathName);
 
                     Marshal.FreeHGlobal(detailDataBuffer);
                     iFace++;

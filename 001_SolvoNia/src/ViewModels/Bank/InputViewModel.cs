@@ -158,8 +158,7 @@ namespace SolvoNia.ViewModels.Bank
         {
             get
             {
-                double tmp = Instance.TailDynamic;
-                return tmp == 0 ? 0 : ConvertToDynamics(Instance.TailDynamic);
+                return Instance.TailDynamic == 0 ? 0 : ConvertToDynamics(Instance.TailDynamic);
             }
             set
             {

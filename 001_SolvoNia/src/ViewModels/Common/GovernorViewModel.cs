@@ -32,8 +32,7 @@ namespace SolvoNia.ViewModels.Common
         {
             get
             {
-                double tem = Instance.Ratio / 1000.0;
-                return tem;
+                return Instance.Ratio / 1000.0;
             }
               set
             {
@@ -343,8 +342,7 @@ namespace SolvoNia.ViewModels.Common
                 if (value < 0) value = 0;
                 if (value > 120) value = 120;
 
-                Double Tmp = value * 3.0 / 100.0 * DeadZoneRange + MinDeadZone;
-                Instance.Deadzone = (Int16)Tmp;
+                Instance.Deadzone = (Int16)(value * 3.0 / 100.0 * DeadZoneRange + MinDeadZone);
                 InvokePropertyChanged("Deadzone");
             }
         }

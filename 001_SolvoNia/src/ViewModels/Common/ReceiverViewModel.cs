@@ -186,9 +186,7 @@ namespace SolvoNia.ViewModels.Common
             get
             {
                 // If any is set... Software gyro
-                bool isset = _parent.Banks.Any(b => b.Tail.IsProportionalFixed);
-
-                return isset;
+                return _parent.Banks.Any(b => b.Tail.IsProportionalFixed);
             }
             set
             {

@@ -58,8 +58,7 @@ namespace SolvoNia.ViewModels.Common
                     else if (value == 560)
                         TailServoIcon = (int)Presets.TailServos.Tail_HESpe;
                 }
-                ushort servoperiod = (ushort)(FreqRatio / value);
-                Instance.TailServoPeriod = servoperiod;
+                Instance.TailServoPeriod = (ushort)(FreqRatio / value);
                 InvokePropertyChanged("TailServoFrequency");
             }
 
@@ -77,18 +76,16 @@ namespace SolvoNia.ViewModels.Common
                 
                 if (value < 50) value = 50;
                 if (value > 560) value = 560;
-                var valuetmp = value;
-                if (valuetmp == 50)
+                if (value == 50)
                     CyclicServoIcon = (int)Presets.CyclicServos.Cyc_Ana;
-                else if (valuetmp == 165)
+                else if (value == 165)
                     CyclicServoIcon = (int)Presets.CyclicServos.Cyc_Dig;
-                else if (valuetmp == 333)
+                else if (value == 333)
                     CyclicServoIcon = (int)Presets.CyclicServos.Cyc_HEDig;
-                else if (valuetmp == 560)
+                else if (value == 560)
                     CyclicServoIcon = (int)Presets.CyclicServos.Cyc_HESpe;
 
-                ushort servoperiod = (ushort)(FreqRatio / value);
-                Instance.CyclicServosPeriod = servoperiod;
+                Instance.CyclicServosPeriod = (ushort)(FreqRatio / value);
                 InvokePropertyChanged("CyclicServosFrequency");
             }
         }
