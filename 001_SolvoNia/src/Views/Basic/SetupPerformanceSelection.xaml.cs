@@ -11,7 +11,7 @@ namespace SolvoNia.Views.Basic
     public partial class SetupPerformanceSelection : UserControl
     {
         // ReSharper disable InconsistentNaming
-        private enum BladeSizeIcon
+        private enum FlightStyleIcon
         {
             None = 0,
             Beginner = 1,
@@ -82,23 +82,23 @@ namespace SolvoNia.Views.Basic
                 ImgButtonOrange.RemoveOrangeForThisGroup(Btn3d.LastActiveGroup);
                 switch (vm.GovAndStab.FlightStyleIcon)
                 {
-                    case ( (int)BladeSizeIcon.Beginner):
+                    case ( (int)FlightStyleIcon.Beginner):
                         BtnBeginner.IsOrange = true;
                         Background = StandardColor;
                         break;
-                    case ( (int)BladeSizeIcon.Sport):
+                    case ( (int)FlightStyleIcon.Sport):
                         BtnSport.IsOrange = true;
                         Background = StandardColor;
                         break;
-                    case ( (int)BladeSizeIcon.ThreeDee):
+                    case ( (int)FlightStyleIcon.ThreeDee):
                         Btn3d.IsOrange = true;
                         Background = StandardColor;
                         break;
-                    case ( (int)BladeSizeIcon.Hardcore3D):
+                    case ( (int)FlightStyleIcon.Hardcore3D):
                         BtnHardcore3D.IsOrange = true;
                         Background = StandardColor;
                         break;
-                    case ( (int)BladeSizeIcon.Flybarred):
+                    case ( (int)FlightStyleIcon.Flybarred):
                         BtnFlybarred.IsOrange = true;
                         Background = StandardColor;
                         break;
@@ -174,7 +174,7 @@ namespace SolvoNia.Views.Basic
             bank.Input.NickExpo = -30;
             bank.Input.TailExpo = -25;
 
-            bank.GovAndStab.FlightStyleIcon = (int)BladeSizeIcon.Beginner;
+            bank.GovAndStab.FlightStyleIcon = (int)FlightStyleIcon.Beginner;
         }
         private static void Sport(BankViewModel bank)
         {
@@ -192,7 +192,7 @@ namespace SolvoNia.Views.Basic
             bank.Input.NickExpo = -25;
             bank.Input.TailExpo = -25;
 
-            bank.GovAndStab.FlightStyleIcon = (int)BladeSizeIcon.Sport;
+            bank.GovAndStab.FlightStyleIcon = (int)FlightStyleIcon.Sport;
         }
         private static void ThreeDee(BankViewModel bank)
         {
@@ -210,7 +210,7 @@ namespace SolvoNia.Views.Basic
             bank.Input.NickExpo = -20;
             bank.Input.TailExpo = -20;
 
-            bank.GovAndStab.FlightStyleIcon = (int)BladeSizeIcon.ThreeDee;
+            bank.GovAndStab.FlightStyleIcon = (int)FlightStyleIcon.ThreeDee;
         }
         private static void Hardcore3D(BankViewModel bank)
         {
@@ -228,7 +228,7 @@ namespace SolvoNia.Views.Basic
             bank.Input.NickExpo = -20;
             bank.Input.TailExpo = -20;
 
-            bank.GovAndStab.FlightStyleIcon = (int)BladeSizeIcon.Hardcore3D;
+            bank.GovAndStab.FlightStyleIcon = (int)FlightStyleIcon.Hardcore3D;
         }
 
         private void Beginner(object sender, RoutedEventArgs e)
@@ -258,19 +258,19 @@ namespace SolvoNia.Views.Basic
             ImgButtonOrange.RemoveOrangeForThisGroup(BtnSport.LastActiveGroup);
             switch (vm.GovAndStab.FlightStyleIcon)
             {
-                case (int)BladeSizeIcon.Beginner:
+                case (int)FlightStyleIcon.Beginner:
                     BtnBeginner.IsOrange = true;
                     break;
-                case (int)BladeSizeIcon.Sport:
+                case (int)FlightStyleIcon.Sport:
                     BtnSport.IsOrange = true;
                     break;
-                case (int)BladeSizeIcon.ThreeDee:
+                case (int)FlightStyleIcon.ThreeDee:
                     Btn3d.IsOrange = true;
                     break;
-                case (int)BladeSizeIcon.Hardcore3D:
+                case (int)FlightStyleIcon.Hardcore3D:
                     BtnHardcore3D.IsOrange = true;
                     break;
-                case (int)BladeSizeIcon.Flybarred:
+                case (int)FlightStyleIcon.Flybarred:
                     BtnFlybarred.IsOrange = true;
                     break;
             }
@@ -311,7 +311,7 @@ namespace SolvoNia.Views.Basic
             bank.Input.NickExpo = 0;
             bank.Input.TailExpo = 0;
 
-            bank.GovAndStab.FlightStyleIcon = (int)BladeSizeIcon.Flybarred;
+            bank.GovAndStab.FlightStyleIcon = (int)FlightStyleIcon.Flybarred;
         }
     }
 }
