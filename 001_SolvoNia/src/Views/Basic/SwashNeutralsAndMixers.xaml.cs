@@ -65,16 +65,16 @@ namespace SolvoNia.Views.Basic
             switch (brainViewModel.ModelType)
             {
                 case ModelType.CcpmHeli135:
-                    double s13angle = brainViewModel.Common.Ccpm.Servo1Angle;
-                    double s2angle = brainViewModel.Common.Ccpm.Servo2Angle;
-                    double s4angle = brainViewModel.Common.Ccpm.Servo3Angle;
-                    if (Math.Abs(s13angle - -0) < EPSILON && Math.Abs(s2angle - 135) < EPSILON && Math.Abs(s4angle - -135) < EPSILON)
+                    double s1angle135 = brainViewModel.Common.Ccpm.Servo1Angle;
+                    double s2angle135 = brainViewModel.Common.Ccpm.Servo2Angle;
+                    double s3angle135 = brainViewModel.Common.Ccpm.Servo3Angle;
+                    if (Math.Abs(s1angle135 - -0) < EPSILON && Math.Abs(s2angle135 - 135) < EPSILON && Math.Abs(s3angle135 - -135) < EPSILON)
                     {
                         this.ImageSwash.Visibility = Visibility.Visible;
                         this.SwashLabel.Visibility = Visibility.Hidden;
                         VisibilitiServoExtra(false, false);
                     }
-                    else if (Math.Abs(s13angle - 45) < EPSILON && Math.Abs(s2angle - 180) < EPSILON && Math.Abs(s4angle - -45) < EPSILON)
+                    else if (Math.Abs(s1angle135 - 45) < EPSILON && Math.Abs(s2angle135 - 180) < EPSILON && Math.Abs(s3angle135 - -45) < EPSILON)
                     {
                         this.ImageSwash.Visibility = Visibility.Hidden;
                         this.SwashLabel.Visibility = Visibility.Visible;
@@ -103,21 +103,21 @@ namespace SolvoNia.Views.Basic
                     break;
                 case ModelType.CcpmHeli120:
                     double s1angle = brainViewModel.Common.Ccpm.Servo1Angle;
-                    double s2angleb = brainViewModel.Common.Ccpm.Servo2Angle;
+                    double s2angle = brainViewModel.Common.Ccpm.Servo2Angle;
                     double s3angle = brainViewModel.Common.Ccpm.Servo3Angle;
-                    if (Math.Abs(s1angle - 60) < EPSILON && Math.Abs(s2angleb - 180) < EPSILON && Math.Abs(s3angle - -60) < EPSILON)
+                    if (Math.Abs(s1angle - 60) < EPSILON && Math.Abs(s2angle - 180) < EPSILON && Math.Abs(s3angle - -60) < EPSILON)
                     {
                         this.ImageSwash.Visibility = Visibility.Hidden;
                         this.SwashLabel.Visibility = Visibility.Visible;
                         VisibilitiServoExtra(false, false);
                     }
-                    else if (Math.Abs(s1angle - 0) < EPSILON && Math.Abs(s2angleb - 120) < EPSILON && Math.Abs(s3angle - -120) < EPSILON)
+                    else if (Math.Abs(s1angle - 0) < EPSILON && Math.Abs(s2angle - 120) < EPSILON && Math.Abs(s3angle - -120) < EPSILON)
                     {
                         this.ImageSwash.Visibility = Visibility.Visible;
                         this.SwashLabel.Visibility = Visibility.Hidden;
                         VisibilitiServoExtra(false, false);
                     }
-                    else if (Math.Abs(s1angle - 70) < EPSILON && Math.Abs(s2angleb - 180) < EPSILON && Math.Abs(s3angle - -70) < EPSILON)
+                    else if (Math.Abs(s1angle - 70) < EPSILON && Math.Abs(s2angle - 180) < EPSILON && Math.Abs(s3angle - -70) < EPSILON)
                     {
                         this.ImageSwash.Visibility = Visibility.Hidden;
                         this.SwashLabel.Visibility = Visibility.Visible;
