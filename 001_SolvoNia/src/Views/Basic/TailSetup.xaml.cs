@@ -45,21 +45,21 @@ namespace SolvoNia.Views.Basic
 			BrainViewModel brain = GetBrain();
 			if (brain == null) return;
 
-			int? sign = GetSign(brain.Banks.Select(bank => bank.Tail.PitchOffset));
-			int? sign2 = GetSign(brain.Banks.Select(bank => bank.Tail.CyclicPrecomp));
+			int? pitchOffsetSign = GetSign(brain.Banks.Select(bank => bank.Tail.PitchOffset));
+			int? cyclicPrecompSign = GetSign(brain.Banks.Select(bank => bank.Tail.CyclicPrecomp));
 
-			if (sign == null || sign2 == null || sign == -sign2 || (sign == 0 && sign2 == 0))
+			if (pitchOffsetSign == null || cyclicPrecompSign == null || pitchOffsetSign == -cyclicPrecompSign || (pitchOffsetSign == 0 && cyclicPrecompSign == 0))
 			{
 				RotationSelector.SelectedIndex = 2;
 			}
 			else
 			{
-				switch (sign)
+				switch (pitchOffsetSign)
 				{
 					case 0:
 						PitchPrecompCheck.IsChecked = false;
 						CyclicPrecompCheck.IsChecked = true;
-						switch (sign2)
+						switch (cyclicPrecompSign)
 						{
 							case -1:
 								RotationSelector.SelectedIndex = 1;
@@ -74,7 +74,7 @@ namespace SolvoNia.Views.Basic
 					case 1:
 						PitchPrecompCheck.IsChecked = true;
 						RotationSelector.SelectedIndex = 0;
-						switch (sign2)
+						switch (cyclicPrecompSign)
 						{
 							case 0:
 								CyclicPrecompCheck.IsChecked = false;
@@ -89,7 +89,7 @@ namespace SolvoNia.Views.Basic
 					case -1:
 						PitchPrecompCheck.IsChecked = true;
 						RotationSelector.SelectedIndex = 1;
-						switch (sign2)
+						switch (cyclicPrecompSign)
 						{
 							case -1:
 								CyclicPrecompCheck.IsChecked = true;
