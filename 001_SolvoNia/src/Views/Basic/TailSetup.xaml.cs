@@ -136,7 +136,7 @@ namespace SolvoNia.Views.Basic
 			if (e.PropertyName == "Throttle")
 				Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action) ThrottleChange);
 			else
-				Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action) OtherChange);
+				Dispatcher.BeginInvoke(DispatcherPriority.Normal, (Action) HighlightTailStick);
 		}
 
 		private void ThrottleChange()
@@ -168,7 +168,7 @@ namespace SolvoNia.Views.Basic
 			}
 		}
 
-		private void OtherChange()
+		private void HighlightTailStick()
 		{
 			BrainView brainView = DataContext as BrainView;
 			if (brainView == null) return;
