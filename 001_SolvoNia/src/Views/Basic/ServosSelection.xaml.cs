@@ -218,7 +218,7 @@ namespace SolvoNia.Views.Basic
             DoAction(brain => Presets.CyclicAnalog(brain.Common.Servos));
             ImgButtonOrange.RemoveOrangeForThisGroup("CyclicServos");
 
-            IsTandemRotors();
+            CopyCyclicServoToTailIfTandem();
 
             pnlCyclicLeft.Background = StandardColor;
             pnlCyclicRight.Background = StandardColor;
@@ -230,7 +230,7 @@ namespace SolvoNia.Views.Basic
         {
             DoAction(brain => Presets.CyclicDigital(brain.Common.Servos));
             ImgButtonOrange.RemoveOrangeForThisGroup("CyclicServos");
-            IsTandemRotors();
+            CopyCyclicServoToTailIfTandem();
             pnlCyclicLeft.Background = StandardColor;
             pnlCyclicRight.Background = StandardColor;
             ServosSelection_Loaded(null, null);
@@ -240,7 +240,7 @@ namespace SolvoNia.Views.Basic
         {
             DoAction(brain => Presets.CyclicHighEndDigital(brain.Common.Servos));
             ImgButtonOrange.RemoveOrangeForThisGroup("CyclicServos");
-            IsTandemRotors();
+            CopyCyclicServoToTailIfTandem();
             pnlCyclicLeft.Background = StandardColor;
             pnlCyclicRight.Background = StandardColor;
             ServosSelection_Loaded(null, null);
@@ -286,7 +286,7 @@ namespace SolvoNia.Views.Basic
         {
             DoAction(brain => Presets.CyclicHighSpeedDigital(brain.Common.Servos));
             ImgButtonOrange.RemoveOrangeForThisGroup("CyclicServos");
-            IsTandemRotors();
+            CopyCyclicServoToTailIfTandem();
             pnlCyclicLeft.Background = StandardColor;
             pnlCyclicRight.Background = StandardColor;
             ServosSelection_Loaded(null, null);
@@ -317,7 +317,7 @@ namespace SolvoNia.Views.Basic
             ServosSelection_Loaded(null, null);
         }
 
-        private void IsTandemRotors()
+        private void CopyCyclicServoToTailIfTandem()
         {
             BrainView brainview = this.DataContext as BrainView;
             if (brainview == null) return;
