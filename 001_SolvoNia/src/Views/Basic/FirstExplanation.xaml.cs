@@ -22,24 +22,24 @@ namespace SolvoNia.Views.Basic
 
         private void VisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {            
-            bool b = (bool) e.NewValue;
-            if (b) this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(this.LoadData));
+            bool isVisible = (bool) e.NewValue;
+            if (isVisible) this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(this.LoadData));
 
-           BrainView Main = this.DataContext as BrainView;
-           if (Main == null) return;
-                var task = Main.DataContext as BrainViewModel;
-                if (b) task.PropertyChanged += new PropertyChangedEventHandler(InfoPropertyChanged);
-                else  task.PropertyChanged -= new PropertyChangedEventHandler(InfoPropertyChanged);
+           BrainView brainView = this.DataContext as BrainView;
+           if (brainView == null) return;
+                var brain = brainView.DataContext as BrainViewModel;
+                if (isVisible) brain.PropertyChanged += new PropertyChangedEventHandler(InfoPropertyChanged);
+                else  brain.PropertyChanged -= new PropertyChangedEventHandler(InfoPropertyChanged);
 
            
             CheckOrange();
         }
         private void CheckOrange()
         {
-            BrainView s = this.DataContext as BrainView;
-            if (s == null) return;
-                var s1 = s.DataContext as BrainViewModel;
-                if (s1.MotorType == 0 && s1.TransmitterType == 0 && s1.EscType == 0 && s1.BatteryType == 0 && s1.Common.Servos.CyclicServoType == 0 && s1.Common.Servos.TailServoType == 0 && s1.BladesType == 0 && s1.TailBladeType == 0 && s1.ModelDescription == 0 && s1.TrasmitterModeType == 0)
+            BrainView brainView = this.DataContext as BrainView;
+            if (brainView == null) return;
+                var brain = brainView.DataContext as BrainViewModel;
+                if (brain.MotorType == 0 && brain.TransmitterType == 0 && brain.EscType == 0 && brain.BatteryType == 0 && brain.Common.Servos.CyclicServoType == 0 && brain.Common.Servos.TailServoType == 0 && brain.BladesType == 0 && brain.TailBladeType == 0 && brain.ModelDescription == 0 && brain.TrasmitterModeType == 0)
                     this.Background = WarningColor;
                 else
                     this.Background = StandardColor;
@@ -77,18 +77,18 @@ namespace SolvoNia.Views.Basic
             {
                 if (MainWindow.SerialNumeric > 0)
                 {
-                    BrainService2.BrainUpdateSoapClient U = null;
+                    BrainService2.BrainUpdateSoapClient client = null;
                     try
                     {
-                        U = new BrainService2.BrainUpdateSoapClient();
-                        string FirstTimeAct = U.GetFirstActivation(MainWindow.SerialNumeric);
-                        U.Close();
+                        client = new BrainService2.BrainUpdateSoapClient();
+                        string FirstTimeAct = client.GetFirstActivation(MainWindow.SerialNumeric);
+                        client.Close();
                         Info2.Text = "\n\n\nFirst Activation: " + FirstTimeAct;
                         if (!string.IsNullOrEmpty(MainWindow.ExtraInfoMtr)) Info2.Text += "\n\n\n" + MainWindow.ExtraInfoMtr;
                     }
                     catch
                     {
-                        if (U != null) U.Abort();
+                        if (client != null) client.Abort();
                         Info.Text += "\n\n\nNO INTERNET";
                     }
                 }
