@@ -35,10 +35,10 @@ namespace SolvoNia.Views.Basic
         {
              AlreadyShow=false;
              bool NewValue = (bool)e.NewValue;
-             BrainView Data = this.DataContext as BrainView;
-             if (Data == null)
+             BrainView brainView = this.DataContext as BrainView;
+             if (brainView == null)
                  return;
-             BrainViewModel brainViewModel = Data.DataContext as BrainViewModel;
+             BrainViewModel brainViewModel = brainView.DataContext as BrainViewModel;
             if (brainViewModel != null)
                 brainViewModel.IsChecking = NewValue;
 
@@ -330,10 +330,10 @@ namespace SolvoNia.Views.Basic
         {
             if(MainWindow._DemoMode)
                 return;
-            BrainView Data = this.DataContext as BrainView;
-            if (Data == null)
+            BrainView brainView = this.DataContext as BrainView;
+            if (brainView == null)
                 return;
-            BrainViewModel brainViewModel = Data.DataContext as BrainViewModel;
+            BrainViewModel brainViewModel = brainView.DataContext as BrainViewModel;
             if(brainViewModel == null)
                 return;
             if (WindowsWarning==null)
@@ -357,10 +357,10 @@ namespace SolvoNia.Views.Basic
         }
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            BrainView Data = this.DataContext as BrainView;
-            if (Data == null)
+            BrainView brainView = this.DataContext as BrainView;
+            if (brainView == null)
                 return;
-            BrainViewModel brainViewModel = Data.DataContext as BrainViewModel;
+            BrainViewModel brainViewModel = brainView.DataContext as BrainViewModel;
             if (brainViewModel == null)
                 return;
             _brain = brainViewModel;
@@ -393,10 +393,10 @@ namespace SolvoNia.Views.Basic
 
         private void ChechOrange()
         {
-            BrainView Data = this.DataContext as BrainView;
-            if (Data == null)
+            BrainView brainView = this.DataContext as BrainView;
+            if (brainView == null)
                 return;
-            BrainViewModel brainViewModel = Data.DataContext as BrainViewModel;
+            BrainViewModel brainViewModel = brainView.DataContext as BrainViewModel;
 
             if (brainViewModel.Common.Servos.Cyclic0Servo.NeutralVariation == 0 &&
                 brainViewModel.Common.Servos.Cyclic1Servo.NeutralVariation == 0 &&
