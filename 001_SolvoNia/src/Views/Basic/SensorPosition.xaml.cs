@@ -17,12 +17,12 @@ namespace SolvoNia.Views.Basic
             
             StandardColor=Background;
 
-			this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(SensorPositionLoaded);
+			this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(SensorPositionIsVisibleChanged);
 
             if (((App)Application.Current).IsDevelopers) btnSetLevel.Visibility = System.Windows.Visibility.Visible;
 		}
 
-        void SensorPositionLoaded(object sender, DependencyPropertyChangedEventArgs e)
+        void SensorPositionIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             OrientationViewModel orientation = GetOrientation();
             if (orientation == null) return;
