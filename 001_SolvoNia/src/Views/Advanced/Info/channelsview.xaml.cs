@@ -24,7 +24,7 @@ namespace SolvoNia.Views.Advanced.Info
 				Aux4Sld.Visibility = Visibility.Visible;
 				Aux4MTxt.Visibility = Visibility.Visible;
 			}
-			this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(ChannelViewLoaded);
+			this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(ChannelsViewIsVisibleChanged);
 		}
 		#endregion
 
@@ -114,7 +114,7 @@ namespace SolvoNia.Views.Advanced.Info
 		#endregion TCP
 
 		#region EventHandlers
-		private void ChannelViewLoaded(object sender, DependencyPropertyChangedEventArgs e)
+		private void ChannelsViewIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
 			UpdateInterface();
 			ChannelsViewModel vm = this.DataContext as ChannelsViewModel;
@@ -124,17 +124,17 @@ namespace SolvoNia.Views.Advanced.Info
             bool isVisible = (bool)e.NewValue;
             if (isVisible)
             {
-                vm.GetBrain.PropertyChanged += new PropertyChangedEventHandler(InfoPropertyChanged);
-                vm.GetBrain.Common.Receiver.PropertyChanged += new PropertyChangedEventHandler(Info2PropertyChanged);
+                vm.GetBrain.PropertyChanged += new PropertyChangedEventHandler(BrainPropertyChanged);
+                vm.GetBrain.Common.Receiver.PropertyChanged += new PropertyChangedEventHandler(ReceiverPropertyChanged);
             }
             else
             {
-                vm.GetBrain.PropertyChanged -= new PropertyChangedEventHandler(InfoPropertyChanged);
-                vm.GetBrain.Common.Receiver.PropertyChanged -= new PropertyChangedEventHandler(Info2PropertyChanged);
+                vm.GetBrain.PropertyChanged -= new PropertyChangedEventHandler(BrainPropertyChanged);
+                vm.GetBrain.Common.Receiver.PropertyChanged -= new PropertyChangedEventHandler(ReceiverPropertyChanged);
             }
 		}
 
-		private void InfoPropertyChanged(object sender, PropertyChangedEventArgs e)
+		private void BrainPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			if (e.PropertyName == "ModelType")
 			{
@@ -143,7 +143,7 @@ namespace SolvoNia.Views.Advanced.Info
 			}
 		}
 
-		private void Info2PropertyChanged(object sender, PropertyChangedEventArgs e)
+		private void ReceiverPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			if (e.PropertyName == "RxType")
 				this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(UpdateInterface));  
