@@ -15,20 +15,20 @@ namespace SolvoNia.Views.Advanced.Bank
         public BankView()
         {
             InitializeComponent();
-            this.Loaded += new RoutedEventHandler(ReceiverSelection_Loaded);
+            this.Loaded += new RoutedEventHandler(BankView_Loaded);
             SetForeground();
         }
         #endregion .ctor
 
         #region Eventhandlers
-        private void ReceiverSelection_Loaded(object sender, RoutedEventArgs e)
+        private void BankView_Loaded(object sender, RoutedEventArgs e)
         {
             BankViewModel vm = this.DataContext as BankViewModel;
             if (vm == null)
                 return;
 
-            vm.getBrain.Info.PropertyChanged -= new PropertyChangedEventHandler(ChannelsPropertyChanged);
-            vm.getBrain.Info.PropertyChanged += new PropertyChangedEventHandler(ChannelsPropertyChanged);
+            vm.getBrain.Info.PropertyChanged -= new PropertyChangedEventHandler(InfoPropertyChanged);
+            vm.getBrain.Info.PropertyChanged += new PropertyChangedEventHandler(InfoPropertyChanged);
         }
 
         private void Input_Selected(object sender, RoutedEventArgs e)
@@ -75,7 +75,7 @@ namespace SolvoNia.Views.Advanced.Bank
             Bank3.Content = (this.DataContext as BankViewModel).getBrain.Banks[2].GovAndStab;
         }
 
-        private void ChannelsPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void InfoPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             this.Dispatcher.Invoke((Action)SetForeground);
         }
