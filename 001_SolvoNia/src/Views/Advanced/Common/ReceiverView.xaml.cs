@@ -13,10 +13,10 @@ namespace SolvoNia.Views.Advanced.Common
         public ReceiverView()
             {
             InitializeComponent();
-            this.Loaded += ReceiverSelection_Loaded;
+            this.Loaded += ReceiverView_Loaded;
             }
 
-        void ReceiverSelection_Loaded(object sender, RoutedEventArgs e)
+        void ReceiverView_Loaded(object sender, RoutedEventArgs e)
         {
             if (!((App) Application.Current).IsDevelopers)
                 {
@@ -103,7 +103,7 @@ namespace SolvoNia.Views.Advanced.Common
 
         void RxType_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "RxType") ReceiverSelection_Loaded(null, null);
+            if (e.PropertyName == "RxType") ReceiverView_Loaded(null, null);
         }
 
     }
