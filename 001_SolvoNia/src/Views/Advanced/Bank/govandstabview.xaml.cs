@@ -16,12 +16,12 @@ namespace SolvoNia.Views.Advanced.Bank
             if (((App)Application.Current).IsDevelopers)
                 grpDebug.Visibility = Visibility.Visible;
 
-            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(GovernorViewIsVisibleChanged);
+            this.IsVisibleChanged += new DependencyPropertyChangedEventHandler(GovAndStabViewIsVisibleChanged);
         }
         #endregion .ctor
 
         #region Eventhandlers
-        private void GovernorViewIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private void GovAndStabViewIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             GovAndStabViewModel vm = this.DataContext as GovAndStabViewModel;
             if (vm == null)
@@ -46,13 +46,13 @@ namespace SolvoNia.Views.Advanced.Bank
                 return;
 
             // listen to changes
-            vm.PropertyChanged -= new PropertyChangedEventHandler(ChannelsPropertyChanged);
-            vm.PropertyChanged += new PropertyChangedEventHandler(ChannelsPropertyChanged);
+            vm.PropertyChanged -= new PropertyChangedEventHandler(ViewModelPropertyChanged);
+            vm.PropertyChanged += new PropertyChangedEventHandler(ViewModelPropertyChanged);
 
             CheckAutostab();
         }
 
-        private void ChannelsPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void ViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             CheckAutostab();
         }
