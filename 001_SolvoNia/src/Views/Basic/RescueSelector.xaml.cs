@@ -23,7 +23,7 @@ namespace SolvoNia.Views.Basic
             {
                 var vm = DataContext as BankViewModel;
                 if (vm != null)
-                    vm.GovAndStab.PropertyChanged -= ChannelsPropertyChanged;
+                    vm.GovAndStab.PropertyChanged -= GovAndStabPropertyChanged;
             };
         }
 
@@ -32,12 +32,12 @@ namespace SolvoNia.Views.Basic
             var model = DataContext as BankViewModel;
             if (model == null)
                 return;
-            model.GovAndStab.PropertyChanged -= ChannelsPropertyChanged;
-            model.GovAndStab.PropertyChanged += ChannelsPropertyChanged;
+            model.GovAndStab.PropertyChanged -= GovAndStabPropertyChanged;
+            model.GovAndStab.PropertyChanged += GovAndStabPropertyChanged;
             CheckAutostab();
         }
 
-        private void ChannelsPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void GovAndStabPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             CheckAutostab();
         }
