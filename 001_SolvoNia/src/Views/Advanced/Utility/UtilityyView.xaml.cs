@@ -20,12 +20,12 @@ namespace SolvoNia.Views.Advanced.Utility
 
         private void CopyBank(object sender, RoutedEventArgs e)
         {
-            var accountInfo = DataContext as UtilityViewModel;
+            var vm = DataContext as UtilityViewModel;
             // If DataContext is missing or is not a UtilityViewModel, the click silently does
             // nothing.
-            if (accountInfo == null)
+            if (vm == null)
                 return;
-            accountInfo.getBrain.CopyBank();
+            vm.getBrain.CopyBank();
         }
     }
 }
