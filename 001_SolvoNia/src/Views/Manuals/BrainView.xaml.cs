@@ -53,14 +53,14 @@ namespace SolvoNia.Views.Manuals
             // viewer leaves the click without effect.
             try
             {
-                string MyLangage = "";
+                string languageFolder = "";
                 // Only the exact value "de" adds Deutsch\; a missing Langage key throws here and
                 // ends in the catch.
                 if (MainWindow._configuration.AppSettings.Settings["Langage"].Value == "de")
-                    MyLangage = "Deutsch\\";
+                    languageFolder = "Deutsch\\";
                 System.Diagnostics.Process P = new System.Diagnostics.Process();
                 // With "X.pdf" and "de", this yields BaseDirectory + Manual\Deutsch\X.pdf.
-                P.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + "Manual\\" + MyLangage + FileName;
+                P.StartInfo.FileName = System.AppDomain.CurrentDomain.BaseDirectory + "Manual\\" + languageFolder + FileName;
                 // UseShellExecute defaults to true on .NET Framework, so the shell opens the PDF
                 // with its associated program.
                 P.Start();
