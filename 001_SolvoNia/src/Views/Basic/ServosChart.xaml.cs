@@ -41,8 +41,8 @@ namespace SolvoNia.Views.Basic
 
         private void LoadGrid(string FileName)
         {
-            List<ServosChartType> lstSS = new List<ServosChartType>();
-            lstSS.Clear();
+            List<ServosChartType> servoTypes = new List<ServosChartType>();
+            servoTypes.Clear();
             
             using (Stream fileStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(FileName))
             {
@@ -54,10 +54,10 @@ namespace SolvoNia.Views.Basic
                     for (int i = 0; i <= lines.GetUpperBound(0) - 1; i++)
                     {
                         string[] type = lines[i].Split(';');
-                        lstSS.Add(new ServosChartType() { Brand = type[0], Model = type[1], Frequence1 = Convert.ToInt32(type[2]), Frequence2 = Convert.ToInt32(type[3]), ID = Convert.ToInt32(type[4]) });
+                        servoTypes.Add(new ServosChartType() { Brand = type[0], Model = type[1], Frequence1 = Convert.ToInt32(type[2]), Frequence2 = Convert.ToInt32(type[3]), ID = Convert.ToInt32(type[4]) });
                     }
 
-                    DataGrid1.ItemsSource = lstSS;
+                    DataGrid1.ItemsSource = servoTypes;
                     DataGrid1.Items.Refresh();
                 }
             }
@@ -66,12 +66,12 @@ namespace SolvoNia.Views.Basic
         private void DataGrid1_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             if (DataGrid1.SelectedItem == null) return;
-            ServosChartType SS = (ServosChartType)DataGrid1.SelectedItem;
+            ServosChartType servo = (ServosChartType)DataGrid1.SelectedItem;
 
             if (_filename == "SolvoNia.File.CyclicServoList.csv")
                 {
-                    _brain.Common.Servos.SetCyclicServoType(SS.ID);
-                    _brain.Common.Servos.CyclicServoType = (ushort)SS.ID;
+                    _brain.Common.Servos.SetCyclicServoType(servo.ID);
+                    _brain.Common.Servos.CyclicServoType = (ushort)servo.ID;
                     if (_brain.ModelType == ModelType.Tandem)
                     {
                         _brain.Common.Servos.TailServoIcon = 0;
@@ -83,8 +83,8 @@ namespace SolvoNia.Views.Basic
                 }
                 else
                 {
-                    _brain.Common.Servos.SetTailServoType(SS.ID);
-                    _brain.Common.Servos.TailServoType = (ushort)SS.ID;
+                    _brain.Common.Servos.SetTailServoType(servo.ID);
+                    _brain.Common.Servos.TailServoType = (ushort)servo.ID;
                 }
             
             DialogResult = true;
