@@ -56,7 +56,7 @@ namespace SolvoNia.Views.Basic
                 return;
 
             // Disable setup menu, all air related things are handled with the air unit
-            if (vm.getBrain.BladeSizeIcon == 255)
+            if (vm.getBrain.BladeSizeIcon == (ushort)TypeBladeSizeIcon.Flybarred)
             {
                 BtnBeginner.IsEnabled = false;
                 BtnSport.IsEnabled = false;

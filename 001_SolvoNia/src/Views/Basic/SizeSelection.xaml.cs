@@ -153,68 +153,68 @@ namespace SolvoNia.Views.Basic {
       // flybarred. For example, code 9 lights Blade3 and S450, matching Size450Blade3, which
       // passes 9 to Set.
       switch (brain.BladeSizeIcon) {
-        case 1:
+        case (ushort)TypeBladeSizeIcon.B2_S250:
           this.Blade2.IsOrange = true;
           this.S250.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 2:
+        case (ushort)TypeBladeSizeIcon.B2_S300:
           this.Blade2.IsOrange = true;
           this.S300.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 3:
+        case (ushort)TypeBladeSizeIcon.B2_S450:
           this.Blade2.IsOrange = true;
           this.S450.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 4:
+        case (ushort)TypeBladeSizeIcon.B2_S500:
           this.Blade2.IsOrange = true;
           this.S500.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 5:
+        case (ushort)TypeBladeSizeIcon.B2_S600:
           this.Blade2.IsOrange = true;
           this.S600.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 6:
+        case (ushort)TypeBladeSizeIcon.B2_S700:
           this.Blade2.IsOrange = true;
           this.S700.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 7:
+        case (ushort)TypeBladeSizeIcon.B3_S250:
           this.Blade3.IsOrange = true;
           this.S250.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 8:
+        case (ushort)TypeBladeSizeIcon.B3_S300:
           this.Blade3.IsOrange = true;
           this.S300.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 9:
+        case (ushort)TypeBladeSizeIcon.B3_S450:
           this.Blade3.IsOrange = true;
           this.S450.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 10:
+        case (ushort)TypeBladeSizeIcon.B3_S500:
           this.Blade3.IsOrange = true;
           this.S500.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 11:
+        case (ushort)TypeBladeSizeIcon.B3_S600:
           this.Blade3.IsOrange = true;
           this.S600.IsOrange = true;
           this.Background = this.StandardColor;
           break;
-        case 12:
+        case (ushort)TypeBladeSizeIcon.B3_S700:
           this.Blade3.IsOrange = true;
           this.S700.IsOrange = true;
           this.Background = this.StandardColor;
           break;
         // A flybarred setup has no size, so no size button is marked orange.
-        case 255:
+        case (ushort)TypeBladeSizeIcon.Flybarred:
           this.Flybarred.IsOrange = true;
           this.Background = this.StandardColor;
           break;
@@ -595,7 +595,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 50;
           cyclic.NickDerivativeGain = 30;
         },
-        1
+        (ushort)TypeBladeSizeIcon.B2_S250
         );
 
         // Governor speeds are written once on brain.Common after Set returns, not per bank, so
@@ -613,7 +613,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 50;
           cyclic.NickDerivativeGain = 30;
         },
-        1
+        (ushort)TypeBladeSizeIcon.B2_S250
         );
 
         brain.Common.Governor.Speed1 = 3900;
@@ -649,7 +649,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 50;
           cyclic.NickDerivativeGain = 28;
         },
-        7
+        (ushort)TypeBladeSizeIcon.B3_S250
         );
         brain.Common.Governor.Speed1 = 2600;
         brain.Common.Governor.Speed2 = 2800;
@@ -664,7 +664,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 50;
           cyclic.NickDerivativeGain = 28;
         },
-        7
+        (ushort)TypeBladeSizeIcon.B3_S250
         );
         brain.Common.Governor.Speed1 = 2600;
         brain.Common.Governor.Speed2 = 2800;
@@ -697,7 +697,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 55;
           cyclic.NickDerivativeGain = 40;
         },
-        2
+        (ushort)TypeBladeSizeIcon.B2_S300
         );
         brain.Common.Governor.Speed1 = 2400;
         brain.Common.Governor.Speed2 = 2800;
@@ -712,7 +712,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 55;
           cyclic.NickDerivativeGain = 40;
         },
-        2
+        (ushort)TypeBladeSizeIcon.B2_S300
         );
         brain.Common.Governor.Speed1 = 2400;
         brain.Common.Governor.Speed2 = 2800;
@@ -745,7 +745,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 55;
           cyclic.NickDerivativeGain = 36;
         },
-        8
+        (ushort)TypeBladeSizeIcon.B3_S300
         );
         brain.Common.Governor.Speed1 = 1600;
         brain.Common.Governor.Speed2 = 1866;
@@ -760,7 +760,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 55;
           cyclic.NickDerivativeGain = 36;
         },
-        8
+        (ushort)TypeBladeSizeIcon.B3_S300
         );
         brain.Common.Governor.Speed1 = 1600;
         brain.Common.Governor.Speed2 = 1866;
@@ -793,7 +793,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 50;
         },
-        3
+        (ushort)TypeBladeSizeIcon.B2_S450
         );
         brain.Common.Governor.Speed1 = 2400;
         brain.Common.Governor.Speed2 = 2700;
@@ -808,7 +808,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 50;
         },
-        3
+        (ushort)TypeBladeSizeIcon.B2_S450
         );
         brain.Common.Governor.Speed1 = 2400;
         brain.Common.Governor.Speed2 = 2700;
@@ -841,7 +841,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 48;
         },
-        9
+        (ushort)TypeBladeSizeIcon.B3_S450
         );
         brain.Common.Governor.Speed1 = 2000;
         brain.Common.Governor.Speed2 = 1800;
@@ -856,7 +856,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 48;
         },
-        9
+        (ushort)TypeBladeSizeIcon.B3_S450
         );
         brain.Common.Governor.Speed1 = 2000;
         brain.Common.Governor.Speed2 = 1800;
@@ -889,7 +889,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 55;
         },
-        4
+        (ushort)TypeBladeSizeIcon.B2_S500
         );
         brain.Common.Governor.Speed1 = 2800;
         brain.Common.Governor.Speed2 = 2500;
@@ -904,7 +904,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 55;
         },
-        4
+        (ushort)TypeBladeSizeIcon.B2_S500
         );
         brain.Common.Governor.Speed1 = 2800;
         brain.Common.Governor.Speed2 = 2500;
@@ -937,7 +937,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 52;
         },
-        10
+        (ushort)TypeBladeSizeIcon.B3_S500
         );
         brain.Common.Governor.Speed1 = 1466;
         brain.Common.Governor.Speed2 = 1666;
@@ -952,7 +952,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 52;
         },
-        10
+        (ushort)TypeBladeSizeIcon.B3_S500
         );
         brain.Common.Governor.Speed1 = 1466;
         brain.Common.Governor.Speed2 = 1666;
@@ -985,7 +985,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 60;
         },
-        5
+        (ushort)TypeBladeSizeIcon.B2_S600
         );
         brain.Common.Governor.Speed1 = 1900;
         brain.Common.Governor.Speed2 = 2100;
@@ -1000,7 +1000,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 60;
         },
-        5
+        (ushort)TypeBladeSizeIcon.B2_S600
         );
         brain.Common.Governor.Speed1 = 1900;
         brain.Common.Governor.Speed2 = 2100;
@@ -1033,7 +1033,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 56;
         },
-        11
+        (ushort)TypeBladeSizeIcon.B3_S600
         );
         brain.Common.Governor.Speed1 = 1266;
         brain.Common.Governor.Speed2 = 1400;
@@ -1048,7 +1048,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 56;
         },
-        11
+        (ushort)TypeBladeSizeIcon.B3_S600
         );
         brain.Common.Governor.Speed1 = 1266;
         brain.Common.Governor.Speed2 = 1400;
@@ -1081,7 +1081,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 65;
         },
-        6
+        (ushort)TypeBladeSizeIcon.B2_S700
         );
         brain.Common.Governor.Speed1 = 1700;
         brain.Common.Governor.Speed2 = 1800;
@@ -1096,7 +1096,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 65;
         },
-        6
+        (ushort)TypeBladeSizeIcon.B2_S700
         );
         brain.Common.Governor.Speed1 = 1700;
         brain.Common.Governor.Speed2 = 1800;
@@ -1129,7 +1129,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 60;
         },
-        12
+        (ushort)TypeBladeSizeIcon.B3_S700
         );
         brain.Common.Governor.Speed1 = 1133;
         brain.Common.Governor.Speed2 = 1200;
@@ -1144,7 +1144,7 @@ namespace SolvoNia.Views.Basic {
           cyclic.NickIntegralGain = 60;
           cyclic.NickDerivativeGain = 60;
         },
-        12
+        (ushort)TypeBladeSizeIcon.B3_S700
         );
         brain.Common.Governor.Speed1 = 1133;
         brain.Common.Governor.Speed2 = 1200;
@@ -1196,7 +1196,7 @@ namespace SolvoNia.Views.Basic {
         cyclic.NickIntegralGain = 0;
         cyclic.NickDerivativeGain = 0;
       },
-      255
+      (ushort)TypeBladeSizeIcon.Flybarred
       );
 
       // Unlike the size presets, this always restores StandardColor, whatever blade button is

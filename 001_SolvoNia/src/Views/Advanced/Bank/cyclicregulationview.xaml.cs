@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using SolvoNia.ViewModels.Bank;
+using SolvoNia.ViewModels;
 
 namespace SolvoNia.Views.Advanced.Bank
 {
@@ -28,7 +29,7 @@ namespace SolvoNia.Views.Advanced.Bank
                 if (vm == null)
                     return;
 
-                if (vm.getBrain.BladeSizeIcon == 255)
+                if (vm.getBrain.BladeSizeIcon == (ushort)TypeBladeSizeIcon.Flybarred)
                     this.IsEnabled = false;
             }
         }
