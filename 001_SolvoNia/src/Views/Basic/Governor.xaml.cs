@@ -202,11 +202,9 @@ else
             var vm = brainView.DataContext as BrainViewModel;
             if (vm != null)
             {
-                var result = MessageBox.Show(Resource.ReverseThrottle,
+                if (MessageBox.Show(Resource.ReverseThrottle,
                   Resource.Warning,
-                  MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No);
-
-                if (result == MessageBoxResult.Yes)
+                  MessageBoxButton.YesNo, MessageBoxImage.Warning, MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
                     var tmp = vm.Common.Governor.ThrottleMax;
                     vm.Common.Governor.ThrottleMax = vm.Common.Governor.ThrottleMin;
@@ -218,8 +216,7 @@ else
         private void CalculatorClick(object sender, RoutedEventArgs e)
         {
             var calculator = new GearCalculator { Owner = Application.Current.MainWindow };
-            var result = calculator.ShowDialog();
-            if (result != true || calculator.CrownCount == 0 || calculator.PinionCount == 0) return;
+            if (calculator.ShowDialog() != true || calculator.CrownCount == 0 || calculator.PinionCount == 0) return;
 
             var brainView = DataContext as BrainView;
             if (brainView == null) return;
@@ -231,8 +228,7 @@ else
         private void CalculatorTailClick(object sender, RoutedEventArgs e)
         {
             var calculator = new GearCalculatorTail { Owner = Application.Current.MainWindow };
-            var result = calculator.ShowDialog();
-            if (result != true || calculator.TailPulleyCount == 0 || calculator.AutorotationPulley == 0) return;
+            if (calculator.ShowDialog() != true || calculator.TailPulleyCount == 0 || calculator.AutorotationPulley == 0) return;
 
             var brainView = DataContext as BrainView;
             if (brainView == null) return;

@@ -48,9 +48,7 @@ namespace SolvoNia.Views.Basic
             {
                 using (StreamReader reader = new StreamReader(fileStream))
                 {
-                    string allfile = reader.ReadToEnd();
-
-                    string[] lines = allfile.Split('\n');
+                    string[] lines = reader.ReadToEnd().Split('\n');
                     for (int i = 0; i <= lines.GetUpperBound(0) - 1; i++)
                     {
                         string[] type = lines[i].Split(';');

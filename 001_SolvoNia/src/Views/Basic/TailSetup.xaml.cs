@@ -202,8 +202,7 @@ namespace SolvoNia.Views.Basic
 		{
 			BrainView brainView = DataContext as BrainView;
 			if (brainView == null) return null;
-			BrainViewModel brain = brainView.DataContext as BrainViewModel;
-			return brain;
+			return brainView.DataContext as BrainViewModel;
 		}
 
 	    private void Reverse(object sender, RoutedEventArgs e)

@@ -71,9 +71,7 @@ namespace SolvoNia.Views.Language
             }
             else
             {
-                string Sig = ((KeyValuePair<string, string>)cmbResLanguage.SelectedValue).Value.ToString();
-
-                SelLanguage = Sig;
+                SelLanguage = ((KeyValuePair<string, string>)cmbResLanguage.SelectedValue).Value.ToString();
 
                 this.DialogResult = true;
             }

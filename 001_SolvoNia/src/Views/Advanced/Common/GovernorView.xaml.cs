@@ -126,10 +126,9 @@ namespace SolvoNia.Views.Advanced.Common
             if (vm == null) return;
             var brainvm = vm.getBrain;
             if (brainvm == null) return;
-            var result = MessageBox.Show(SolvoNia.Resources.Resource.ReverseThrottle,
+            if (MessageBox.Show(SolvoNia.Resources.Resource.ReverseThrottle,
                 SolvoNia.Resources.Resource.Warning, MessageBoxButton.YesNo, MessageBoxImage.Warning,
-                MessageBoxResult.No);
-            if (result != MessageBoxResult.Yes) return;
+                MessageBoxResult.No) != MessageBoxResult.Yes) return;
             var t = brainvm.Common.Governor.ThrottleMax;
             brainvm.Common.Governor.ThrottleMax = brainvm.Common.Governor.ThrottleMin;
             brainvm.Common.Governor.ThrottleMin = t;

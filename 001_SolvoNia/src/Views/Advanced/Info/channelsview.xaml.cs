@@ -121,8 +121,7 @@ namespace SolvoNia.Views.Advanced.Info
 			if (vm == null)			
 				return;			
 
-            bool isVisible = (bool)e.NewValue;
-            if (isVisible)
+            if ((bool)e.NewValue)
             {
                 vm.GetBrain.PropertyChanged += new PropertyChangedEventHandler(BrainPropertyChanged);
                 vm.GetBrain.Common.Receiver.PropertyChanged += new PropertyChangedEventHandler(ReceiverPropertyChanged);
