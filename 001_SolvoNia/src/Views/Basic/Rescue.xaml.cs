@@ -56,7 +56,7 @@ namespace SolvoNia.Views.Basic
             var model = brainView.DataContext as BrainViewModel;
             if (model == null)
                 return;
-            BorderContent.IsEnabled = model.Common.Receiver.AuxChannel != Channel.NoChannel ? true : false;
+            BorderContent.IsEnabled = model.Common.Receiver.AuxChannel != Channel.NoChannel;
             IsStabEnabledAlreadyShowed = false;
             if (MainWindow.FwVersion == "") return;
             model.Info.HighSpeed = visible;
