@@ -77,7 +77,7 @@ namespace SolvoNia.Views.Advanced.Bank
 
         private void InfoPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            this.Dispatcher.Invoke((Action)SetForeground);
+            this.Dispatcher.Invoke(SetForeground);
         }
 
         private void SetForeground()
