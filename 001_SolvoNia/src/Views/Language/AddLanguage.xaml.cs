@@ -24,16 +24,16 @@ namespace SolvoNia.Views.Language
             }
             else
             {
-                string Sig = ((KeyValuePair<string, string>)cmbLanguage.SelectedValue).Value.ToString();
+                string Sig = ((KeyValuePair<string, string>)cmbLanguage.SelectedValue).Value;
                 string sNameFile = "Resource." + Sig + ".resx";
 
-                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory.ToString() + "Resources\\" + sNameFile))
+                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "Resources\\" + sNameFile))
                 {
                     MessageBox.Show(SolvoNia.Resources.Resource.LanguageAddAlready, SolvoNia.Resources.Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
                 else
                 {
-                    System.Resources.ResXResourceWriter r = new System.Resources.ResXResourceWriter(AppDomain.CurrentDomain.BaseDirectory.ToString() + "Resources\\Resource." + Sig + ".resx");
+                    System.Resources.ResXResourceWriter r = new System.Resources.ResXResourceWriter(AppDomain.CurrentDomain.BaseDirectory + "Resources\\Resource." + Sig + ".resx");
                     r.Generate();
                     r.Close();
 

@@ -24,7 +24,7 @@ namespace SolvoNia.Views.Language
         {
             Dictionary<string, string> ListOfStrings = new Dictionary<string, string>();
 
-            string[] sFiles = System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory.ToString() + "Resources\\", "Resource.*.resx");
+            string[] sFiles = System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory + "Resources\\", "Resource.*.resx");
             for (int iFile = 0; iFile <= sFiles.GetUpperBound(0); iFile++)
             {
                 string Language = System.IO.Path.GetFileName(sFiles[iFile]);
@@ -59,7 +59,7 @@ namespace SolvoNia.Views.Language
             if (sLanguage != null)
             {
                 for (int i = 0; i <= cmbResLanguage.Items.Count - 1; i++)
-                    if (((KeyValuePair<string, string>)cmbResLanguage.Items[i]).Value.ToString() == sLanguage) cmbResLanguage.SelectedIndex = i;
+                    if (((KeyValuePair<string, string>)cmbResLanguage.Items[i]).Value == sLanguage) cmbResLanguage.SelectedIndex = i;
             }
         }
 
@@ -71,7 +71,7 @@ namespace SolvoNia.Views.Language
             }
             else
             {
-                SelLanguage = ((KeyValuePair<string, string>)cmbResLanguage.SelectedValue).Value.ToString();
+                SelLanguage = ((KeyValuePair<string, string>)cmbResLanguage.SelectedValue).Value;
 
                 this.DialogResult = true;
             }
