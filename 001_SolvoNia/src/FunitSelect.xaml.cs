@@ -1,7 +1,7 @@
 /*
  * Demo mode asks here which unit type to show, since no unit tells it. The choice goes to
  * MainWindow.unitType, and isUnitVisible is Hidden for a BrainMicro (which has no governor) and
- * Visible for every other type. finish2 stays true when the window is left without a choice.
+ * Visible for every other type. noUnitChosen stays true when the window is left without a choice.
  */
 using System.Windows;
 using System.Windows.Input;
@@ -18,7 +18,7 @@ namespace SolvoNia
         /// <summary>
         /// True when no unit type was chosen.
         /// </summary>
-        public bool finish2 = true;
+        public bool noUnitChosen = true;
 
         // The types MainWindow.GetUnitType gives from a serial number
         private static readonly string[] UnitTypes =
@@ -45,7 +45,7 @@ namespace SolvoNia
             else
                 isUnitVisible = Visibility.Visible;
 
-            finish2 = false;
+            noUnitChosen = false;
             DialogResult = true;
         }
 

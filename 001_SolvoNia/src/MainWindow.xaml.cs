@@ -364,7 +364,7 @@ namespace SolvoNia
                     {
                         FunitSelect fs = new FunitSelect(IsUnitVisible);
                         var result = fs.ShowDialog();
-                        if (fs.finish2)
+                        if (fs.noUnitChosen)
                             Environment.Exit(0);
                         _configuration.AppSettings.Settings["UnitType"].Value = unitType;
                     }
