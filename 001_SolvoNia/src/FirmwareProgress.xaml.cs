@@ -12,8 +12,8 @@ namespace SolvoNia
     /// </summary>
     public partial class FirmwareProgress : Window
     {
-        private static DispatcherTimer EraseFirmware;
-        private static DispatcherTimer CheckingFirmware;
+        private static DispatcherTimer _eraseTimer;
+        private static DispatcherTimer _checkTimer;
 
         public FirmwareProgress(string FromFW, string ToFw, string SwVersion)
         {
@@ -21,16 +21,16 @@ namespace SolvoNia
 
             Title = string.Format(Resource.FirmwareProgress, FromFW, ToFw, SwVersion);
 
-            EraseFirmware = new DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
-            EraseFirmware.Tick += new EventHandler(EraseFirmware_Tick);
-            if ((MainWindow.unitType == "BrainMicro") || (MainWindow.unitType == "BrainStd")) EraseFirmware.Interval = TimeSpan.FromMilliseconds(10);
-            else EraseFirmware.Interval = TimeSpan.FromMilliseconds(90);
-            EraseFirmware.Start();
+            _eraseTimer = new DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
+            _eraseTimer.Tick += new EventHandler(EraseFirmware_Tick);
+            if ((MainWindow.unitType == "BrainMicro") || (MainWindow.unitType == "BrainStd")) _eraseTimer.Interval = TimeSpan.FromMilliseconds(10);
+            else _eraseTimer.Interval = TimeSpan.FromMilliseconds(90);
+            _eraseTimer.Start();
 
-            CheckingFirmware = new DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
-            CheckingFirmware.Tick += new EventHandler(CheckingFirmware_Tick);
-            CheckingFirmware.Interval = TimeSpan.FromMilliseconds(50);
-            CheckingFirmware.Start();
+            _checkTimer = new DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
+            _checkTimer.Tick += new EventHandler(CheckingFirmware_Tick);
+            _checkTimer.Interval = TimeSpan.FromMilliseconds(50);
+            _checkTimer.Start();
 
             Title = Title + " ("+MainWindow.SerialNumber+")";
         }
@@ -51,7 +51,7 @@ namespace SolvoNia
             if (System.String.IsNullOrEmpty(vm.VersionBootLoader)) return;
 
             vm.FirmwareErase += 1;
-            if (vm.FirmwareErase >= 100) EraseFirmware.Stop();
+            if (vm.FirmwareErase >= 100) _eraseTimer.Stop();
         }
 
         private void CheckingFirmware_Tick(object sender, EventArgs e)
@@ -60,7 +60,7 @@ namespace SolvoNia
             if (vm == null) return;
 
             if (vm.FirmwarePercent >= 100) vm.FirmwareChecking += 1;
-            if (vm.FirmwareChecking >= 100) CheckingFirmware.Stop();
+            if (vm.FirmwareChecking >= 100) _checkTimer.Stop();
         }
     }
 }
