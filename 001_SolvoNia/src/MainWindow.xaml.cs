@@ -157,9 +157,9 @@ namespace SolvoNia
                     return new Views.Advanced.BrainView { DataContext = brainViewModel };
                 case "Logs":
                     ImgButton.SetLastActiveForItsGroup(imgLogs);
-                    if (LogsStaticViewModel == null)
-                        LogsStaticViewModel = new Views.Logs.BrainView { DataContext = brainViewModel };
-                    return LogsStaticViewModel;
+                    if (LogsStaticView == null)
+                        LogsStaticView = new Views.Logs.BrainView { DataContext = brainViewModel };
+                    return LogsStaticView;
                 case "Counters":
                     ImgButton.SetLastActiveForItsGroup(imgCounters);
                     return new Views.Counters.BrainView { DataContext = brainViewModel };
@@ -589,7 +589,7 @@ namespace SolvoNia
                 if (PopUpDisconnectionForm == null)
                 {
                     PopUpDisconnectionForm = new DisconnectionForm { Owner = IsLoaded ? this : null };
-                    LogsStaticViewModel = null;
+                    LogsStaticView = null;
                     if (_brainViewModel != null)
                         _brainViewModel.InterfaceLogsEnable = false;
                     try
@@ -615,7 +615,7 @@ namespace SolvoNia
         }
 
         private DisconnectionForm PopUpDisconnectionForm;
-        private object LogsStaticViewModel;
+        private object LogsStaticView;
 
         public bool RefreshUnit()
         {
@@ -626,7 +626,7 @@ namespace SolvoNia
                     return false;
                 {
                     var unit = _unitManager[0];
-                    var gyro = unit.Version;
+                    var firmwareVersion = unit.Version;
 
                     SerialNumeric = unit.GetSerialFromUserCode();
                     SerialNumber = SerialNumeric.ToString("X16");
@@ -648,7 +648,7 @@ namespace SolvoNia
                     else
                         FunitSelect.isUnitVisible = Visibility.Visible;
 
-                    Title = String.Format(Resource.TitleFormat, gyro,
+                    Title = String.Format(Resource.TitleFormat, firmwareVersion,
                     unit.GetSerialFromUserCode().ToString("X16"), Customizer.ProductName, comPort, GetCurrentVersion())
                     + (((App)Application.Current).IsDevelopers ? " PASSWORD MODE" : "")
                     + (((App)Application.Current).IsUSB4X ? " USB4X" : "")
@@ -675,11 +675,11 @@ namespace SolvoNia
                             _brainViewModel.Info.HighSpeed = true;
                     }
 
-                    bool MisuraNonValida = false;
+                    bool isFactoryFirmware = false;
                     if (FwVersion.EndsWith(".999"))
                     {
                         if (!((App)Application.Current).IsDevelopers)
-                            MisuraNonValida = true;
+                            isFactoryFirmware = true;
                     }
 
 
@@ -697,7 +697,7 @@ namespace SolvoNia
                     if (!LastSoftware)
                     {
                         var SWVal = GetCurrentSW();
-                        var FWVal = GetCurrentFW(gyro);
+                        var FWVal = GetCurrentFW(firmwareVersion);
 
                         if ((FWVal / 10) * 10 != (SWVal / 10) * 10)
                         {
@@ -737,17 +737,17 @@ namespace SolvoNia
                             }
                             int FWvaluelatest = LTVval + SWVal + FWval;
 
-                            var gyroVersion = gyro;
-                            if (gyroVersion.StartsWith("BRAIN "))
-                                gyroVersion = gyroVersion.Remove(0, "BRAIN ".Length);
+                            var firmwareVersion2 = firmwareVersion;
+                            if (firmwareVersion2.StartsWith("BRAIN "))
+                                firmwareVersion2 = firmwareVersion2.Remove(0, "BRAIN ".Length);
 
-                            if (gyroVersion.StartsWith("BRAIN2 "))
-                                gyroVersion = gyroVersion.Remove(0, "BRAIN2 ".Length);
+                            if (firmwareVersion2.StartsWith("BRAIN2 "))
+                                firmwareVersion2 = firmwareVersion2.Remove(0, "BRAIN2 ".Length);
 
-                            if (gyroVersion.StartsWith("QUAD "))
-                                gyroVersion = gyroVersion.Remove(0, "QUAD ".Length);
+                            if (firmwareVersion2.StartsWith("QUAD "))
+                                firmwareVersion2 = firmwareVersion2.Remove(0, "QUAD ".Length);
 
-                            var FWsplit = gyroVersion.Split('.');
+                            var FWsplit = firmwareVersion2.Split('.');
                             if (FWsplit.Length != 3)
                             {
                                 LTVval = 10000;
@@ -763,36 +763,36 @@ namespace SolvoNia
                             FWval2 = LTVval + SWVal + FWval;
                             if (!((App)Application.Current).IsDevelopers)
                             {
-                                if (gyroVersion.StartsWith("BL"))
+                                if (firmwareVersion2.StartsWith("BL"))
                                 {
                                     MessageBox.Show(Resource.FirmwareBootLoader, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                                     LastFirmware = false;
                                     var latest2 = latest.Split(' ');
-                                    var gyro2 = gyro.Split(' ');
-                                    Upload(gyroVersion, gyro2[0] + " " + latest2[1], true);
+                                    var firmwareVersionParts = firmwareVersion.Split(' ');
+                                    Upload(firmwareVersion2, firmwareVersionParts[0] + " " + latest2[1], true);
                                 }
                                 else if ((!string.IsNullOrWhiteSpace(latest)) && FWval2 < FWvaluelatest)
                                     if (
-                                        MessageBox.Show(MisuraNonValida ? Resource.FirmwareVerFactory : Resource.NewFirmware,
+                                        MessageBox.Show(isFactoryFirmware ? Resource.FirmwareVerFactory : Resource.NewFirmware,
                                                         Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning,
                                                         MessageBoxResult.OK) == MessageBoxResult.OK)
                                     {
                                         LastFirmware = false;
                                         var latest2 = latest.Split(' ');
-                                        var gyro2 = gyro.Split(' ');
-                                        Upload(gyroVersion, gyro2[0] + " " + latest2[1], false);
+                                        var firmwareVersionParts = firmwareVersion.Split(' ');
+                                        Upload(firmwareVersion2, firmwareVersionParts[0] + " " + latest2[1], false);
                                     }
                             }
 
                             else //Developers
                             {
-                                if (gyroVersion.StartsWith("BL"))
+                                if (firmwareVersion2.StartsWith("BL"))
                                 {
                                     MessageBox.Show(Resource.FirmwareBootLoader, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                                     LastFirmware = false;
                                     var latest2 = latest.Split(' ');
-                                    var gyro2 = gyro.Split(' ');
-                                    Upload(gyroVersion, gyro2[0] + " " + latest2[1], true);
+                                    var firmwareVersionParts = firmwareVersion.Split(' ');
+                                    Upload(firmwareVersion2, firmwareVersionParts[0] + " " + latest2[1], true);
                                 }
                             }
 
@@ -801,15 +801,15 @@ namespace SolvoNia
 
                         if (!((App)Application.Current).IsDevelopers)
                         {
-                            if (gyro.StartsWith("BRAIN "))
-                                gyro = gyro.Remove(0, "BRAIN ".Length);
+                            if (firmwareVersion.StartsWith("BRAIN "))
+                                firmwareVersion = firmwareVersion.Remove(0, "BRAIN ".Length);
 
-                            if (gyro.StartsWith("BRAIN2 "))
-                                gyro = gyro.Remove(0, "BRAIN2 ".Length);
+                            if (firmwareVersion.StartsWith("BRAIN2 "))
+                                firmwareVersion = firmwareVersion.Remove(0, "BRAIN2 ".Length);
 
-                            if (gyro.StartsWith("QUAD "))
-                                gyro = gyro.Remove(0, "QUAD ".Length);
-                            if (gyro.StartsWith("BL"))
+                            if (firmwareVersion.StartsWith("QUAD "))
+                                firmwareVersion = firmwareVersion.Remove(0, "QUAD ".Length);
+                            if (firmwareVersion.StartsWith("BL"))
                             {
                                 MessageBox.Show(Resource.FirmwareBootLoaderNoInternet, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                                 Environment.Exit(0);
@@ -1056,16 +1056,16 @@ namespace SolvoNia
 
         private void Upload(object sender, RoutedEventArgs e)
         {
-            var gyro = FwVersion;
-            if (gyro.StartsWith("BRAIN "))
-                gyro = gyro.Remove(0, "BRAIN ".Length);
+            var firmwareVersion = FwVersion;
+            if (firmwareVersion.StartsWith("BRAIN "))
+                firmwareVersion = firmwareVersion.Remove(0, "BRAIN ".Length);
 
-            if (gyro.StartsWith("BRAIN2 "))
-                gyro = gyro.Remove(0, "BRAIN2 ".Length);
+            if (firmwareVersion.StartsWith("BRAIN2 "))
+                firmwareVersion = firmwareVersion.Remove(0, "BRAIN2 ".Length);
 
-            if (gyro.StartsWith("QUAD "))
-                gyro = gyro.Remove(0, "QUAD ".Length);
-            Upload(gyro);
+            if (firmwareVersion.StartsWith("QUAD "))
+                firmwareVersion = firmwareVersion.Remove(0, "QUAD ".Length);
+            Upload(firmwareVersion);
         }
 
         private void Upload(string unitFW = "", string defaultSelection = null,bool MandatoryUpdate = false)
@@ -1233,7 +1233,7 @@ namespace SolvoNia
             fp.Dispatcher.Invoke(new Action(Show));
             this.Dispatcher.Invoke(new Action(() =>
             {
-                LogsStaticViewModel = null;
+                LogsStaticView = null;
                 _configuration.AppSettings.Settings["StartInterface"].Value = "Basic";
                 content.Content = GetView(_brainViewModel);
                 ShowAboutBox(null, null);
@@ -1606,8 +1606,8 @@ namespace SolvoNia
 
             var orientation = false;
             var tail = false;
-            var dsm = false;
-            var bla = false;
+            var separateRx = false;
+            var isCcpm120 = false;
             var init120 = false;
             var pitch = false;
 
@@ -1617,9 +1617,9 @@ namespace SolvoNia
             if (_brainViewModel.Common.Servos.TailServo.ServoType == ServoType.NoServo)
                 tail = true;
             if (_brainViewModel.Common.Receiver.RxType == RxType.SeparateRx)
-                dsm = true;
+                separateRx = true;
             if (_brainViewModel.ModelType == ModelType.CcpmHeli120)
-                bla = true;
+                isCcpm120 = true;
 
             if (GetCurrentFW(FwVersion) > 33001)
             {
@@ -1646,7 +1646,7 @@ namespace SolvoNia
                 pitch = true;
 
 
-            return orientation && tail && dsm && bla && init120 && pitch;
+            return orientation && tail && separateRx && isCcpm120 && init120 && pitch;
         }
 
         #region Help
