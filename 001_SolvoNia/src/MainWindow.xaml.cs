@@ -852,7 +852,6 @@ namespace SolvoNia
                         {
                             try
                             {
-                                var lcid = CultureInfo.InstalledUICulture;
                                 var serial = _brainViewModel.Interface.GetSerialFromUserCode();
                                 var client = new BrainUpdateSoapClient();
                                 var result =
@@ -865,7 +864,7 @@ namespace SolvoNia
                                         _brainViewModel.BladesType,
                                         _brainViewModel.TailBladeType, _brainViewModel.TransmitterType,
                                         (int)_brainViewModel.ModelType,
-                                        lcid.Name, _brainViewModel.TrasmitterModeType, _brainViewModel.GetGyroType(),
+                                        CultureInfo.InstalledUICulture.Name, _brainViewModel.TrasmitterModeType, _brainViewModel.GetGyroType(),
                                         _brainViewModel.Common.Governor.IsElectric,
                                         _brainViewModel.Common.FlightTimeLow, _brainViewModel.Common.FlightTimeHigh);
                             }
