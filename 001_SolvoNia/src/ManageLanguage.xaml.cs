@@ -32,7 +32,7 @@ namespace SolvoNia
             _sellanguage = SelLanguage;
 
             //Gestione Evento chiusura
-            this.Closing += new System.ComponentModel.CancelEventHandler(Window1_Closing);
+            this.Closing += new System.ComponentModel.CancelEventHandler(ManageLanguage_Closing);
 
             LoadGrid();
 
@@ -147,7 +147,7 @@ namespace SolvoNia
             }
         }
 
-        private void Window1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void ManageLanguage_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             //Pagina Principale
             if (_sporco == true)
