@@ -67,7 +67,7 @@ namespace SolvoNia
             for (int i = 0; i <= sResources.Count - 1; i++)
             {
 
-                string str1 = (set.GetString((string)sResources[i].sKey));
+                string str1 = (set.GetString(sResources[i].sKey));
 
                 if (str1 != null)
                 {
@@ -95,7 +95,7 @@ namespace SolvoNia
             foreach(StrResources xx in sResources)
             {
                 if (xx.sValue != null)
-                    resx.AddResource(xx.sKey.ToString(), xx.sValue.ToString());
+                    resx.AddResource(xx.sKey, xx.sValue);
             }
 
             resx.Generate();
