@@ -351,7 +351,7 @@ namespace SolvoNia
                         _configuration.AppSettings.Settings.Add("StartInterface", "Basic");
 
                     if (!_configuration.AppSettings.Settings.AllKeys.Contains("LogChannel11"))
-                        _configuration.AppSettings.Settings.Add("LogChannel11", ((ushort)15).ToString());
+                        _configuration.AppSettings.Settings.Add("LogChannel11", ((ushort)LogType.Log15).ToString());
 
                 }
                 if (_DemoMode)
