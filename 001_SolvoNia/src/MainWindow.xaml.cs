@@ -102,9 +102,7 @@ namespace SolvoNia
         {
             var Version = Assembly.GetExecutingAssembly().GetName().Version;
 
-            var SWCurrentInt = Version.Major * 10000 + Version.Minor * 1000 + Version.Build;
-
-            return SWCurrentInt;
+            return Version.Major * 10000 + Version.Minor * 1000 + Version.Build;
         }
 
         public static int GetCurrentFW(string version)
@@ -133,8 +131,7 @@ namespace SolvoNia
                 FWout2 = int.Parse(FWSplit[1]) * 1000;
                 FWout3 = int.Parse(FWSplit[2]);
             }
-            var FWval = FWout1 + FWout2 + FWout3;
-            return FWval;
+            return FWout1 + FWout2 + FWout3;
         }
         #endregion Static
 

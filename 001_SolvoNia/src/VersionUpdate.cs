@@ -175,8 +175,7 @@ namespace SolvoNia
 
         public static void BeforeUpdate(BrainViewModel brain)
         {
-            var previousVersion = new Version(brain.Interface.Version);
-            _previousVersion = previousVersion;
+            _previousVersion = new Version(brain.Interface.Version);
         }
 
         public static void AfterUpdate(BrainViewModel brain)
