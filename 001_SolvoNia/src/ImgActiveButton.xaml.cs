@@ -132,8 +132,7 @@ namespace SolvoNia
         /// </summary>
         private void ImageMouseUp(object sender, MouseButtonEventArgs e)
         {
-            var newEventArgs = new RoutedEventArgs(ClickEvent, this);
-            RaiseEvent(newEventArgs);
+            RaiseEvent(new RoutedEventArgs(ClickEvent, this));
             IsActive = false;
         }
 

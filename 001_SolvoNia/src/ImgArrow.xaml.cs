@@ -93,8 +93,7 @@ namespace SolvoNia
             if (IsEnabled)
             {
 
-                var newEventArgs = new RoutedEventArgs(ClickEvent, this);
-                RaiseEvent(newEventArgs);
+                RaiseEvent(new RoutedEventArgs(ClickEvent, this));
             }
         }
         #endregion

@@ -148,10 +148,9 @@ namespace SolvoNia
 
 		private void ImageMouseUp(object sender, MouseButtonEventArgs e)
 		{
-			var newEventArgs = new RoutedEventArgs(ClickEvent, this);
 			// Click handlers run inside RaiseEvent, before the active state below changes, so they
 			// still see the previous IsActive.
-			RaiseEvent(newEventArgs);
+			RaiseEvent(new RoutedEventArgs(ClickEvent, this));
 			_lastActive = this;
 			SetLastActiveForItsGroup(this);
 		}

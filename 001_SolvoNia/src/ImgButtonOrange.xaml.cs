@@ -161,9 +161,8 @@ namespace SolvoNia
 
 		private void ImageMouseUp(object sender, MouseButtonEventArgs e)
 		{
-			var newEventArgs = new RoutedEventArgs(ClickEvent, this);
 			// Handlers run before the active state below is updated, so they see the old IsActive.
-			RaiseEvent(newEventArgs);
+			RaiseEvent(new RoutedEventArgs(ClickEvent, this));
 			_lastActive = this;
 			SetLastActiveForItsGroup(this);
 		}
