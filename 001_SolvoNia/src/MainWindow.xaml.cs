@@ -360,7 +360,7 @@ namespace SolvoNia
                     if (unitType == "")
                     {
                         FunitSelect fs = new FunitSelect(IsUnitVisible);
-                        var result = fs.ShowDialog();
+                        fs.ShowDialog();
                         if (fs.noUnitChosen)
                             Environment.Exit(0);
                         _configuration.AppSettings.Settings["UnitType"].Value = unitType;
@@ -532,8 +532,8 @@ namespace SolvoNia
 
                 other.WaitForInputIdle(200);
 
-                var success = ShowWindowAsync(new HandleRef(null, other.MainWindowHandle), SW_RESTORE);
-                var test = SetForegroundWindow(other.MainWindowHandle);
+                ShowWindowAsync(new HandleRef(null, other.MainWindowHandle), SW_RESTORE);
+                SetForegroundWindow(other.MainWindowHandle);
 
                 Environment.Exit(0);
             }
@@ -851,8 +851,7 @@ namespace SolvoNia
                             {
                                 var serial = _brainViewModel.Interface.GetSerialFromUserCode();
                                 var client = new BrainUpdateSoapClient();
-                                var result =
-                                    client.SetStatistics7(serial, (int)_brainViewModel.Common.Receiver.RxType,
+                                client.SetStatistics7(serial, (int)_brainViewModel.Common.Receiver.RxType,
                                         _brainViewModel.Common.FlightCount, _brainViewModel.BladeSizeIcon,
                                         _brainViewModel.ModelDescription,
                                         _brainViewModel.Common.Servos.CyclicServoType,
@@ -1212,7 +1211,7 @@ namespace SolvoNia
             {
                 var serial = _brainViewModel.Interface.GetSerialFromUserCode();
                 var client = new BrainUpdateSoapClient();
-                var result = client.SetFirmwareUpdate(serial, FwVersion);
+                client.SetFirmwareUpdate(serial, FwVersion);
             }
             catch
             {
