@@ -734,17 +734,17 @@ namespace SolvoNia
                             }
                             int FWvaluelatest = LTVval + SWVal + FWval;
 
-                            var firmwareVersion2 = firmwareVersion;
-                            if (firmwareVersion2.StartsWith("BRAIN "))
-                                firmwareVersion2 = firmwareVersion2.Remove(0, "BRAIN ".Length);
+                            var versionNumber = firmwareVersion;
+                            if (versionNumber.StartsWith("BRAIN "))
+                                versionNumber = versionNumber.Remove(0, "BRAIN ".Length);
 
-                            if (firmwareVersion2.StartsWith("BRAIN2 "))
-                                firmwareVersion2 = firmwareVersion2.Remove(0, "BRAIN2 ".Length);
+                            if (versionNumber.StartsWith("BRAIN2 "))
+                                versionNumber = versionNumber.Remove(0, "BRAIN2 ".Length);
 
-                            if (firmwareVersion2.StartsWith("QUAD "))
-                                firmwareVersion2 = firmwareVersion2.Remove(0, "QUAD ".Length);
+                            if (versionNumber.StartsWith("QUAD "))
+                                versionNumber = versionNumber.Remove(0, "QUAD ".Length);
 
-                            var FWsplit = firmwareVersion2.Split('.');
+                            var FWsplit = versionNumber.Split('.');
                             if (FWsplit.Length != 3)
                             {
                                 LTVval = 10000;
@@ -760,13 +760,13 @@ namespace SolvoNia
                             FWval2 = LTVval + SWVal + FWval;
                             if (!((App)Application.Current).IsDevelopers)
                             {
-                                if (firmwareVersion2.StartsWith("BL"))
+                                if (versionNumber.StartsWith("BL"))
                                 {
                                     MessageBox.Show(Resource.FirmwareBootLoader, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                                     LastFirmware = false;
                                     var latest2 = latest.Split(' ');
                                     var firmwareVersionParts = firmwareVersion.Split(' ');
-                                    Upload(firmwareVersion2, firmwareVersionParts[0] + " " + latest2[1], true);
+                                    Upload(versionNumber, firmwareVersionParts[0] + " " + latest2[1], true);
                                 }
                                 else if ((!string.IsNullOrWhiteSpace(latest)) && FWval2 < FWvaluelatest)
                                     if (
@@ -777,19 +777,19 @@ namespace SolvoNia
                                         LastFirmware = false;
                                         var latest2 = latest.Split(' ');
                                         var firmwareVersionParts = firmwareVersion.Split(' ');
-                                        Upload(firmwareVersion2, firmwareVersionParts[0] + " " + latest2[1], false);
+                                        Upload(versionNumber, firmwareVersionParts[0] + " " + latest2[1], false);
                                     }
                             }
 
                             else //Developers
                             {
-                                if (firmwareVersion2.StartsWith("BL"))
+                                if (versionNumber.StartsWith("BL"))
                                 {
                                     MessageBox.Show(Resource.FirmwareBootLoader, Resource.Warning, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                                     LastFirmware = false;
                                     var latest2 = latest.Split(' ');
                                     var firmwareVersionParts = firmwareVersion.Split(' ');
-                                    Upload(firmwareVersion2, firmwareVersionParts[0] + " " + latest2[1], true);
+                                    Upload(versionNumber, firmwareVersionParts[0] + " " + latest2[1], true);
                                 }
                             }
 
