@@ -87,11 +87,6 @@ namespace SolvoNia.Communication.Hid
                     {
                         HidPInvokes.CancelIo(handle);
                         HidPInvokes.GetOverlappedResult(handle, ptrNol, ref bytesRead, true);
-                        HidPInvokes.CloseHandle(evtObject);
-                        Marshal.FreeHGlobal(lpBuffer);
-                        Marshal.FreeHGlobal(ptrNol);
-                        handle.Close();
-                        yield break;
                     }
                 }
 
