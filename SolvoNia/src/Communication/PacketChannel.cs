@@ -72,8 +72,6 @@ namespace SolvoNia.Communication
             }
         }
 
-        private List<byte> received = new List<byte>();
-
         /// <summary>
         /// The parser of the stream the unit is sending (its SerialUsage other than
         /// Configuration), set by the Logs view when the stream starts and cleared when it ends.
@@ -84,7 +82,6 @@ namespace SolvoNia.Communication
         private void ChannelDataReceived(object sender, IEnumerable<byte> data) {
             lock (_lockObject) {
             foreach (byte receivedByte in data) {
-                received.Add(receivedByte);
                 // A byte the running stream does not consume goes on to the frame reader.
                 Func<byte, bool> stream = StreamReceived;
                 if (stream != null && stream(receivedByte)) {
@@ -121,7 +118,6 @@ namespace SolvoNia.Communication
                         finally {
                             _messageReceivedEvent.Set();
                             _receiveBuffer.Clear();
-                            received.Clear();
                         }
                         // Ends the call, so any bytes after the end byte in the same call are not
                         // processed.
