@@ -113,7 +113,7 @@ namespace SolvoNia.Views.Basic
 		    bool value = (bool) e.NewValue;
 
 			if (GetBrain() == null) return;
-			if (GetBrain() != null) GetBrain().IsChecking = value;
+			GetBrain().IsChecking = value;
 			if (value) Feedback();
 			if (value) GetBrain().Info.Channels.PropertyChanged += InfoPropertyChanged;
 			else GetBrain().Info.Channels.PropertyChanged -= InfoPropertyChanged;
