@@ -68,6 +68,15 @@ namespace SolvoNia.Tests
             var packetChannel = new PacketChannel(channel, Timeout);
 
             Assert.Equal(reply, packetChannel.SendSynchronous(new Packet(0, 2)));
+
+            // A frame that comes while an earlier reply is still unread is dropped on the
+            // receiving thread, and the earlier reply is still read.
+            var unread = new Packet(255, 1, new byte[] {0x01});
+            var late = new ScriptedChannel(unread.EscapedBuffer.ToArray(), Frame(255, 1, 0));
+            var lateChannel = new PacketChannel(late, Timeout);
+            lateChannel.SendAsynchronous(new Packet(0, 1));
+            lateChannel.SendAsynchronous(new Packet(0, 1));
+            Assert.Equal(unread, lateChannel.SendSynchronous(new Packet(0, 1)));
         }
 
         [Fact]

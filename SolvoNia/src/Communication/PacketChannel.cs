@@ -100,10 +100,11 @@ namespace SolvoNia.Communication
                         _startBytes++;
                         break;
                     case Packet.EndByte:
-                        // Blocks until the sender has copied the previous reply, and throws on the
-                        // receiving thread if that takes longer than the timeout.
+                        // Blocks until the sender has copied the previous reply, and drops this
+                        // frame if that takes longer than the timeout.
                         if (!_messageConsumedEvent.WaitOne(_timeout)) {
-                            throw new Exception();
+                            _receiveBuffer.Clear();
+                            return;
                         }
                         try {
                             try {
