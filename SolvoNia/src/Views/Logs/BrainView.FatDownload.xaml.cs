@@ -593,7 +593,8 @@ namespace SolvoNia.Views.Logs
                             }
                         }
 
-                        FlashLogsVal12[FlashLogsLenght] = ConvertValue(bb[28 + k1 * 30], bb[29 + k1 * 30]);
+                        if (FlashType12 == 0) FlashLogsVal12[FlashLogsLenght] = ConvertValue(bb[28 + k1 * 30], bb[29 + k1 * 30]);
+                        else FlashLogsVal12[FlashLogsLenght] = ConvertValueInt16(bb[28 + k1 * 30], bb[29 + k1 * 30]);
                         if ((bb[28 + k1 * 30] != 0xFF) || (bb[29 + k1 * 30] != 0xFF))
                         {
                             FlashLogsVal12[FlashLogsLenght] = FlashLogsVal12[FlashLogsLenght] * FlashMul12 + FlashAdd12;

@@ -333,7 +333,8 @@ namespace SolvoNia.Views.Logs
                 }
                 else if (ReadByte == 30)
                 {
-                    FlashLogsVal12[FlashLogsLenght] = ConvertValue(TmpReadByte, bReceive);
+                    if (FlashType12 == 0) FlashLogsVal12[FlashLogsLenght] = ConvertValue(TmpReadByte, bReceive);
+                    else FlashLogsVal12[FlashLogsLenght] = ConvertValueInt16(TmpReadByte, bReceive);
 
                     if (TmpReadByte != 0xFF | bReceive != 0xFF)
                     {
