@@ -165,7 +165,7 @@ namespace SolvoNia.Views.Logs {
 				};
 				mail.Attachments.Add(sw5);
 			}
-			NetworkCredential myCreds = new System.Net.NetworkCredential("support@vendor.example", "<SMTP_PASSWORD>");
+			NetworkCredential myCreds = new System.Net.NetworkCredential("support@vendor.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
 			SmtpClient client = new SmtpClient("mail.vendor.example");
 			client.UseDefaultCredentials = false;
 			client.Credentials = myCreds;
